@@ -40,6 +40,33 @@ namespace Agilent.SA.Measurements
             return ToFourDigitsString(isFrequency ? ScaleFrequency(value) : value);
         }
 
+        /// <summary>
+        /// A number of significant digits, never fewer than the integer digits; the frequency scaled
+        /// to its <see cref="FreqUnitString"/> when isFrequency is set.
+        /// </summary>
+        public static string ToDigitsString(double value, int digits, bool isFrequency)
+        {
+            double scaled = isFrequency ? ScaleFrequency(value) : value;
+            int integerDigits = Math.Abs(scaled) < 1.0 ? 1 : (int)Math.Floor(Math.Log10(Math.Abs(scaled))) + 1;
+            return scaled.ToString("F" + Math.Max(0, digits - integerDigits), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A frequency in its <see cref="FreqUnitString"/> with the unit, to a resolution of
+        /// 10^resolutionExponent Hz; trailing zeros are dropped unless keepTrailingZeros is set, so
+        /// 10 kHz at -1 gives "10 kHz".
+        /// </summary>
+        public static string ToFrequencyDigitsString(double frequency, int resolutionExponent, bool keepTrailingZeros)
+        {
+            int unitIndex = FreqUnitIndex(frequency);
+            string text = ScaleFrequency(frequency).ToString("F" + Math.Max(0, 3 * unitIndex - resolutionExponent), CultureInfo.InvariantCulture);
+            if (!keepTrailingZeros && text.Contains("."))
+            {
+                text = text.TrimEnd('0').TrimEnd('.');
+            }
+            return text + " " + s_freqUnits[unitIndex];
+        }
+
         private static double ScaleFrequency(double frequency)
         {
             return frequency / Math.Pow(1000.0, FreqUnitIndex(frequency));

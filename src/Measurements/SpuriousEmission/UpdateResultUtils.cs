@@ -100,7 +100,7 @@ namespace Agilent.SA.Measurements.SpuriousEmission
 			// When a Y axis unit is present, the shared conversion parameter's Value is
 			// overwritten on each call and its formatted text is read back, so callers see the
 			// value converted into the selected unit.
-			if (data.Contains("Y Axis Unit"))
+			if (data.Contains(SpuriousEmissionNameStrings.UnitConversionForYAxisUnit))
 			{
 				var yUnitValue = data.SafeGet<IAmplitudeParameter>(SpuriousEmissionNameStrings.UnitConversionForYAxisUnit);
 				yUnitValue.Value = amplitude;
@@ -112,7 +112,7 @@ namespace Agilent.SA.Measurements.SpuriousEmission
 
 		public static String GetLimitText(IDataDictionary data, double limit)
 		{
-			if (data.Contains("Y Axis Unit"))
+			if (data.Contains(SpuriousEmissionNameStrings.UnitConversionForYAxisUnit))
 			{
 				var yUnitValue = data.SafeGet<IAmplitudeParameter>(SpuriousEmissionNameStrings.UnitConversionForYAxisUnit);
 				yUnitValue.Value = limit;
@@ -128,7 +128,7 @@ namespace Agilent.SA.Measurements.SpuriousEmission
 		/// </summary>
 		public static String GetDeltaLimitText(IDataDictionary data, double amplitude, double limit)
 		{
-			if (data.Contains("Y Axis Unit"))
+			if (data.Contains(SpuriousEmissionNameStrings.UnitConversionForYAxisUnit))
 			{
 				var yUnitValue = data.SafeGet<IAmplitudeParameter>(SpuriousEmissionNameStrings.UnitConversionForYAxisUnit);
 				yUnitValue.Value = amplitude - limit;

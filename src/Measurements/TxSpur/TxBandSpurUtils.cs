@@ -85,16 +85,8 @@ namespace Agilent.SA.Measurements.TxSpur
             int limitArrayIndex = (viewSelection * SEGMENT_SPACING) + INITIAL_SPACING + 1;
             IListParameter limitArray = traceArray[limitArrayIndex];
 
-            int selectedMarker = selMarkerData.Value - 1;
-            IEnumParameterArray traceSelect = data.SafeGet<IEnumParameterArray>("MarkerTraceEnum");
-            MarkerTraces markerTrace = (MarkerTraces)traceSelect[selectedMarker].Value;
-            int traceArrayIndex = (viewSelection * SEGMENT_SPACING) + INITIAL_SPACING; //peak array may be at 4 or 5 depending on viewSelection
-            if (markerTrace != MarkerTraces.TRACE_A)
-            {
-                // Other traces use the next array in the pair, so for them peak and limit come
-                // from the same array.
-                traceArrayIndex++;
-            }
+            //    peak array (trace A) of the segment, whichever trace the marker is on
+            int traceArrayIndex = (viewSelection * SEGMENT_SPACING) + INITIAL_SPACING;
             IListParameter peakArray = traceArray[traceArrayIndex];
 
             // Maps the marker frequency to the nearest bin. Example: 101 bins over 1 to 2 GHz,

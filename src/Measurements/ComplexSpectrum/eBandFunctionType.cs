@@ -1,0 +1,12 @@
+namespace Agilent.SA.Measurements.ComplexSpectrum
+{
+    /// <summary>
+    /// Band function of a marker.
+    /// </summary>
+    public enum eBandFunctionType
+    {
+        Off,
+        BandPower,
+        BandDensity,
+    }
+}

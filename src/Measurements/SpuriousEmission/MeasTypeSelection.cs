@@ -1,0 +1,11 @@
+namespace Agilent.SA.Measurements.SpuriousEmission
+{
+    /// <summary>
+    /// How the spurious emission measurement sweeps its ranges.
+    /// </summary>
+    public enum MeasTypeSelection
+    {
+        Examine,
+        ListSweep,
+    }
+}
