@@ -97,7 +97,7 @@ namespace Agilent.SA.Measurements.SpuriousEmission
 
 		public static String GetAmplitudeText(IDataDictionary data, double amplitude)
 		{
-			// When a Y axis unit is present, the shared conversion parameter's Value is
+			// When the Y axis unit conversion is present, the shared conversion parameter's Value is
 			// overwritten on each call and its formatted text is read back, so callers see the
 			// value converted into the selected unit.
 			if (data.Contains(SpuriousEmissionNameStrings.UnitConversionForYAxisUnit))
