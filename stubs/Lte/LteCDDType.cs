@@ -1,0 +1,11 @@
+// Stand-in for the outside LTE demodulator library (Agilent.Vsa.LTE): the enum LteCDDType,
+// with the member names the LTE-A EVM code uses; other values are held as the numbers given.
+namespace Agilent.Vsa.LTE
+{
+    /// <summary>
+    /// Cyclic delay diversity setting.
+    /// </summary>
+    public enum LteCDDType
+    {
+    }
+}
