@@ -703,11 +703,10 @@ namespace Agilent.SA.Measurements.LteAdvEvm
                 "DemodLTE_UL_U_PUCCH_Os_Array");
             m_ulUserPucchOsCoupleArray = _dataDictionaryCC.SafeGet<IBooleanParameterArray>(
                 "DemodLTE_UL_U_PUCCH_OsCpl_Array");
-            // This field and the DMRS power field below are read from the same dictionary key.
             m_ulUserPucchPowerBoostArray = _dataDictionaryCC.SafeGet<IRelativeAmplitudeParameterArray>(
-                "DemodLTE_UL_U_PUCCH_DmrsPower_Array");
+                "DemodLTE_UL_U_PUCCH_Boost_Array");
             m_ulUserPucchPowerBoostCoupleArray = _dataDictionaryCC.SafeGet<IBooleanParameterArray>(
-                "DemodLTE_UL_U_PUCCH_DmrsPowerCpl_Array");
+                "DemodLTE_UL_U_PUCCH_BoostCpl_Array");
             m_ulUserPucchDmrsGroupArray = _dataDictionaryCC.SafeGet<IIntParameterArray>(
                 "DemodLTE_UL_U_PUCCH_DmrsGroup_Array");
             m_ulUserPucchDmrsGroupCoupleArray = _dataDictionaryCC.SafeGet<IBooleanParameterArray>(
@@ -1057,8 +1056,8 @@ namespace Agilent.SA.Measurements.LteAdvEvm
                 numAllocs = m_ulPucchSlotCountArray[userIndex].Value;
                 // Each pass consumes two stored entries, slot 0 and then slot 1, because
                 // allocIndex is advanced again inside the body. With numAllocs = 4, entries 0 and
-                // 1 fill the first pair and entries 2 and 3 fill the second, giving two passes. An
-                // odd count makes the last pass read one entry past the count.
+                // 1 fill the first pair and entries 2 and 3 fill the second, giving two passes. With
+                // an odd count the last entry fills both slots of the last pair.
                 for (int allocIndex = 0; allocIndex < numAllocs; allocIndex++)
                 {
                     _LteAllocation alloc = pucchUser.Allocations.NewAlloc();
@@ -1078,7 +1077,8 @@ namespace Agilent.SA.Measurements.LteAdvEvm
                     alloc.N3 = (int)m_ulPucchSlotN3[userIndex].Value[allocIndex];
 
                     // Copy to Slot1 allocation.
-                    allocIndex++;
+                    if (allocIndex + 1 < numAllocs)
+                        allocIndex++;
                     // Slot 1 takes its values from the next stored entry, not from slot 0. Two
                     // slots of one subframe can therefore differ in RB, format, shift and power.
                     allocSlot1.RBStart = (int)m_ulPucchSlotFirstRb[userIndex].Value[allocIndex];
