@@ -176,10 +176,10 @@ namespace Agilent.SA.Measurements.Acpr
           OffsetPowerValue[] powerValues = new OffsetPowerValue[offsetResults.Length];
           for (int i = 0; i < powerValues.Length; i++)
           {
+              powerValues[i] = new OffsetPowerValue();
               // MeasType should be branched depending on which acpType is selected.
               if (((MeasurementType)measTypeParam.Value) == MeasurementType.Aclr)
               {
-                  powerValues[i] = new OffsetPowerValue();
                   string offsetFrequency = string.Format("{0} {1}",
                                                       NumericStringFormatter.ToFourDigitsStringWithNanHandling(offsetResults[i].OffsetFrequency,true),
                                                       NumericStringFormatter.FreqUnitString(offsetResults[i].OffsetFrequency));
@@ -204,7 +204,6 @@ namespace Agilent.SA.Measurements.Acpr
               }
               else if (((MeasurementType)measTypeParam.Value) == MeasurementType.DetailedAclr)
               {
-                  powerValues[i] = new OffsetPowerValue();
                   string offsetFrequency = string.Format("{0} {1}",
                                                       NumericStringFormatter.ToFourDigitsStringWithNanHandling(offsetResults[i].OffsetFrequency,true),
                                                       NumericStringFormatter.FreqUnitString(offsetResults[i].OffsetFrequency));
@@ -231,7 +230,7 @@ namespace Agilent.SA.Measurements.Acpr
               }
 
               // limit line testing
-              // no issue even when MASk type but above value is meaningless
+              // no issue even when MASk type: its row is left empty
               if (powerValues[i].LowerDBc == "-999.0")
                   powerValues[i].LowerDBc = "---";
 

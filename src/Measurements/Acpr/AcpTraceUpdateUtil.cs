@@ -19,7 +19,8 @@ namespace Agilent.SA.Measurements.Acpr
     {
       // update trace if method is FFT or FFT+RBW
       IEnumParameter acpMeasMethodParam = dataDictionary.SafeGet<IEnumParameter>("AcpMeasurementMethod");
-      bool isTraceNeeded = (acpMeasMethodParam.Value.Equals(AclrEnum.MeasurementMethod.FftBinned) || acpMeasMethodParam.Value.Equals(AclrEnum.MeasurementMethod.FftExact) || acpMeasMethodParam.Value.Equals(AclrEnum.MeasurementMethod.Intermediate));
+      AclrEnum.MeasurementMethod acpMeasMethod = (AclrEnum.MeasurementMethod)acpMeasMethodParam.Value;
+      bool isTraceNeeded = (acpMeasMethod == AclrEnum.MeasurementMethod.FftBinned || acpMeasMethod == AclrEnum.MeasurementMethod.FftExact || acpMeasMethod == AclrEnum.MeasurementMethod.Intermediate);
 
       if (traceResults != null)
       {

@@ -13,6 +13,7 @@ using Agilent.SA.Utils;
 using Agilent.SA.Vsa.CommonUI;
 using Agilent.SA.Vsa.CommonUIInterfaces;
 using FrameworkApp = Agilent.SA.Application;
+using ResourceCatalog = Agilent.SA.Application.ResourceCatalog;
 
 namespace Agilent.SA.Measurements.OccupiedBW
 {

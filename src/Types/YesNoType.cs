@@ -1,0 +1,11 @@
+namespace Agilent.SA.Types
+{
+    /// <summary>
+    /// A yes/no choice.
+    /// </summary>
+    public enum YesNoType
+    {
+        No,
+        Yes,
+    }
+}
