@@ -21,7 +21,7 @@ namespace Agilent.SA.Measurements.NoiseFigure
         private IProgressBar m_UserCalProgressDialog;
         private IProgressBar m_OptPreselProgressDialog;
 
-        private NFDialogHelper m_DialogHelper;
+        private INFDialogHelper m_DialogHelper;
 
         private INFMsgBoxAdapter m_MsgBoxAdapter;
         private INFProgressBarAdapter m_ProgressBarAdapter;
@@ -29,9 +29,7 @@ namespace Agilent.SA.Measurements.NoiseFigure
 
         public NFDialogDisplay(INFDialogHelper dialogHelper, INfDialogFactory factory, INFMsgBoxAdapter msgBoxAdapter, INFProgressBarAdapter prgBarAdapter)
         {
-            // Needs the concrete NFDialogHelper, since its events are not reached through the
-            // interface.
-            m_DialogHelper = (NFDialogHelper)dialogHelper;
+            m_DialogHelper = dialogHelper;
 
             m_MsgBoxAdapter = msgBoxAdapter;
             m_ProgressBarAdapter = prgBarAdapter;
