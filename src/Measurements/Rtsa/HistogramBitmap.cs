@@ -36,9 +36,11 @@ namespace Agilent.SA.Measurements.Rtsa
         /// </summary>
         public void Compact()
         {
-            // After this, ConvertToBitmap will index a null mapping unless SetPalette runs with a
-            // new palette id first.
+            // The next SetPalette then takes the palette again and rebuilds the mapping, and the
+            // next ConvertToBitmap regenerates the spline.
             _mapping = null;
+            _lastId = int.MinValue;
+            _lastWeight = -999.0f;
         }
 
 		/// <summary>
@@ -222,10 +224,11 @@ namespace Agilent.SA.Measurements.Rtsa
                         // Perform inverse mapping
                         float F = (yScaleMin * logX - yScaleMax * logX - yScaleMin * logXMax + yScaleMax * logXMin) / (logXMin - logXMax);
 
-                        // Truncate values to min/max.
+                        // Truncate values to min/max. A top hue position of 0 makes logXMax
+                        // -infinity and F NaN: every density is above the top, so it takes the top.
                         if (F < 0.0f)
                             F = 0.0f;
-                        if (F > maxDensityValue)
+                        if (!(F <= maxDensityValue))
                             F = maxDensityValue;
 
                         int paletteEntry = (_mapping[(int)F]);
