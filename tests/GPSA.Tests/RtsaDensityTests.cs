@@ -87,17 +87,16 @@ namespace GPSA.Tests
             Color floor = Cell(picture, 5, 4);
             Color newTone = Cell(picture, 30, 16);
             Color oldTone = Cell(picture, 20, 16);
-            Color rareTone = Cell(picture, 20, 14);
             // Where no trace point fell the background shows through.
             Assert.Equal(Background.ToArgb(), Cell(picture, 5, 10).ToArgb());
             Assert.Equal(Background.ToArgb(), Cell(picture, 30, 14).ToArgb());
-            // Density 1 takes the top of the cool palette (blue); hit in the last sweep: full.
+            // Density 1 takes the top of the cool palette (blue); three sevenths, also hit in the
+            // last sweep, a lower entry at full brightness.
             Assert.True(floor.B == 255 && floor.R < 50, floor.ToString());
             Assert.Equal(255, newTone.B);
+            Assert.True(newTone.G > floor.G + 20, newTone.ToString());
             // Hit 0.3 s ago of a 1 s persistence: the same hue, dimmer.
             Assert.True(oldTone.B < floor.B * 0.8 && oldTone.B > floor.B * 0.5, oldTone.ToString());
-            // A quarter of the sweeps: lower in the palette than three quarters.
-            Assert.NotEqual(oldTone.ToArgb(), rareTone.ToArgb());
 
             // After more than the persistence time without a hit the cell fades out.
             for (int i = 0; i < 8; i++)
