@@ -186,12 +186,12 @@ namespace Agilent.SA.Measurements.FrequencyScan
         XPen Pen = new XPen(XColors.LightGray, 0.5);
         XPen LargePen = new XPen(XColors.LightGray, 1);
 
-        XFont LargeBold = new XFont("Arial", 20, XFontStyle.Bold);
-        XFont MediumBold = new XFont("Arial", 15, XFontStyle.Bold);
-        XFont mediumRegular = new XFont("Arial", 12, XFontStyle.Regular);
-        XFont smallRegular = new XFont("Arial", 10, XFontStyle.Regular);
-        XFont xsmallRegular = new XFont("Arial", 9, XFontStyle.Regular);
-        XFont smallBold = new XFont("Arial", 10, XFontStyle.Bold);
+        XFont LargeBold = new XFont("Arial", 20, XFontStyleEx.Bold);
+        XFont MediumBold = new XFont("Arial", 15, XFontStyleEx.Bold);
+        XFont mediumRegular = new XFont("Arial", 12, XFontStyleEx.Regular);
+        XFont smallRegular = new XFont("Arial", 10, XFontStyleEx.Regular);
+        XFont xsmallRegular = new XFont("Arial", 9, XFontStyleEx.Regular);
+        XFont smallBold = new XFont("Arial", 10, XFontStyleEx.Bold);
 
         /// <summary>
         /// Cursor for the next baseline. The write helpers advance it, and CreateNewPDFPage resets
@@ -885,7 +885,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 // m_limitDisplay and the per-index lists must each hold at least six entries.
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_corrState.Value[i]).Value)
+                    if (((IBooleanParameter)m_corrState[i]).Value)
                     {
                         ampCorrOn[i] = true;
                         ampCorrNum++;
@@ -972,7 +972,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 limitsNum = 0;
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_limitDisplay.Value[i]).Value)
+                    if (((IBooleanParameter)m_limitDisplay[i]).Value)
                     {
                         limitDisp[i] = true;
                         limitsNum++;
@@ -1338,19 +1338,19 @@ namespace Agilent.SA.Measurements.FrequencyScan
                     {
                         // DetectorMAM.Off is tested before GetDetectorColumnHeader, because that
                         // method has no case for Off and would return an empty header.
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType.Value[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
                         {
                             detName[i] = "Off";
                         }
                         else
                         {
-                            detName[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType.Value[i]);
+                            detName[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]);
                         }
                     }
 
                     for (int i = 0; i < 3; i++)
                     {
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType.Value[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
                         {
                             offset[i] = "Off";
                         }
@@ -1360,7 +1360,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                             // separator, for example "PEAK|vs LL1". The part before '|' goes on
                             // the first header row and the part after on the second. A detector
                             // that is "Off" has no '|', so its second row stays empty.
-                            offset[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType.Value[i]) + "|vs LL" + ((IIntParameter)m_mamDetLLine.Value[i]).Value;
+                            offset[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]) + "|vs LL" + ((IIntParameter)m_mamDetLLine[i]).Value;
                         }
                     }
 

@@ -1,0 +1,11 @@
+namespace Keysight.SA.Data
+{
+    /// <summary>
+    /// Whether the report holds an image of the screen.
+    /// </summary>
+    public enum MeasResultScreenMode
+    {
+        None,
+        On,
+    }
+}
