@@ -81,6 +81,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
         //Amplitud Correction
         private IBooleanParameterArray m_corrState;
         private IEnumParameter m_corrAntennaUnit;
+        private IEnumParameterArray m_corrInterpolate;
         private IListParameter m_corrDescription;
         private IListParameter m_corrComment;
         private IListParameterArray m_corrXData;
@@ -91,6 +92,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
         private IEnumParameterArray m_limitControlInterpolate;
         private IEnumParameterArray m_limitAmplitudeInterpolate;
         private IBooleanParameterArray m_limitRelativeToCF;
+        private IBooleanParameterArray m_limitRelativeToRL;
 
         private IBooleanParameterArray m_limitMarginState;
         private IRelativeAmplitudeParameterArray m_limitMarginVal;
@@ -274,6 +276,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
             //Amplitud Correction
             m_corrState = m_data.SafeGet<IBooleanParameterArray>("AmpcorState");
             m_corrAntennaUnit = m_data.SafeGet<IEnumParameter>("AmpcorAntennaUnit");
+            m_corrInterpolate = m_data.SafeGet<IEnumParameterArray>("AmpcorFreqInterpolate");
             m_corrDescription = m_data.SafeGet<IListParameter>("AmpcorDescription");
             m_corrComment = m_data.SafeGet<IListParameter>("AmpcorComment");
             m_corrXData = m_data.SafeGet<IListParameterArray>("AmpcorX");
@@ -283,6 +286,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
             m_limitControlInterpolate = m_data.SafeGet<IEnumParameterArray>("LimitControlInterpolate");
             m_limitAmplitudeInterpolate = m_data.SafeGet<IEnumParameterArray>("LimitAmplitudeInterpolate");
             m_limitRelativeToCF = m_data.SafeGet<IBooleanParameterArray>("LimitRelToCF");
+            m_limitRelativeToRL = m_data.SafeGet<IBooleanParameterArray>("LimitRelToRL");
 
             m_limitMarginState = m_data.SafeGet<IBooleanParameterArray>("LimitMarginState");
             m_limitMarginVal = m_data.SafeGet<IRelativeAmplitudeParameterArray>("LimitMarginVal");
@@ -654,8 +658,8 @@ namespace Agilent.SA.Measurements.FrequencyScan
             if (!Directory.Exists(folder))
                 Directory.CreateDirectory(folder);
 
-            if (!folder.EndsWith(@"\"))
-                folder += @"\";
+            if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                folder += Path.DirectorySeparatorChar;
 
             #region Screen Image
 
@@ -683,14 +687,14 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                 bool m_imageFileReady;
                 // SaveImage may write the file asynchronously, so the file is polled every 250 ms
-                // for at most 5 minutes. If it never appears, export carries on, and the Screen
-                // Image section below then tries to load a missing file.
+                // for at most 5 minutes; with no SaveImage nothing is awaited. If it never
+                // appears, export carries on without the Screen Image section.
                 do
                 {
                     m_imageFileReady = File.Exists(m_imageName);
                     System.Threading.Thread.Sleep(250);
                 }
-                while (m_imageFileReady == false && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
+                while (m_imageFileReady == false && SaveImage != null && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
 
                 m_messageService.PostAdvisoryMsg(messageName);
                 m_messageService.PostPopupAdvisoryMsg(messageName);
@@ -934,7 +938,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                                 PDFWriteField(GetAntennaUnit((AntennaUnit)m_corrAntennaUnit.Value));
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Frequency Interpolation");
-                                PDFWriteField(m_limitControlInterpolate[index].Value.ToString());
+                                PDFWriteField(m_corrInterpolate[index].Value.ToString());
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Data");
                                 double[] XData = (double[])m_corrXData[index].Value.ToArray();
@@ -1031,7 +1035,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                                 PDFWriteField(m_limitRelativeToCF[index].Value ? "Relative" : "Fixed");
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Y Control");
-                                PDFWriteField(m_limitControlInterpolate[index].Value.ToString());
+                                PDFWriteField(m_limitRelativeToRL[index].Value ? "Relative" : "Fixed");
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Margin");
                                 double fixedValD;
@@ -1107,7 +1111,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 }
             }
 
-            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None)
+            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None && File.Exists(m_imageName))
             {
                 CheckIfNeedNewPage(400);
                 outlinefirst.Outlines.Add("Screen Image", page, true, PdfOutlineStyle.Regular);
