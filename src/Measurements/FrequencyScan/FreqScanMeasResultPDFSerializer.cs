@@ -81,6 +81,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
         //Amplitud Correction
         private IBooleanParameterArray m_corrState;
         private IEnumParameter m_corrAntennaUnit;
+        private IEnumParameterArray m_corrInterpolate;
         private IListParameter m_corrDescription;
         private IListParameter m_corrComment;
         private IListParameterArray m_corrXData;
@@ -91,6 +92,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
         private IEnumParameterArray m_limitControlInterpolate;
         private IEnumParameterArray m_limitAmplitudeInterpolate;
         private IBooleanParameterArray m_limitRelativeToCF;
+        private IBooleanParameterArray m_limitRelativeToRL;
 
         private IBooleanParameterArray m_limitMarginState;
         private IRelativeAmplitudeParameterArray m_limitMarginVal;
@@ -186,12 +188,12 @@ namespace Agilent.SA.Measurements.FrequencyScan
         XPen Pen = new XPen(XColors.LightGray, 0.5);
         XPen LargePen = new XPen(XColors.LightGray, 1);
 
-        XFont LargeBold = new XFont("Arial", 20, XFontStyle.Bold);
-        XFont MediumBold = new XFont("Arial", 15, XFontStyle.Bold);
-        XFont mediumRegular = new XFont("Arial", 12, XFontStyle.Regular);
-        XFont smallRegular = new XFont("Arial", 10, XFontStyle.Regular);
-        XFont xsmallRegular = new XFont("Arial", 9, XFontStyle.Regular);
-        XFont smallBold = new XFont("Arial", 10, XFontStyle.Bold);
+        XFont LargeBold = new XFont("Arial", 20, XFontStyleEx.Bold);
+        XFont MediumBold = new XFont("Arial", 15, XFontStyleEx.Bold);
+        XFont mediumRegular = new XFont("Arial", 12, XFontStyleEx.Regular);
+        XFont smallRegular = new XFont("Arial", 10, XFontStyleEx.Regular);
+        XFont xsmallRegular = new XFont("Arial", 9, XFontStyleEx.Regular);
+        XFont smallBold = new XFont("Arial", 10, XFontStyleEx.Bold);
 
         /// <summary>
         /// Cursor for the next baseline. The write helpers advance it, and CreateNewPDFPage resets
@@ -274,6 +276,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
             //Amplitud Correction
             m_corrState = m_data.SafeGet<IBooleanParameterArray>("AmpcorState");
             m_corrAntennaUnit = m_data.SafeGet<IEnumParameter>("AmpcorAntennaUnit");
+            m_corrInterpolate = m_data.SafeGet<IEnumParameterArray>("AmpcorFreqInterpolate");
             m_corrDescription = m_data.SafeGet<IListParameter>("AmpcorDescription");
             m_corrComment = m_data.SafeGet<IListParameter>("AmpcorComment");
             m_corrXData = m_data.SafeGet<IListParameterArray>("AmpcorX");
@@ -283,6 +286,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
             m_limitControlInterpolate = m_data.SafeGet<IEnumParameterArray>("LimitControlInterpolate");
             m_limitAmplitudeInterpolate = m_data.SafeGet<IEnumParameterArray>("LimitAmplitudeInterpolate");
             m_limitRelativeToCF = m_data.SafeGet<IBooleanParameterArray>("LimitRelToCF");
+            m_limitRelativeToRL = m_data.SafeGet<IBooleanParameterArray>("LimitRelToRL");
 
             m_limitMarginState = m_data.SafeGet<IBooleanParameterArray>("LimitMarginState");
             m_limitMarginVal = m_data.SafeGet<IRelativeAmplitudeParameterArray>("LimitMarginVal");
@@ -654,8 +658,8 @@ namespace Agilent.SA.Measurements.FrequencyScan
             if (!Directory.Exists(folder))
                 Directory.CreateDirectory(folder);
 
-            if (!folder.EndsWith(@"\"))
-                folder += @"\";
+            if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                folder += Path.DirectorySeparatorChar;
 
             #region Screen Image
 
@@ -683,14 +687,14 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                 bool m_imageFileReady;
                 // SaveImage may write the file asynchronously, so the file is polled every 250 ms
-                // for at most 5 minutes. If it never appears, export carries on, and the Screen
-                // Image section below then tries to load a missing file.
+                // for at most 5 minutes; with no SaveImage nothing is awaited. If it never
+                // appears, export carries on without the Screen Image section.
                 do
                 {
                     m_imageFileReady = File.Exists(m_imageName);
                     System.Threading.Thread.Sleep(250);
                 }
-                while (m_imageFileReady == false && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
+                while (m_imageFileReady == false && SaveImage != null && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
 
                 m_messageService.PostAdvisoryMsg(messageName);
                 m_messageService.PostPopupAdvisoryMsg(messageName);
@@ -885,7 +889,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 // m_limitDisplay and the per-index lists must each hold at least six entries.
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_corrState.Value[i]).Value)
+                    if (((IBooleanParameter)m_corrState[i]).Value)
                     {
                         ampCorrOn[i] = true;
                         ampCorrNum++;
@@ -934,7 +938,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                                 PDFWriteField(GetAntennaUnit((AntennaUnit)m_corrAntennaUnit.Value));
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Frequency Interpolation");
-                                PDFWriteField(m_limitControlInterpolate[index].Value.ToString());
+                                PDFWriteField(m_corrInterpolate[index].Value.ToString());
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Data");
                                 double[] XData = (double[])m_corrXData[index].Value.ToArray();
@@ -972,7 +976,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 limitsNum = 0;
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_limitDisplay.Value[i]).Value)
+                    if (((IBooleanParameter)m_limitDisplay[i]).Value)
                     {
                         limitDisp[i] = true;
                         limitsNum++;
@@ -1031,7 +1035,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                                 PDFWriteField(m_limitRelativeToCF[index].Value ? "Relative" : "Fixed");
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Y Control");
-                                PDFWriteField(m_limitControlInterpolate[index].Value.ToString());
+                                PDFWriteField(m_limitRelativeToRL[index].Value ? "Relative" : "Fixed");
                                 PDFDrawLine(AmpCorrLimitTableWidth);
                                 PDFWriteFieldTitle("Margin");
                                 double fixedValD;
@@ -1107,7 +1111,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 }
             }
 
-            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None)
+            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None && File.Exists(m_imageName))
             {
                 CheckIfNeedNewPage(400);
                 outlinefirst.Outlines.Add("Screen Image", page, true, PdfOutlineStyle.Regular);
@@ -1338,19 +1342,19 @@ namespace Agilent.SA.Measurements.FrequencyScan
                     {
                         // DetectorMAM.Off is tested before GetDetectorColumnHeader, because that
                         // method has no case for Off and would return an empty header.
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType.Value[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
                         {
                             detName[i] = "Off";
                         }
                         else
                         {
-                            detName[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType.Value[i]);
+                            detName[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]);
                         }
                     }
 
                     for (int i = 0; i < 3; i++)
                     {
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType.Value[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
                         {
                             offset[i] = "Off";
                         }
@@ -1360,7 +1364,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                             // separator, for example "PEAK|vs LL1". The part before '|' goes on
                             // the first header row and the part after on the second. A detector
                             // that is "Off" has no '|', so its second row stays empty.
-                            offset[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType.Value[i]) + "|vs LL" + ((IIntParameter)m_mamDetLLine.Value[i]).Value;
+                            offset[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]) + "|vs LL" + ((IIntParameter)m_mamDetLLine[i]).Value;
                         }
                     }
 
