@@ -9,10 +9,10 @@ namespace Keysight.SA.Data
     public class AmplitudeParameter : Parameter<double>, IMarkerYParameter
     {
         /// <inheritdoc/>
-        public AntennaAmplitudeUnit AmplitudeUnit { get; set; } = AntennaAmplitudeUnit.dBm;
+        public IAmplitudeUnitParameter AmplitudeUnit { get; set; } = new AmplitudeUnitParameter();
 
         /// <inheritdoc/>
-        public double Impedance { get; set; } = 50.0;
+        public IImpedanceParameter Impedance { get; set; } = new ImpedanceParameter { Value = 50.0 };
 
         /// <inheritdoc/>
         public bool NanAllowed { get; set; }
@@ -33,19 +33,19 @@ namespace Keysight.SA.Data
         /// <inheritdoc/>
         protected override object DisplayedValue
         {
-            get { return GetValue(AmplitudeUnit); }
+            get { return GetValue(AmplitudeUnit.Value); }
         }
 
         /// <inheritdoc/>
         public double GetValue(AntennaAmplitudeUnit unit)
         {
-            return FromDbm(Value, unit, Impedance);
+            return FromDbm(Value, unit, Impedance.Value);
         }
 
         /// <inheritdoc/>
         public void SetValue(AntennaAmplitudeUnit unit, double value)
         {
-            Value = ToDbm(value, unit, Impedance);
+            Value = ToDbm(value, unit, Impedance.Value);
         }
 
         /// <summary>

@@ -93,11 +93,11 @@ namespace Keysight.SA.Data
     /// <summary>An absolute level, held in dBm and shown in <see cref="AmplitudeUnit"/>.</summary>
     public interface IAmplitudeParameter : IDoubleParameter
     {
-        /// <summary>The unit the value is shown in.</summary>
-        AntennaAmplitudeUnit AmplitudeUnit { get; set; }
+        /// <summary>The unit parameter the value is shown in; may be shared with the Y axis unit.</summary>
+        IAmplitudeUnitParameter AmplitudeUnit { get; set; }
 
-        /// <summary>Impedance for conversions between power and voltage, in ohms.</summary>
-        double Impedance { get; set; }
+        /// <summary>Impedance parameter for conversions between power and voltage, in ohms; may be shared with the state's.</summary>
+        IImpedanceParameter Impedance { get; set; }
 
         /// <summary>Whether NaN may be assigned.</summary>
         bool NanAllowed { get; set; }
