@@ -1,5 +1,6 @@
 using System;
 using Agilent.SA.Graph;
+using MarkerMode = Agilent.SA.UI.MarkerMode;
 
 namespace Agilent.SA.GPSA
 {

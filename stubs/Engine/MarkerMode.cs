@@ -2,18 +2,19 @@
 namespace Agilent.SA.UI
 {
     /// <summary>
-    /// Mode of a marker; Off/OFF and Delta/Deltas are one value each.
+    /// Mode of a marker. Off/OFF, Normal/SINGLE (a marker of its own) and Delta/Deltas/MULTIPLE
+    /// (a marker read against its reference) are one value each.
     /// </summary>
     public enum MarkerMode
     {
         Off,
         OFF = Off,
         Normal,
+        SINGLE = Normal,
         Delta,
         Deltas = Delta,
+        MULTIPLE = Delta,
         Fixed,
-        SINGLE,
-        MULTIPLE,
         THERMAL_NOISE,
     }
 }

@@ -69,7 +69,7 @@ namespace GPSA.Tests
             frequency.Value = 120e3;
             Assert.Equal("120 kHz", frequency.FormattedValue);
 
-            var level = new AmplitudeParameter { AmplitudeUnit = AntennaAmplitudeUnit.Volts, FormatString = "{0:A4}V" };
+            var level = new AmplitudeParameter { AmplitudeUnit = new AmplitudeUnitParameter { Value = AntennaAmplitudeUnit.Volts }, FormatString = "{0:A4}V" };
             level.SetValue(AntennaAmplitudeUnit.dBm, -10.0);
             Assert.Equal("70.71 mV", level.FormattedValue);
         }

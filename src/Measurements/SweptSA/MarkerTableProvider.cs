@@ -4,6 +4,7 @@ using Agilent.SA.GPSA;
 using Agilent.SA.InstInterfaces;
 using Agilent.SA.Utils;
 using Keysight.SA.Data;
+using MarkerMode = Agilent.SA.UI.MarkerMode;
 
 namespace Agilent.SA.Measurements.SweptSA
 {
