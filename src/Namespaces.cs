@@ -16,6 +16,7 @@ namespace Agilent.SA.FileTypes.FileSave { }
 namespace Agilent.SA.FrameworkCore { }
 namespace Agilent.SA.FrameworkPresentation { }
 namespace Agilent.SA.GPSA.Deps { }
+namespace Agilent.SA.GPSA.X9064A.UI { }
 namespace Agilent.SA.GpsaEngine { }
 namespace Agilent.SA.GpsaEngine.GpsaAPI { }
 namespace Agilent.SA.GpsaEngine.Graph { }

@@ -47,6 +47,8 @@ namespace Agilent.SA.GPSA
       bool[] m_extraDispVertDLForSubCHStates;
 
       PeakAnnotation m_peakAnnot;
+      HorizDisplayLine m_pkThresholdLine = new HorizDisplayLine();
+      PeakExcursionDisplay m_pkExcDisplay;
       HorizDisplayLine m_correctionRefLine;
       CorrectionTrace m_correctionTrace;
       PointD m_editXY = new PointD(0, 0);
@@ -192,6 +194,7 @@ namespace Agilent.SA.GPSA
          m_extraDispVertDLForSubCHStates = this.ExtraVSubCHDisplayLineStates;
 
          m_peakAnnot = new PeakAnnotation();
+         m_pkExcDisplay = new PeakExcursionDisplay(this);
          m_correctionRefLine = new HorizDisplayLine();
          m_correctionRefLine.Value = 0.0;
          m_correctionRefLine.Visible = false;
@@ -430,6 +433,16 @@ namespace Agilent.SA.GPSA
       public PeakAnnotation PeakAnnot
       {
          get { return m_peakAnnot; }
+      }
+
+      public HorizDisplayLine PkThreshLine
+      {
+         get { return m_pkThresholdLine; }
+      }
+
+      public PeakExcursionDisplay PeakExcDisplay
+      {
+         get { return m_pkExcDisplay; }
       }
 
       public CommonBarGraph BarGraph

@@ -1,6 +1,7 @@
 using System;
 using Agilent.SA.Graph.ColorThemes;
 using Agilent.SA.Types;
+using Type = Agilent.SA.Graph.ColorThemes.Type;
 
 namespace Agilent.SA.GPSA
 {

@@ -1,0 +1,11 @@
+namespace Xsa.Presentation.DrawEngineBase
+{
+    /// <summary>
+    /// Line style of the grid lines.
+    /// </summary>
+    public enum GridDrawType
+    {
+        Solid,
+        Dots,
+    }
+}

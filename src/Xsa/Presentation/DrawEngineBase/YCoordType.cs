@@ -1,0 +1,12 @@
+namespace Xsa.Presentation.DrawEngineBase
+{
+    /// <summary>
+    /// Y coordinate mapping.
+    /// </summary>
+    public enum YCoordType
+    {
+        Auto,
+        Linear,
+        MAP_COMPRESS,
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for the WPF draw engine of the spectrogram view, which does not run under Mono: a
+// plain object the WinForms graph can be handed instead.
+namespace Xsa.Presentation.DrawEngineBase
+{
+    /// <summary>
+    /// The WPF draw engine; here a plain object that only carries a name.
+    /// </summary>
+    public class GTCDrawEngineWpf
+    {
+        /// <summary>Name of the engine.</summary>
+        public string Name { get; set; }
+    }
+}
