@@ -10,6 +10,7 @@ using Keysight.SA.Data;
 using Agilent.SA.Measurements;
 using ScaleType = Agilent.SA.Types.ScaleType;
 using DisplayScaleType = Agilent.SA.Graph.ScaleType;
+using UnitConversions = Keysight.Ccl.Api.UnitConversions;
 
 namespace Agilent.SA.GPSA
 {

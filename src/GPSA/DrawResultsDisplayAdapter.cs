@@ -14,6 +14,9 @@ using Keysight.Ccl.Api.UnitConversions;
 using Keysight.NativeMemory.Arrays;
 using Keysight.SA.Data;
 using Agilent.SA.PlatformInterfaces;
+using DataObject = Keysight.SA.Data.DataObject;
+using MarkerMode = Agilent.SA.UI.MarkerMode;
+using ScaleType = Agilent.SA.Graph.ScaleType;
 #pragma warning disable 67
 
 namespace Agilent.SA.GPSA

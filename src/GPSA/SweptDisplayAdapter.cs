@@ -15,6 +15,7 @@ using Agilent.SA.Application.Controls;
 using Agilent.SA.Application.ResourceCatalog;
 using System.Text;
 using Xsa.Presentation.DrawEngineBase;
+using ScaleType = Agilent.SA.Graph.ScaleType;
 
 namespace Agilent.SA.GPSA
 {

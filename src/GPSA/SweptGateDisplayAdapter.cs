@@ -9,6 +9,7 @@ using Agilent.SA.GpsaTypes;
 using Agilent.SA.Types;
 using Agilent.SA.Vsa.LTE.UI.ObjectModel;
 using Agilent.SA.Graph;
+using Keysight.SA.Data;
 
 namespace Agilent.SA.GPSA
 {

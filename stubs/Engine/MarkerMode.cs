@@ -12,9 +12,10 @@ namespace Agilent.SA.UI
         Normal,
         SINGLE = Normal,
         Delta,
+        Ref = Delta,
         Deltas = Delta,
         MULTIPLE = Delta,
-        Fixed,
         THERMAL_NOISE,
+        Fixed,
     }
 }
