@@ -86,7 +86,7 @@ namespace Agilent.SA.Graph
                 unit += "/Hz";
             }
             m_selectMarkerText.Unit = unit;
-            m_result.Unit = " " + unit;
+            m_result.Unit = unit;
         }
 
         /// <summary>

@@ -75,7 +75,9 @@ namespace Agilent.SA.Graph
                 {
                     return NameBeforeExternal && !string.IsNullOrEmpty(Name) ? Name + " " + m_formated : m_formated;
                 }
-                string text = FormatValue() + Unit;
+                // The "A" format ends in a space and the SI prefix; other formats need the space.
+                string value = FormatValue();
+                string text = FormatType.StartsWith("A") || string.IsNullOrEmpty(Unit) ? value + Unit : value + " " + Unit;
                 return string.IsNullOrEmpty(Name) ? text : Name + " " + text;
             }
             set { m_formated = value ?? ""; }
