@@ -461,9 +461,6 @@ namespace Agilent.SA.GPSA
 
                 // Regular trace update
                 m_driTraceUpdate = true;
-                // m_traceUpdate is cleared again on a plain trace change, so a trace-only change
-                // sets m_driTraceUpdate and leaves m_traceUpdate as it was before this event.
-                m_traceUpdate = false;
             }
         }
 

@@ -1413,12 +1413,12 @@ namespace Agilent.SA.GPSA
                     // set to use averaging
                     for (int i = 0; i < det.Size; i++)
                     {
-                        // Average type only changes the label of traces with no trace math and a
-                        // normal detector. Other traces keep their labels.
+                        // Average type only changes the label of traces with no trace math and an
+                        // average detector. Other traces keep their labels.
                         if ((TraceMathMode)mathFormula[i].Value == TraceMathMode.NotUsed)
                         {
                             Detector dType = (Detector)det[i].Value;
-                            if (dType == Detector.Normal)
+                            if (dType == Detector.Average)
                             {
                                 TraceMathMode MathFormula = (TraceMathMode)mathFormula[i].Value;
                                 this.m_display.Traces[i].Label.Name =
