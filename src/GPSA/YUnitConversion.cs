@@ -233,9 +233,11 @@ namespace Agilent.SA.GPSA
               
                 BandFunctionMode mkrYFunc = (BandFunctionMode)m_Functions[mrkIndex].Value;
 
-                // Band power and inverse functions never get a per-hertz suffix.
+                // No band function, band power and inverse functions never get a per-hertz
+                // suffix.
                 switch (mkrYFunc)
                 {
+                    case BandFunctionMode.Off:
                     case BandFunctionMode.BPower:
                     case BandFunctionMode.Inverse:
                       break;

@@ -200,7 +200,7 @@ namespace Agilent.SA.GPSA
             var widthKey = new TimeFreqParameterArray("MarkerWidthKey", markers);
             for (int i = 0; i < markers; i++)
             {
-                markerX[i].Value = 1e9;
+                markerX[i].Value = double.NaN;
                 width[i].Value = 500e3;
                 widthKey[i].Value = 500e3;
                 widthKey[i].FormatString = "{0:A4}Hz";

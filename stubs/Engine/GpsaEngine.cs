@@ -85,6 +85,7 @@ namespace Agilent.SA.GPSA
                 NdBPoints[i] = new NdBPoint();
                 BandFunctions[i] = new BandFunction { TraceData = UserTraces[0].Result };
             }
+            ReadTraceStates();
             LimitHandler = new LimitHandler(NumLimits);
             FreqCntHandler = new FreqCounter(NumMarkers);
             Sweep = new SweepControl { AmpcorHandler = m_ampcor, MPAdapterAmpcorHandler = m_mpaAmpcor };
@@ -170,8 +171,7 @@ namespace Agilent.SA.GPSA
             double atten = Get<IRelativeAmplitudeParameter>("Mechanical Atten").Value;
             double noise = Math.Pow(10.0, (NoiseDensity + 10.0 * Math.Log10(m_rbw) + atten) / 10.0);
 
-            IBooleanParameterArray display = Get<IBooleanParameterArray>("Trace Display");
-            IBooleanParameterArray update = Get<IBooleanParameterArray>("Trace Update");
+            ReadTraceStates();
             IEnumParameterArray detector = Get<IEnumParameterArray>("Detector");
             IEnumParameterArray traceType = Get<IEnumParameterArray>("Trace Type");
             AverageType averageType = (AverageType)Get<IEnumParameter>("Average Type").Value;
@@ -181,8 +181,6 @@ namespace Agilent.SA.GPSA
             for (int t = 0; t < NumTraces; t++)
             {
                 UserTrace trace = UserTraces[t];
-                trace.Display = display[t].Value;
-                trace.Update = update[t].Value;
                 if (!trace.Update && trace.Result.NumPoints == points)
                 {
                     continue;
@@ -212,6 +210,20 @@ namespace Agilent.SA.GPSA
                     data.Y[i] = y;
                 }
                 data.Publish();
+            }
+        }
+
+        /// <summary>
+        /// Takes whether each trace is shown and updated from the state.
+        /// </summary>
+        private void ReadTraceStates()
+        {
+            IBooleanParameterArray display = Get<IBooleanParameterArray>("Trace Display");
+            IBooleanParameterArray update = Get<IBooleanParameterArray>("Trace Update");
+            for (int t = 0; t < NumTraces; t++)
+            {
+                UserTraces[t].Display = display[t].Value;
+                UserTraces[t].Update = update[t].Value;
             }
         }
 
@@ -320,6 +332,11 @@ namespace Agilent.SA.GPSA
                 if (contPeak[i].Value)
                 {
                     markerX[i].Value = data.X[PeakIndex(data)];
+                }
+                else if (double.IsNaN(markerX[i].Value))
+                {
+                    // A marker not yet placed starts at the center of the axis.
+                    markerX[i].Value = data.X[data.NumPoints / 2];
                 }
                 marker.XIndex = IndexOf(data, markerX[i].Value);
                 marker.X = data.X[marker.XIndex];
