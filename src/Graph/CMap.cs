@@ -34,6 +34,24 @@ namespace Agilent.SA.Graph
         /// <summary>First scan the map shows.</summary>
         public int FirstScan { get; set; }
 
+        /// <summary>Whether a sum map accumulates continuously.</summary>
+        public bool IsSumContinuous { get; set; }
+
+        /// <summary>Bytes per cell of a sum map.</summary>
+        public int SumDataBytes { get; set; }
+
+        /// <summary>Whether the sum scale follows the data.</summary>
+        public bool IsSumScaleAuto { get; set; }
+
+        /// <summary>Top of the sum scale.</summary>
+        public double SumScaleMax { get; set; }
+
+        /// <summary>Bottom of the sum scale.</summary>
+        public double SumScaleMin { get; set; }
+
+        /// <summary>Smallest value a sum map colours.</summary>
+        public double Threshold { get; set; }
+
         /// <summary>Sets the user colours.</summary>
         public void SetUserColors(Color[] colors)
         {

@@ -501,12 +501,12 @@ namespace Agilent.SA.Graph
         }
 
         /// <summary>Brings the markers up to date before they are drawn.</summary>
-        public virtual void UpdateMarkers()
+        protected virtual void UpdateMarkers()
         {
         }
 
         /// <summary>Draws the marker readout.</summary>
-        public virtual void UpdateMarkerText(Graphics g)
+        protected virtual void UpdateMarkerText(Graphics g)
         {
         }
 
@@ -631,12 +631,18 @@ namespace Agilent.SA.Graph
         #endregion
 
         /// <summary>
-        /// Paints a first time when the size changes.
+        /// Reports the new size to <see cref="OnRenderSize"/> and repaints.
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
+            OnRenderSize(new SizeChangedCalledEventArgs(Width, Height));
             Invalidate();
+        }
+
+        /// <summary>Called with the new size when the graph is resized.</summary>
+        protected virtual void OnRenderSize(SizeChangedCalledEventArgs e)
+        {
         }
     }
 }

@@ -290,7 +290,7 @@ namespace Agilent.SA.Graph
         public string AnnYTitle { get; set; }
 
         /// <summary>Border around the control.</summary>
-        public Xsa.Presentation.DrawEngineBase.BorderType BorderStyle { get; set; }
+        public new Xsa.Presentation.DrawEngineBase.BorderType BorderStyle { get; set; }
 
         /// <summary>Data given as texts.</summary>
         public string[] DataAsStrings { get; set; }
@@ -538,7 +538,7 @@ namespace Agilent.SA.Graph
         /// <summary>
         /// Draws the readout of the selected marker at the top right of the graticule.
         /// </summary>
-        public override void UpdateMarkerText(Graphics g)
+        protected override void UpdateMarkerText(Graphics g)
         {
             bool shown = m_markerReadOut.IsExternalVisibleControl ? m_markerReadOut.Visible : true;
             int selected = SelectedMarker - 1;

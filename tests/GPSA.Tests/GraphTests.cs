@@ -144,7 +144,7 @@ namespace GPSA.Tests
         [Fact]
         public void MarkerIsDrawnOnTheTraceWithItsReadout()
         {
-            var engine = new GpsaEngine(null);
+            GpsaEngine engine = new GPSAMeasurement().Engine;
             engine.UserTraces[0] = MakeTrace();
             GPSADisplay display = MakeDisplay(engine.UserTraces[0]);
             Agilent.SA.UI.Marker marker = engine.Markers[0];

@@ -3,12 +3,12 @@ using System.Windows.Forms;
 namespace Xsa.Presentation.DrawEngineBase
 {
     /// <summary>
-    /// The Windows Forms control a graph draws on. It paints double-buffered through
+    /// The Windows Forms control a graph draws on (a user control, so graphs can float panels and scale). It paints double-buffered through
     /// <see cref="DrawAll"/>, and <see cref="Refresh(RefreshType)"/> repaints all of it, or only
     /// the data area for a data or marker refresh.
     /// </summary>
     [System.ComponentModel.DesignerCategory("")]
-    public class GTCDrawEngineAdapter : Control
+    public class GTCDrawEngineAdapter : UserControl
     {
         /// <summary>
         /// Creates the control with double-buffered, user-drawn painting.

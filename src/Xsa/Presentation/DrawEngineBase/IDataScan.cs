@@ -24,8 +24,8 @@ namespace Xsa.Presentation.DrawEngineBase
         /// <summary>The scan taken at a time.</summary>
         public abstract int ScanAtTime(double time);
 
-        /// <summary>The scan a duration away from a start scan, searching no further than a last scan.</summary>
-        public abstract int ScanAtDuration(double duration, int startScan, int lastScan);
+        /// <summary>The scan a duration away from a start scan, searching no further than a last scan; the duration is set to the one found.</summary>
+        public abstract int ScanAtDuration(ref double duration, int startScan, int lastScan);
 
         /// <summary>The scan nearest a time, searched between two scans in steps.</summary>
         public abstract int ScanAtTimeNear(double time, int firstScan, int lastScan, int step);

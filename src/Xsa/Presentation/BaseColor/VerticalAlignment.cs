@@ -1,0 +1,12 @@
+namespace Xsa.Presentation.BaseColor
+{
+    /// <summary>
+    /// Vertical placement of a text in its box.
+    /// </summary>
+    public enum VerticalAlignment
+    {
+        Top,
+        Center,
+        Bottom,
+    }
+}
