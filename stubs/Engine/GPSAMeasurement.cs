@@ -257,7 +257,7 @@ namespace Agilent.SA.GPSA
             Add(d, peakY);
             Add(d, new BooleanParameter { Key = "PeakThreshLineState" });
             Add(d, new AmplitudeParameter { Key = "PeakThreshold", Value = -90.0, AmplitudeUnit = yUnit, Impedance = impedance, FormatString = "{0:F2} dBm" });
-            Add(d, new BooleanParameter { Key = "PeakExcursionOn" });
+            Add(d, new BooleanParameter { Key = "PeakExcursionOn", Value = true });
             Add(d, new RelativeAmplitudeParameter { Key = "PeakExcursion", Value = 6.0, FormatString = "{0:F2} dB" });
 
             // Limits

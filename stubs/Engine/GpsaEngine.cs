@@ -148,6 +148,8 @@ namespace Agilent.SA.GPSA
                     UpdateNdBPoints();
                     UpdateLimits();
                     UpdateCounter();
+                    UpdatePeakList();
+                    UpdateMeasureAtMarker();
                 }
             }
             ResultsChanged?.Invoke(this, new DataChangeEventArgs(Data.Traces));
@@ -581,6 +583,104 @@ namespace Agilent.SA.GPSA
                 }
                 FreqCntHandler.Results[i] = counted;
                 countResults[i].Value = counted;
+            }
+        }
+
+        /// <summary>
+        /// The peak list of trace 1 while the peak table is on: points higher than both
+        /// neighbours that rise by the peak excursion (when on) over the lowest point on each
+        /// side before a higher point, and reach the peak threshold (when on), highest first.
+        /// </summary>
+        private void UpdatePeakList()
+        {
+            if (!Get<IBooleanParameter>("PeakTableState").Value)
+            {
+                return;
+            }
+            ITimeFreqParameterArray peakX = Get<ITimeFreqParameterArray>("PeakListX");
+            IAmplitudeParameterArray peakY = Get<IAmplitudeParameterArray>("PeakListY");
+            double excursion = Get<IBooleanParameter>("PeakExcursionOn").Value ? Get<IRelativeAmplitudeParameter>("PeakExcursion").Value : 0.0;
+            double threshold = Get<IBooleanParameter>("PeakThreshLineState").Value ? Get<IAmplitudeParameter>("PeakThreshold").Value : double.MinValue;
+            SweptSpectrum data = UserTraces[0].Data;
+            var found = new System.Collections.Generic.List<int>();
+            for (int i = 1; i < data.NumPoints - 1; i++)
+            {
+                double y = data.Y[i];
+                if (y > data.Y[i - 1] && y >= data.Y[i + 1] && y >= threshold
+                    && y - LowestBeforeHigher(data, i, -1) >= excursion && y - LowestBeforeHigher(data, i, 1) >= excursion)
+                {
+                    found.Add(i);
+                }
+            }
+            found.Sort((a, b) => data.Y[b].CompareTo(data.Y[a]));
+            for (int p = 0; p < peakX.Size; p++)
+            {
+                peakX[p].InternalUnit = data.IsFreqDomain ? TimeFrequencyUnit.Hz : TimeFrequencyUnit.S;
+                peakX[p].Value = p < found.Count ? data.X[found[p]] : double.NaN;
+                peakY[p].NanAllowed = true;
+                peakY[p].Value = p < found.Count ? data.Y[found[p]] : double.NaN;
+            }
+            IBooleanParameter changed = Get<IBooleanParameter>("PeakListChanged");
+            changed.Value = !changed.Value;
+        }
+
+        private static double LowestBeforeHigher(SweptSpectrum data, int peak, int direction)
+        {
+            double lowest = data.Y[peak];
+            for (int i = peak + direction; i >= 0 && i < data.NumPoints && data.Y[i] <= data.Y[peak]; i += direction)
+            {
+                lowest = Math.Min(lowest, data.Y[i]);
+            }
+            return lowest;
+        }
+
+        /// <summary>
+        /// While the measure-at-marker window is on, the level at its frequency read through each
+        /// of its three detectors; -999 for a detector that is off.
+        /// </summary>
+        private void UpdateMeasureAtMarker()
+        {
+            if (!Get<IBooleanParameter>("MAMWindow").Value)
+            {
+                return;
+            }
+            double freq = Get<IFrequencyParameter>("MAMFrequency").Value;
+            IEnumParameterArray detector = Get<IEnumParameterArray>("MAMDetector");
+            IAmplitudeParameterArray value = Get<IAmplitudeParameterArray>("MAMDetValue");
+            double atten = Get<IRelativeAmplitudeParameter>("Mechanical Atten").Value;
+            double noise = Math.Pow(10.0, (NoiseDensity + 10.0 * Math.Log10(m_rbw) + atten) / 10.0);
+            for (int i = 0; i < detector.Size; i++)
+            {
+                Detector det;
+                AverageType averageType = AverageType.Voltage;
+                switch ((DetectorMAM)detector[i].Value)
+                {
+                    case DetectorMAM.OFF:
+                        value[i].Value = -999;
+                        continue;
+                    case DetectorMAM.PEAK:
+                        det = Detector.PosPeak;
+                        break;
+                    case DetectorMAM.NEGATIVE_PEAK:
+                        det = Detector.NegPeak;
+                        break;
+                    case DetectorMAM.SAMPLE:
+                        det = Detector.Sample;
+                        break;
+                    case DetectorMAM.QUASI_PEAK:
+                        det = Detector.EMIPosPeak;
+                        break;
+                    case DetectorMAM.RMS_AVERAGE:
+                        det = Detector.RMSAvg;
+                        break;
+                    case DetectorMAM.NORMAL:
+                        det = Detector.Normal;
+                        break;
+                    default:
+                        det = Detector.Average;
+                        break;
+                }
+                value[i].Value = DetectPoint(freq, 0.0, noise, det, averageType, 0);
             }
         }
     }
