@@ -132,7 +132,7 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "Sweep Time Auto", Value = true });
             Add(d, new TimeParameter { Key = "SweepTimeFft", Value = 1e-3, FormatString = "{0:A4}s" });
             Add(d, new SweepTypeHWEnumParam { Key = "Sweep Type", Value = AcquisitionTech.Swept });
-            Add(d, new BooleanParameter { Key = "SweepTypeMode" });
+            Add(d, new BooleanParameter { Key = "SweepTypeMode", Value = true });
             Add(d, new BooleanParameter { Key = "SweptDensityActive" });
             Add(d, new IntParameter { Key = "PvtPoints", Value = 1001 });
             Add(d, new TimeParameter { Key = "PvtSweepTime", Value = 1e-3, FormatString = "{0:A4}s" });

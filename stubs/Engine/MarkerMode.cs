@@ -2,8 +2,8 @@
 namespace Agilent.SA.UI
 {
     /// <summary>
-    /// Mode of a marker. Off/OFF, Normal/SINGLE (a marker of its own) and Delta/Deltas/MULTIPLE
-    /// (a marker read against its reference) are one value each.
+    /// Mode of a marker. Off/OFF, Normal/SINGLE (a marker of its own) and
+    /// Delta/Deltas/MULTIPLE/Ref (a marker read against its reference) are one value each.
     /// </summary>
     public enum MarkerMode
     {
