@@ -531,11 +531,14 @@ namespace Agilent.SA.Graph
 
             System.Drawing.Region clip = g.Clip;
             g.SetClip(Rectangle.Inflate(m_graticule.DrawArea, 1, 1));
-            for (int i = 0; i < m_numTracesShown; i++)
+            lock (m_traces)
             {
-                if (m_traces[i].On)
+                for (int i = 0; i < m_numTracesShown; i++)
                 {
-                    m_traces[i].Draw(m_coordinate, g);
+                    if (m_traces[i].On)
+                    {
+                        m_traces[i].Draw(m_coordinate, g);
+                    }
                 }
             }
             OnDrawAfterData(e);
@@ -612,10 +615,13 @@ namespace Agilent.SA.Graph
                     {
                         g.DrawString(m_coordinate.YScale == ScaleType.Log ? "Log" : "Lin", font, brush, 2, grid.Top + m_graticule.LogLinYPos);
                     }
+                    // On a short graph only every second (or third...) line is labelled, so the
+                    // labels do not overlap.
                     TextDisplay[] side = m_graticule.YSideAnnotation;
+                    int step = Math.Max(1, (int)Math.Ceiling((double)font.Height * m_graticule.YDivision / grid.Height));
                     for (int i = 0; i < side.Length && i <= m_graticule.YDivision; i++)
                     {
-                        if ((i == 0 && !m_graticule.ShowYTopAnnot) || (i == m_graticule.YDivision && !m_graticule.ShowYBottomAnnot))
+                        if (i % step != 0 || (i == 0 && !m_graticule.ShowYTopAnnot) || (i == m_graticule.YDivision && !m_graticule.ShowYBottomAnnot))
                         {
                             continue;
                         }
