@@ -5,13 +5,21 @@ namespace Agilent.SA.Graph
     /// </summary>
     public class CGrid
     {
+        private Graticule m_graticule;
+
+        /// <summary>Creates the settings of a graticule.</summary>
+        public CGrid(Graticule graticule)
+        {
+            m_graticule = graticule;
+        }
+
+        /// <summary>The grid rectangle in pixels.</summary>
+        public Xsa.Presentation.DrawEngineBase.Rectangle GridRectangle
+        {
+            get { return new Xsa.Presentation.DrawEngineBase.Rectangle(m_graticule.DrawArea); }
+        }
+
         /// <summary>Most decades a log X grid shows.</summary>
         public float XMaxDecades { get; set; }
-
-        /// <summary>Line style of the vertical lines.</summary>
-        public Xsa.Presentation.DrawEngineBase.GridDrawType XLineType { get; set; }
-
-        /// <summary>Line style of the horizontal lines.</summary>
-        public Xsa.Presentation.DrawEngineBase.GridDrawType YLineType { get; set; }
     }
 }

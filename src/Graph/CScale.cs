@@ -19,9 +19,6 @@ namespace Agilent.SA.Graph
         /// <summary>Style of the Y axis.</summary>
         public Xsa.Presentation.DrawEngineBase.YAxisType YStyle { get; set; }
 
-        /// <summary>X coordinate mapping.</summary>
-        public Xsa.Presentation.DrawEngineBase.XCoordType XCoordinate { get; set; }
-
         /// <summary>Y coordinate mapping.</summary>
         public Xsa.Presentation.DrawEngineBase.YCoordType YCoordinate { get; set; }
 

@@ -22,7 +22,7 @@ namespace Agilent.SA.Graph
         private CoordMap m_coordinate = new CoordMap();
         private Graticule m_graticule = new Graticule();
         private CScale m_cScale;
-        private CGrid m_cGrid = new CGrid();
+        private CGrid m_cGrid;
         private CData m_cData;
         private CDraw m_cDraw = new CDraw();
         private CMap m_cMap = new CMap();
@@ -66,6 +66,8 @@ namespace Agilent.SA.Graph
         {
             m_themes = new Xsa.Presentation.DrawEngineBase.ColorThemes(this);
             m_cScale = new CScale(m_coordinate);
+            m_cGrid = new CGrid(m_graticule);
+            m_drawEngineWinform = this;
             m_cData = new CData(totalTraces);
             Color[] colors = FrameworkPresentation.CommonColorMetrics.DefaultTraceColors;
             BasicTrace[] traces = new BasicTrace[totalTraces];
@@ -96,11 +98,23 @@ namespace Agilent.SA.Graph
         }
 
         /// <summary>
-        /// Creates a graph that would draw through a WPF engine; the WinForms painting is used.
+        /// Creates a graph that also hands out a WPF engine; the graph paints through WinForms.
         /// </summary>
         public DisplayBase(int totalTraces, GTCDrawEngineWpf wpfEngine)
             : this(totalTraces)
         {
+            m_drawEngineWpf = wpfEngine;
+        }
+
+        /// <summary>The WinForms engine the graph paints with: the graph itself.</summary>
+        protected GTCDrawEngineAdapter m_drawEngineWinform;
+
+        private GTCDrawEngineWpf m_drawEngineWpf;
+
+        /// <summary>The WPF engine the graph was created with, or null.</summary>
+        public void GetEngineControl(out GTCDrawEngineWpf engine)
+        {
+            engine = m_drawEngineWpf;
         }
 
         private static DisplayLine[] NewLines<T>(int count) where T : DisplayLine, new()

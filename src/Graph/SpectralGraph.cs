@@ -383,16 +383,28 @@ namespace Agilent.SA.Graph
         public Xsa.Presentation.DrawEngineBase.GridDrawType GridXLineType { get; set; }
 
         /// <summary>Most decades of a log X grid.</summary>
-        public float GridXMaxDecades { get; set; }
+        public float GridXMaxDecades
+        {
+            get { return CGrid.XMaxDecades; }
+            set { CGrid.XMaxDecades = value; }
+        }
 
         /// <summary>Number of X divisions.</summary>
-        public short GridXTicks { get; set; }
+        public short GridXTicks
+        {
+            get { return (short)Graticule.XDivision; }
+            set { Graticule.XDivision = value; }
+        }
 
         /// <summary>Line style of the horizontal grid lines.</summary>
         public Xsa.Presentation.DrawEngineBase.GridDrawType GridYLineType { get; set; }
 
         /// <summary>Number of Y divisions.</summary>
-        public short GridYTicks { get; set; }
+        public short GridYTicks
+        {
+            get { return (short)Graticule.YDivision; }
+            set { Graticule.YDivision = value; }
+        }
 
         /// <summary>Whether markers are drawn by the graph's owner.</summary>
         public bool IsCustomerMarker { get; set; }

@@ -3,11 +3,9 @@
 namespace Xsa.Presentation.DrawEngineBase
 {
     /// <summary>
-    /// The WPF draw engine; here a plain object that only carries a name.
+    /// The WPF draw engine; here a plain object.
     /// </summary>
     public class GTCDrawEngineWpf
     {
-        /// <summary>Name of the engine.</summary>
-        public string Name { get; set; }
     }
 }

@@ -15,6 +15,42 @@ namespace Xsa.Presentation.DrawEngineBase
             m_rect = rect;
         }
 
+        /// <summary>Left edge.</summary>
+        public void GetX(out int value)
+        {
+            value = m_rect.X;
+        }
+
+        /// <summary>Top edge.</summary>
+        public void GetY(out int value)
+        {
+            value = m_rect.Y;
+        }
+
+        /// <summary>Top edge.</summary>
+        public void GetTop(out int value)
+        {
+            value = m_rect.Top;
+        }
+
+        /// <summary>Bottom edge.</summary>
+        public void GetBottom(out int value)
+        {
+            value = m_rect.Bottom;
+        }
+
+        /// <summary>Width.</summary>
+        public void GetWidth(out int value)
+        {
+            value = m_rect.Width;
+        }
+
+        /// <summary>Height.</summary>
+        public void GetHeight(out int value)
+        {
+            value = m_rect.Height;
+        }
+
         /// <summary>
         /// The GDI+ rectangle with the same position and size.
         /// </summary>
