@@ -217,7 +217,13 @@ namespace Agilent.SA.Graph
         public int NumHDisplayLines
         {
             get { return m_hDisplayLines.Length; }
-            set { m_hDisplayLines = NewLines<HorizDisplayLine>(Math.Max(1, value)); }
+            set
+            {
+                // Lines already handed out stay in place; only the count changes.
+                DisplayLine[] lines = NewLines<HorizDisplayLine>(Math.Max(1, value));
+                Array.Copy(m_hDisplayLines, lines, Math.Min(m_hDisplayLines.Length, lines.Length));
+                m_hDisplayLines = lines;
+            }
         }
 
         /// <summary>Extra horizontal (amplitude) lines.</summary>
