@@ -50,8 +50,8 @@ namespace Agilent.SA.Graph
         protected TextDisplay m_title = new TextDisplay("", "");
         private TextDisplay m_yRef = new TextDisplay("Ref", "dBm");
         private TextDisplay m_yCenter = new TextDisplay("Center", "dBm");
-        private TextDisplay m_xLeftText = new TextDisplay("", "Hz");
-        private TextDisplay m_xRightText = new TextDisplay("", "Hz");
+        private TextDisplay m_xLeftText = new SimpleTextDisplay("", "Hz");
+        private TextDisplay m_xRightText = new SimpleTextDisplay("", "Hz");
 
         private bool m_annotationOn = true;
         private bool m_graticuleOn = true;

@@ -3,15 +3,25 @@ using System.Drawing;
 namespace Agilent.SA.Graph
 {
     /// <summary>
-    /// A fixed text (its name) placed in a box, that can be kept inside a region.
+    /// An annotation text in a box: the graph's axis texts, or a fixed text (its name only) that
+    /// can be kept inside a region.
     /// </summary>
     public class SimpleTextDisplay : TextDisplay
     {
         private int m_width;
         private int m_height;
+        private bool m_nameOnly;
 
         /// <summary>
-        /// Creates the text with its box.
+        /// Creates a text showing name, value and unit.
+        /// </summary>
+        public SimpleTextDisplay(string name, string unit)
+            : base(name, unit)
+        {
+        }
+
+        /// <summary>
+        /// Creates a fixed text with its box.
         /// </summary>
         public SimpleTextDisplay(string text, int x, int y, int width, int height)
             : base(text, "")
@@ -20,8 +30,13 @@ namespace Agilent.SA.Graph
             Y = y;
             m_width = width;
             m_height = height;
-            UseExternalFormat = true;
-            NameBeforeExternal = true;
+            m_nameOnly = true;
+        }
+
+        /// <inheritdoc/>
+        protected override string OwnText()
+        {
+            return m_nameOnly ? Name : base.OwnText();
         }
 
         /// <summary>

@@ -75,12 +75,20 @@ namespace Agilent.SA.Graph
                 {
                     return NameBeforeExternal && !string.IsNullOrEmpty(Name) ? Name + " " + m_formated : m_formated;
                 }
-                // The "A" format ends in a space and the SI prefix; other formats need the space.
-                string value = FormatValue();
-                string text = FormatType.StartsWith("A") || string.IsNullOrEmpty(Unit) ? value + Unit : value + " " + Unit;
-                return string.IsNullOrEmpty(Name) ? text : Name + " " + text;
+                return OwnText();
             }
             set { m_formated = value ?? ""; }
+        }
+
+        /// <summary>
+        /// The text when not formatted externally: name, value and unit.
+        /// </summary>
+        protected virtual string OwnText()
+        {
+            // The "A" format ends in a space and the SI prefix; other formats need the space.
+            string value = FormatValue();
+            string text = FormatType.StartsWith("A") || string.IsNullOrEmpty(Unit) ? value + Unit : value + " " + Unit;
+            return string.IsNullOrEmpty(Name) ? text : Name + " " + text;
         }
 
         /// <summary>

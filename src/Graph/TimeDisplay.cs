@@ -3,7 +3,7 @@ namespace Agilent.SA.Graph
     /// <summary>
     /// A named time value in seconds, shown with an SI prefix ("Gate Time 100.0 ms").
     /// </summary>
-    public class TimeDisplay : TextDisplay
+    public class TimeDisplay : SimpleTextDisplay
     {
         /// <summary>
         /// Creates the time text with its name.

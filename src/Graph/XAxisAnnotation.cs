@@ -12,12 +12,12 @@ namespace Agilent.SA.Graph
         /// <summary>Creates the texts.</summary>
         public XAxisAnnotation()
         {
-            X1 = new TextDisplay("Center", "Hz");
-            X2 = new TextDisplay("Span", "Hz");
-            Rbw = new TextDisplay("Res BW", "Hz");
-            Vbw = new TextDisplay("VBW", "Hz");
+            X1 = new SimpleTextDisplay("Center", "Hz");
+            X2 = new SimpleTextDisplay("Span", "Hz");
+            Rbw = new SimpleTextDisplay("Res BW", "Hz");
+            Vbw = new SimpleTextDisplay("VBW", "Hz");
             SweepTime = new TimeDisplay("Sweep");
-            FreqOffset = new TextDisplay("Freq Offset", "Hz");
+            FreqOffset = new SimpleTextDisplay("Freq Offset", "Hz");
             FreqOffset.Visible = false;
             Rbw.NameBeforeExternal = true;
             Vbw.NameBeforeExternal = true;
