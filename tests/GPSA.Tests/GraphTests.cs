@@ -5,6 +5,10 @@ using Agilent.SA.Types;
 using Keysight.SA.Data;
 using Xunit;
 
+// libgdiplus lays text out through pango, which crashes when two threads draw text at once, so the
+// test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GPSA.Tests
 {
     public class GraphTests
