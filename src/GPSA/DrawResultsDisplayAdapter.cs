@@ -14,6 +14,9 @@ using Keysight.Ccl.Api.UnitConversions;
 using Keysight.NativeMemory.Arrays;
 using Keysight.SA.Data;
 using Agilent.SA.PlatformInterfaces;
+using DataObject = Keysight.SA.Data.DataObject;
+using MarkerMode = Agilent.SA.UI.MarkerMode;
+using ScaleType = Agilent.SA.Graph.ScaleType;
 #pragma warning disable 67
 
 namespace Agilent.SA.GPSA
@@ -458,9 +461,6 @@ namespace Agilent.SA.GPSA
 
                 // Regular trace update
                 m_driTraceUpdate = true;
-                // m_traceUpdate is cleared again on a plain trace change, so a trace-only change
-                // sets m_driTraceUpdate and leaves m_traceUpdate as it was before this event.
-                m_traceUpdate = false;
             }
         }
 

@@ -43,7 +43,7 @@ namespace GPSA.Tests
             data["PSD Unit"] = new EnumParameter { Value = PowerSpectralDensityUnit.DBmPerMHz };
             data["AcpMeasurementType"] = new EnumParameter { Value = type };
             data["Y Axis Unit"] = new EnumParameter { Value = AntennaAmplitudeUnit.dBmV };
-            data["UnitConversionForYAxisUnit"] = new AmplitudeParameter { AmplitudeUnit = AntennaAmplitudeUnit.dBmV, FormatString = "{0:F2} dBmV" };
+            data["UnitConversionForYAxisUnit"] = new AmplitudeParameter { AmplitudeUnit = new AmplitudeUnitParameter { Value = AntennaAmplitudeUnit.dBmV }, FormatString = "{0:F2} dBmV" };
             var present = new EnumParameterArray(AcprDataAccessUtils.CarrierPowerPresentArray, 3, YesNoType.No);
             present[0].Value = YesNoType.Yes;
             data.Add(present);

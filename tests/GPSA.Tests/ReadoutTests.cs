@@ -23,7 +23,7 @@ namespace GPSA.Tests
         public void SemResultLosesItsUnitAndValuesScaleToPrefixes()
         {
             var result = new DoubleParameter { Value = -50.0 };
-            var conversion = new AmplitudeParameter { AmplitudeUnit = AntennaAmplitudeUnit.dBuV, FormatString = "{0:A4}dBµV" };
+            var conversion = new AmplitudeParameter { AmplitudeUnit = new AmplitudeUnitParameter { Value = AntennaAmplitudeUnit.dBuV }, FormatString = "{0:A4}dBµV" };
             var yUnit = new AmplitudeUnitParameter { Value = AntennaAmplitudeUnit.dBuV };
             Assert.Equal("56.99 ", SemUIUtils.GetUnitTerminatedResult(result, conversion, yUnit));
 
@@ -204,7 +204,7 @@ namespace GPSA.Tests
             data.Add(new IntParameter { Key = SpuriousEmissionNameStrings.DisplayRangeNumber, Value = 2 });
             data.Add(new IntParameter { Key = SpuriousEmissionNameStrings.ExecutingRangeNumber, Value = 3 });
             data.Add(new FrequencyParameter { Key = "Frequency Offset", Value = 10e6 });
-            var conversion = new AmplitudeParameter { Key = SpuriousEmissionNameStrings.UnitConversionForYAxisUnit, AmplitudeUnit = AntennaAmplitudeUnit.dBuV, FormatString = "{0:A4}dBµV" };
+            var conversion = new AmplitudeParameter { Key = SpuriousEmissionNameStrings.UnitConversionForYAxisUnit, AmplitudeUnit = new AmplitudeUnitParameter { Value = AntennaAmplitudeUnit.dBuV }, FormatString = "{0:A4}dBµV" };
             data.Add(conversion);
             var detectors1 = new EnumParameterArray(SpuriousEmissionNameStrings.RangeDetector1Array, 3, Detector1Selection.Normal);
             var detectors2 = new EnumParameterArray(SpuriousEmissionNameStrings.RangeDetector2Array, 3, Detector2Selection.Average);
@@ -225,7 +225,7 @@ namespace GPSA.Tests
             Assert.Equal("1.510 GHz", UpdateResultUtils.GetFrequencyText(data, 1.5e9));
             Assert.Equal("61.69 dBµV", UpdateResultUtils.GetAmplitudeText(data, -45.3));
             Assert.Equal("66.99 dBµV", UpdateResultUtils.GetLimitText(data, -40.0));
-            conversion.AmplitudeUnit = AntennaAmplitudeUnit.dBm;
+            conversion.AmplitudeUnit.Value = AntennaAmplitudeUnit.dBm;
             conversion.FormatString = "{0:A4}dBm";
             Assert.Equal("-5.300 dB", UpdateResultUtils.GetDeltaLimitText(data, -45.3, -40.0));
         }

@@ -1,10 +1,10 @@
-// Plain stand-in for the host application's measurement interface: a measurement and its state.
+// Stand-in for the host application's measurement interface.
 namespace Agilent.SA.Application
 {
     using Keysight.SA.Data;
 
     /// <summary>
-    /// A measurement of the host application.
+    /// A measurement of the application: its state.
     /// </summary>
     public interface IMeasurement
     {
