@@ -14,6 +14,7 @@ namespace Agilent.SA.GPSA
 
         public MrkTableFuncColumn()
         {
+            this.NullText = "";
         }
 
         /// <summary>

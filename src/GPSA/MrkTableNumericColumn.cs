@@ -42,8 +42,8 @@ namespace Agilent.SA.GPSA
             {
                 Font font = new Font("Arial", 12f, FontStyle.Bold);
                 SizeF ef = g.MeasureString(this.m_builder[rowNum].ToString(), font);
-                // The +2 pushes the text two pixels toward the right edge.
-                float x = ((bounds.X + bounds.Width) - ef.Width) + 2f;
+                // Right-aligned: the text ends at the cell's right edge.
+                float x = (bounds.X + bounds.Width) - ef.Width;
                 if ((this.m_prefix.Length > 0) && this.m_showPrefix[rowNum])
                 {
                     g.DrawString(this.m_prefix, font, foreBrush, (float) (bounds.X + 1), (float) bounds.Y);
