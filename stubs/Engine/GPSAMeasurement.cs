@@ -376,6 +376,7 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "ScreenAnnotState", Value = true });
             Add(d, new BooleanParameter { Key = "SystemAnnotations", Value = true });
             Add(d, new BooleanParameter { Key = "TraceAnnotState", Value = true });
+            Add(d, new BooleanParameter { Key = "SplitScreen" });
 
             // The simulated signals at the input
             var signalFreq = new DoubleParameterArray("SimSignalFreq", 3);

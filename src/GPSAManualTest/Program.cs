@@ -1,0 +1,63 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Agilent.SA.GPSA;
+using Keysight.SA.Data;
+
+namespace GPSAManualTest
+{
+    /// <summary>
+    /// The simulator program: a window holding the swept display, fed by the simulated
+    /// instrument.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// Builds the measurement, applies the settings file named by the first argument, creates
+        /// the display classes of the state's view type and sweeps the engine on a timer.
+        /// </summary>
+        /// <param name="args">Optional path of a settings file.</param>
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            var meas = new GPSAMeasurement(GPSAMeasurement.CreateDefaultState());
+            DataDictionary state = meas.DataDictionary;
+            if (args.Length > 0)
+            {
+                SettingsFile.Apply(state, args[0]);
+            }
+            GpsaEngine engine = meas.Engine;
+
+            var form = new Form { Text = meas.CurrentMeasurementName, ClientSize = new Size(1000, 700) };
+            var control = new GPSADisplayControl { Dock = DockStyle.Fill };
+            form.Controls.Add(control);
+
+            // Each view creates the display and result-data classes the first commit defines for
+            // it; drawResults draws the latest sweep.
+            var viewType = (GpsaViewType)state.SafeGet<IEnumParameter>("ViewType").Value;
+            Action drawResults;
+            switch (viewType)
+            {
+                default:
+                    var swept = new SweptMeasResultData(meas, viewType, control.GpsaScreen);
+                    swept.InitializeEvents();
+                    drawResults = swept.DrawResults;
+                    break;
+            }
+
+            IBooleanParameter splitScreen = state.SafeGet<IBooleanParameter>("SplitScreen");
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                engine.TakeSweep();
+                drawResults();
+                control.SplitScreen = splitScreen.Value;
+                control.FreqCountOn = engine.FreqCntHandler.CounterOn;
+                control.Update(engine);
+                control.UpdateFreqCountResult(engine);
+            };
+            form.Shown += (sender, e) => timer.Start();
+            Application.Run(form);
+        }
+    }
+}
