@@ -448,7 +448,7 @@ namespace Agilent.SA.GPSA
             m_display.Vbw = m_vbw.Value;
             // VBW always uses two decimal places, so the value text is written again below once
             // the "*" decision is known.
-            m_vbw.FormatString = "{0:A2} Hz";
+            m_vbw.FormatString = "{0:A2}Hz";
             m_display.Annotation.XAxis.Vbw.FormatedString = m_vbw.FormattedValue;
             if (m_vbwMode.Value == false)
             {

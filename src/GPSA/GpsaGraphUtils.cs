@@ -7,8 +7,8 @@ namespace Agilent.SA.GPSA
 	public class GpsaGraphUtils
     {
 		/// <summary>
-		/// Maps this assembly's MarkerMode onto the graph library's enum; any unlisted value falls
-		/// back to OFF.
+		/// Maps this assembly's MarkerMode onto the graph library's enum (a fixed marker is drawn
+		/// as a normal one); any unlisted value falls back to OFF.
 		/// </summary>
 		public static Graph.MarkerMode UpdateMarkerMode(MarkerMode theMode)
 		{
@@ -18,6 +18,7 @@ namespace Agilent.SA.GPSA
 					return Graph.MarkerMode.MULTIPLE;
 
 				case MarkerMode.SINGLE:
+				case MarkerMode.Fixed:
                     return Graph.MarkerMode.SINGLE;
 
                 case MarkerMode.THERMAL_NOISE:

@@ -22,9 +22,12 @@ namespace GPSAManualTest
         {
             var meas = new GPSAMeasurement(GPSAMeasurement.CreateDefaultState());
             DataDictionary state = meas.DataDictionary;
-            if (args.Length > 0)
+            string settings = args.Length > 0 ? args[0] : null;
+            // The view is taken from the settings first; the other settings are applied once the
+            // view's events are connected, so each reaches the display as a change of the state.
+            if (settings != null)
             {
-                SettingsFile.Apply(state, args[0]);
+                SettingsFile.Apply(state, settings, key => key == "ViewType");
             }
             GpsaEngine engine = meas.Engine;
 
@@ -43,6 +46,11 @@ namespace GPSAManualTest
                     swept.InitializeEvents();
                     drawResults = swept.DrawResults;
                     break;
+            }
+
+            if (settings != null)
+            {
+                SettingsFile.Apply(state, settings, key => key != "ViewType");
             }
 
             IBooleanParameter splitScreen = state.SafeGet<IBooleanParameter>("SplitScreen");

@@ -16,11 +16,12 @@ namespace GPSAManualTest
     public static class SettingsFile
     {
         /// <summary>
-        /// Applies each line of a settings file to the state, in file order.
+        /// Applies the lines of a settings file whose key is chosen to the state, in file order.
         /// </summary>
         /// <param name="state">State holding every key the file names.</param>
         /// <param name="path">Path of the settings file.</param>
-        public static void Apply(IDataDictionary state, string path)
+        /// <param name="chosen">Tells by key (without index) whether a line is applied.</param>
+        public static void Apply(IDataDictionary state, string path, Func<string, bool> chosen)
         {
             int lineNumber = 0;
             foreach (string line in File.ReadAllLines(path))
@@ -44,6 +45,10 @@ namespace GPSAManualTest
                     int open = key.LastIndexOf('[');
                     index = int.Parse(key.Substring(open + 1, key.Length - open - 2), CultureInfo.InvariantCulture);
                     key = key.Substring(0, open).Trim();
+                }
+                if (!chosen(key))
+                {
+                    continue;
                 }
                 IDataObject item = state.SafeGet(key) as IDataObject;
                 if (item == null)

@@ -399,6 +399,20 @@ namespace Agilent.SA.Graph
         /// <summary>Raised when the selected marker is moved on the graph.</summary>
         public event EventHandler SelectMarkerXChanged;
 
+        /// <summary>
+        /// Moves the selected marker to an X value, as dragging it on the graph does, and raises
+        /// <see cref="SelectMarkerXChanged"/>.
+        /// </summary>
+        protected void MoveSelectedMarker(double x)
+        {
+            m_markers[m_selectedMarker - 1].X = x;
+            Changed();
+            if (SelectMarkerXChanged != null)
+            {
+                SelectMarkerXChanged(this, EventArgs.Empty);
+            }
+        }
+
         /// <summary>Number of trace slots drawn, from the first.</summary>
         public int NumOfTraces
         {

@@ -480,7 +480,8 @@ namespace Agilent.SA.Graph
         #endregion
 
         /// <summary>
-        /// Sets the X axis to the start and stop frequencies when they make a range.
+        /// Sets the X axis to the start and stop frequencies when they make a range; in zero span
+        /// (no range) to the time from the zero span start time over the sweep time.
         /// </summary>
         public virtual void UpdateConfig()
         {
@@ -488,6 +489,12 @@ namespace Agilent.SA.Graph
             {
                 m_startFreqXRange = m_startFreq;
                 m_stopFreqXRange = m_stopFreq;
+                SetUpXRange(m_startFreqXRange, m_stopFreqXRange);
+            }
+            else if (SweepTime > 0)
+            {
+                m_startFreqXRange = ZeroSpanStartTime;
+                m_stopFreqXRange = ZeroSpanStartTime + SweepTime;
                 SetUpXRange(m_startFreqXRange, m_stopFreqXRange);
             }
         }
@@ -617,6 +624,61 @@ namespace Agilent.SA.Graph
                 }
             }
             m_refPosSymbols.Draw(g, Graticule, Themes.NormalAnnotColor);
+        }
+
+        /// <summary>
+        /// With mouse control of the markers, a press on the graph selects the marker shown
+        /// nearest to it and moves it there.
+        /// </summary>
+        protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (!MkrsIsMouseEnable || e.Button != System.Windows.Forms.MouseButtons.Left)
+            {
+                return;
+            }
+            int nearest = -1;
+            for (int i = 0; i < Markers.Items.Length; i++)
+            {
+                MarkerItem item = Markers.Items[i];
+                if (item.Mode != MarkerMode.Off && (nearest < 0 || Math.Abs(Coordinate.XTransform(item.X) - e.X) < Math.Abs(Coordinate.XTransform(Markers.Items[nearest].X) - e.X)))
+                {
+                    nearest = i;
+                }
+            }
+            if (nearest >= 0)
+            {
+                SelectedMarker = nearest + 1;
+                MoveSelectedMarker(XAt(e.X));
+            }
+        }
+
+        /// <summary>
+        /// With mouse control of the markers, moving with the button held drags the selected
+        /// marker along the X axis.
+        /// </summary>
+        protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            int selected = SelectedMarker - 1;
+            if (MkrsIsMouseEnable && e.Button == System.Windows.Forms.MouseButtons.Left && selected >= 0 && selected < Markers.Items.Length && Markers.Items[selected].Mode != MarkerMode.Off)
+            {
+                MoveSelectedMarker(XAt(e.X));
+            }
+        }
+
+        /// <summary>X value at a pixel column, inside the axis.</summary>
+        private double XAt(int pixel)
+        {
+            IntRange range = Coordinate.HorzIntRange;
+            double frac = Math.Max(0.0, Math.Min(1.0, (pixel - range.RangeBegin) / (double)Math.Max(1, range.RangeEnd - range.RangeBegin)));
+            double min = Coordinate.XMin;
+            double max = Coordinate.XMax;
+            if (Coordinate.XScale == ScaleType.Log && min > 0 && max > min)
+            {
+                return min * Math.Pow(max / min, frac);
+            }
+            return min + frac * (max - min);
         }
 
         private static void Place(TextDisplay text, int x, int y)

@@ -19,10 +19,10 @@ namespace Agilent.SA.Graph
             SweepTime = new TimeDisplay("Sweep");
             FreqOffset = new SimpleTextDisplay("Freq Offset", "Hz");
             FreqOffset.Visible = false;
+            X1.NameBeforeExternal = true;
             Rbw.NameBeforeExternal = true;
             Vbw.NameBeforeExternal = true;
             SweepTime.NameBeforeExternal = true;
-            FreqOffset.NameBeforeExternal = true;
         }
 
         /// <summary>Center or start frequency.</summary>

@@ -41,6 +41,12 @@ namespace Agilent.SA.GPSA
             Couple("Span", FromCenterSpan);
             Couple("Start Frequency UI", FromStartStop);
             Couple("Stop Frequency UI", FromStartStop);
+            Couple("Mechanical Atten", FromAttenuators);
+            Couple("Electrical Atten", FromAttenuators);
+            Couple("Electrical Atten State", FromAttenuators);
+            Couple("ReferenceLevel", FromRefLevel);
+            Couple("ReferenceLevelOffset", FromRefLevel);
+            Couple("YRefValue", FromShownRefLevel);
         }
 
         /// <summary>The engine.</summary>
@@ -99,6 +105,31 @@ namespace Agilent.SA.GPSA
             Freq("Center Frequency UI").Value = (start + stop) / 2.0;
             Freq("Span").Value = stop - start;
             DataDictionary.SafeGet<IBooleanParameter>("ZeroSpanBoolean").Value = stop <= start;
+        }
+
+        private void FromAttenuators()
+        {
+            double electrical = DataDictionary.SafeGet<IBooleanParameter>("Electrical Atten State").Value
+                ? DataDictionary.SafeGet<IRelativeAmplitudeParameter>("Electrical Atten").Value : 0.0;
+            DataDictionary.SafeGet<IRelativeAmplitudeParameter>("TotalAtten").Value =
+                DataDictionary.SafeGet<IRelativeAmplitudeParameter>("Mechanical Atten").Value + electrical;
+        }
+
+        private IAmplitudeParameter Level(string key)
+        {
+            return DataDictionary.SafeGet<IAmplitudeParameter>(key);
+        }
+
+        private void FromRefLevel()
+        {
+            // The reference level shown on the Y axis is the input's plus the offset, as the
+            // traces are.
+            Level("YRefValue").Value = Level("ReferenceLevel").Value + DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value;
+        }
+
+        private void FromShownRefLevel()
+        {
+            Level("ReferenceLevel").Value = Level("YRefValue").Value - DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value;
         }
 
         /// <summary>

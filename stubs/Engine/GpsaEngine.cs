@@ -172,6 +172,7 @@ namespace Agilent.SA.GPSA
             double start = inputs.CenterFrequency - inputs.Span / 2.0;
             double atten = Get<IRelativeAmplitudeParameter>("Mechanical Atten").Value;
             double noise = Math.Pow(10.0, (NoiseDensity + 10.0 * Math.Log10(m_rbw) + atten) / 10.0);
+            double refOffset = Get<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value;
 
             ReadTraceStates();
             IEnumParameterArray detector = Get<IEnumParameterArray>("Detector");
@@ -197,7 +198,7 @@ namespace Agilent.SA.GPSA
                 {
                     double time = inputs.SweepTime * i / (points - 1);
                     double freq = zeroSpan ? inputs.CenterFrequency : start + inputs.Span * i / (points - 1);
-                    double y = DetectPoint(freq, inputs.Span / (points - 1), noise, det, averageType, i) + ampcor.At(freq);
+                    double y = DetectPoint(freq, inputs.Span / (points - 1), noise, det, averageType, i) + ampcor.At(freq) + refOffset;
                     if (keep && type == TraceType.MaxHold)
                     {
                         y = Math.Max(y, data.Y[i]);

@@ -25,7 +25,7 @@ namespace GPSA.Tests
             // The 1 GHz, -20 dBm signal sits at the center point.
             Assert.Equal(1e9, display.Traces[0].RawData[500].X, 0);
             Assert.InRange(display.Traces[0].RawData[500].Y, -21.0, -19.0);
-            Assert.Equal("1.000000 GHz", display.Annotation.XAxis.X1.FormatedString);
+            Assert.Equal("Center 1.000000 GHz", display.Annotation.XAxis.X1.FormatedString);
             Assert.Equal("Span 10.00 MHz", display.Annotation.XAxis.X2.FormatedString);
 
             meas.DataDictionary.SafeGet<IFrequencyParameter>("Center Frequency").Value = 1.002e9;
@@ -34,7 +34,7 @@ namespace GPSA.Tests
             // The next sweep is drawn on the new axis: the -45 dBm signal is now at the center.
             Assert.Equal(1.002e9, display.Traces[0].RawData[500].X, 0);
             Assert.InRange(display.Traces[0].RawData[500].Y, -46.0, -44.0);
-            Assert.Equal("1.002000 GHz", display.Annotation.XAxis.X1.FormatedString);
+            Assert.Equal("Center 1.002000 GHz", display.Annotation.XAxis.X1.FormatedString);
         }
 
         // The trace label follows the trace's detector, and for the average detector the
