@@ -7,6 +7,6 @@ namespace Keysight.SA.Data
     {
         Lin,
         Log,
-        time,
+        time = Lin,
     }
 }

@@ -705,7 +705,7 @@ namespace Agilent.SA.GPSA
             }
         }
 
-        public ScaleType XAxisScale
+        public Agilent.SA.Graph.ScaleType XAxisScale
         {
             get { return base.Coordinate.XScale; }
             set { base.Coordinate.XScale = value; }

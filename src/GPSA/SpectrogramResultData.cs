@@ -26,6 +26,10 @@ using Color = Xsa.Presentation.BaseColor.Color;
 using GraphColor = System.Drawing.Color;
 using RefreshType = Xsa.Presentation.DrawEngineBase.RefreshType;
 using VerticalAlignment = Xsa.Presentation.BaseColor.VerticalAlignment;
+using Marker = Agilent.SA.UI.Marker;
+using MarkerMode = Agilent.SA.UI.MarkerMode;
+using ScaleType = Agilent.SA.Graph.ScaleType;
+using TraceType = Agilent.SA.Types.ScaleType;
 
 namespace Agilent.SA.GPSA
 {

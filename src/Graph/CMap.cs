@@ -8,7 +8,7 @@ namespace Agilent.SA.Graph
     public class CMap
     {
         private Color[] m_colors = new Color[256];
-        private Color[] m_userColors = new Color[0];
+        private Color[] m_userColors = new Color[256];
 
         /// <summary>Appearance of the map.</summary>
         public Xsa.Presentation.DrawEngineBase.MapType Appearance { get; set; }
@@ -23,9 +23,9 @@ namespace Agilent.SA.Graph
         }
 
         /// <summary>The colours set by the user.</summary>
-        public Color[] UserColors
+        public Xsa.Presentation.BaseColor.Color[] UserColors
         {
-            get { return m_userColors; }
+            get { return System.Array.ConvertAll(m_userColors, c => (Xsa.Presentation.BaseColor.Color)c); }
         }
 
         /// <summary>Whether the map height stays fixed.</summary>

@@ -141,7 +141,7 @@ namespace Agilent.SA.Graph
         private float YPixel(double y)
         {
             double frac;
-            if (YScale == ScaleType.Log)
+            if (YScale == ScaleType.Log && !UseVerticalMapPosition)
             {
                 frac = (ReferenceLvl - y) / (YScalePerDiv * YDivision);
             }

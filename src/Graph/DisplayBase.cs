@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Agilent.SA.Graph.DrawEngine;
 using Xsa.Presentation.DrawEngineBase;
@@ -567,15 +569,21 @@ namespace Agilent.SA.Graph
             g.SetClip(Rectangle.Inflate(m_graticule.DrawArea, 1, 1));
             lock (m_traces)
             {
+                DrawMap(g);
                 for (int i = 0; i < m_numTracesShown; i++)
                 {
-                    if (m_traces[i].On)
+                    // With a map attached, a trace in the map's scan mode feeds the map and is
+                    // not drawn as a line.
+                    if (m_traces[i].On && !(m_dataScan != null && m_traces[i].DrawMode == TraceDrawMode.ERASE_AINT_DRAW))
                     {
                         m_traces[i].Draw(m_coordinate, g);
                     }
                 }
             }
+            // What a graph draws after its data may lie in the margins (texts, colour bars).
+            g.Clip = clip;
             OnDrawAfterData(e);
+            g.SetClip(Rectangle.Inflate(m_graticule.DrawArea, 1, 1));
 
             UpdateMarkers();
             DrawLines(g);
@@ -591,6 +599,136 @@ namespace Agilent.SA.Graph
             }
             IsChanged = false;
         }
+
+        #region Map
+
+        private IDataScan m_dataScan;
+        private bool m_mapConnected;
+
+        /// <summary>
+        /// The scans a map view draws as coloured rows under the traces; null for none.
+        /// </summary>
+        public IDataScan DataScan
+        {
+            get { return m_dataScan; }
+            set
+            {
+                m_dataScan = value;
+                Changed();
+            }
+        }
+
+        /// <summary>Number of scans the map shows when zoomed; 0 shows one scan per pixel row.</summary>
+        public int MaxScans { get; set; }
+
+        /// <summary>Scan shown in the top row while <see cref="IsFirstScanFixed"/> is set.</summary>
+        public int FirstScan { get; set; }
+
+        /// <summary>Scan shown in the bottom row of a zoomed map.</summary>
+        public int LastScan { get; set; }
+
+        /// <summary>
+        /// Whether the map stays on <see cref="FirstScan"/>; otherwise it follows the newest scan,
+        /// which is data index 1 on the vertical (map position) axis.
+        /// </summary>
+        public bool IsFirstScanFixed { get; set; }
+
+        /// <summary>Whether the map height stays fixed.</summary>
+        public bool IsHeightFixed { get; set; }
+
+        /// <summary>Starts drawing the map from <see cref="DataScan"/>.</summary>
+        public void ConnectEvents()
+        {
+            m_mapConnected = true;
+            Changed();
+        }
+
+        /// <summary>Stops drawing the map.</summary>
+        public void DisconnectEvents()
+        {
+            m_mapConnected = false;
+        }
+
+        /// <summary>
+        /// Draws the scans as rows of the grid, one data index of the vertical axis
+        /// (<see cref="CoordMap.YMinLin"/> at the bottom to <see cref="CoordMap.YMaxLin"/> at the
+        /// top) per row, data index 1 being the newest scan. Each pixel takes the highest value of
+        /// the points under it (X of the points from trace 0, the map's current scan), coloured
+        /// through <see cref="CMap"/> over the <see cref="CScale"/> Y range; no data shows the
+        /// background.
+        /// </summary>
+        private void DrawMap(Graphics g)
+        {
+            Rectangle area = m_graticule.DrawArea;
+            PointDStrVector xData = m_traces[0].RawData;
+            Color[] colors = m_cMap.Colors;
+            if (m_dataScan == null || !m_mapConnected || area.Width <= 0 || area.Height <= 0 || m_traces[0].NumValidPoints < 2 || colors.Length == 0)
+            {
+                return;
+            }
+            double x0 = xData[0].X;
+            double xStep = xData[1].X - x0;
+            int[] first = new int[area.Width];
+            int[] last = new int[area.Width];
+            for (int px = 0; px < area.Width; px++)
+            {
+                first[px] = (int)Math.Ceiling((MapX(px, area.Width) - x0) / xStep);
+                last[px] = Math.Max(first[px], (int)Math.Ceiling((MapX(px + 1, area.Width) - x0) / xStep) - 1);
+            }
+            double zSpan = m_coordinate.YMaxLin - m_coordinate.YMinLin;
+            int topZ = (int)Math.Round(m_coordinate.YMaxLin);
+            int anchor = IsFirstScanFixed ? FirstScan + topZ : m_dataScan.Scans;
+            double yMin = m_cScale.YMin;
+            double yRange = m_cScale.YMax - yMin;
+            int back = BackColor.ToArgb();
+            int[] pixels = new int[area.Width * area.Height];
+            for (int py = 0; py < area.Height; py++)
+            {
+                int z = (int)Math.Floor(m_coordinate.YMaxLin - (py + 0.5) * zSpan / area.Height);
+                double[] row = m_dataScan.DataAtScan(anchor - z) as double[];
+                for (int px = 0; px < area.Width; px++)
+                {
+                    double v = double.NaN;
+                    for (int k = Math.Max(0, first[px]); row != null && k <= last[px] && k < row.Length; k++)
+                    {
+                        if (double.IsNaN(v) || row[k] > v)
+                        {
+                            v = row[k];
+                        }
+                    }
+                    int color = back;
+                    if (!double.IsNaN(v) && yRange > 0)
+                    {
+                        int index = (int)((v - yMin) / yRange * (colors.Length - 1));
+                        color = colors[Math.Max(0, Math.Min(colors.Length - 1, index))].ToArgb();
+                    }
+                    pixels[py * area.Width + px] = color;
+                }
+            }
+            using (Bitmap image = new Bitmap(area.Width, area.Height, PixelFormat.Format32bppArgb))
+            {
+                BitmapData bits = image.LockBits(new Rectangle(0, 0, area.Width, area.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+                for (int py = 0; py < area.Height; py++)
+                {
+                    Marshal.Copy(pixels, py * area.Width, bits.Scan0 + py * bits.Stride, area.Width);
+                }
+                image.UnlockBits(bits);
+                g.DrawImageUnscaled(image, area.Left, area.Top);
+            }
+        }
+
+        /// <summary>X value at a pixel column from the left of the grid.</summary>
+        private double MapX(int column, int width)
+        {
+            double frac = (double)column / width;
+            if (m_coordinate.XScale == ScaleType.Log && m_coordinate.XMin > 0 && m_coordinate.XMax > m_coordinate.XMin)
+            {
+                return m_coordinate.XMin * Math.Pow(m_coordinate.XMax / m_coordinate.XMin, frac);
+            }
+            return m_coordinate.XMin + frac * (m_coordinate.XMax - m_coordinate.XMin);
+        }
+
+        #endregion
 
         /// <summary>Draws the display lines of the graph.</summary>
         protected virtual void DrawLines(Graphics g)

@@ -18,7 +18,7 @@ namespace Agilent.SA.GPSA
     /// One swept measurement: the engine and the state it sweeps from. The state's start/stop and
     /// center/span frequencies follow each other as on the instrument.
     /// </summary>
-    public class GPSAMeasurement : IMeasurement
+    public partial class GPSAMeasurement : IMeasurement
     {
         private bool m_coupling;
 
@@ -421,6 +421,7 @@ namespace Agilent.SA.GPSA
             }
             Add(d, signalFreq);
             Add(d, signalLevel);
+            AddSpectrogramState(d);
             return d;
         }
 

@@ -15,7 +15,7 @@ namespace Agilent.SA.GPSA
     /// the RBW filter, read through each trace's detector. The instance is also the lock of its
     /// results.
     /// </summary>
-    public class GpsaEngine
+    public partial class GpsaEngine
     {
         /// <summary>Number of user traces.</summary>
         public const int NumTraces = 6;
@@ -136,13 +136,19 @@ namespace Agilent.SA.GPSA
         /// </summary>
         public void TakeSweep()
         {
+            if (PauseAtSweepBoundary())
+            {
+                return;
+            }
             lock (DataObject.SyncRoot)
             {
                 lock (this)
                 {
                     m_ampcor.Load(m_state, "Ampcor");
                     m_mpaAmpcor.Load(m_state, "MPAdapterAmpcor");
+                    SizeTraceHistory();
                     SweepTraces();
+                    ReadTraceHistory();
                     UpdateMarkers();
                     UpdateBandFunctions();
                     UpdateNdBPoints();

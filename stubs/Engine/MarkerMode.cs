@@ -17,5 +17,6 @@ namespace Agilent.SA.UI
         MULTIPLE = Delta,
         THERMAL_NOISE,
         Fixed,
+        DeltaOff,
     }
 }

@@ -35,7 +35,7 @@ namespace Agilent.SA.GPSA
         public bool IsFreqDomain { get; set; } = true;
 
         /// <inheritdoc/>
-        public int SlotNumber
+        public virtual int SlotNumber
         {
             get { return 0; }
         }
@@ -60,7 +60,7 @@ namespace Agilent.SA.GPSA
         /// <summary>
         /// Copies Y into the slot the display reads.
         /// </summary>
-        public void Publish()
+        public virtual void Publish()
         {
             for (int i = 0; i < Y.Length; i++)
             {
@@ -70,7 +70,7 @@ namespace Agilent.SA.GPSA
         }
 
         /// <inheritdoc/>
-        public DoubleArray FindYArrayFromZIndex(int zIndex)
+        public virtual DoubleArray FindYArrayFromZIndex(int zIndex)
         {
             return m_yArray;
         }

@@ -6,7 +6,7 @@ namespace Agilent.SA.GPSA
     /// </summary>
     public class UserTrace
     {
-        private readonly SweptSpectrum m_data = new SweptSpectrum();
+        private readonly SweptSpectrum m_data = new SpectrumCollection();
 
         /// <summary>True when the trace is shown.</summary>
         public bool Display { get; set; }
