@@ -47,7 +47,7 @@ namespace Agilent.SA.GPSA
       bool[] m_extraDispVertDLForSubCHStates;
 
       PeakAnnotation m_peakAnnot;
-      HorizDisplayLine m_pkThresholdLine = new HorizDisplayLine();
+      HorizDisplayLine m_pkThresholdLine = new HorizDisplayLine { Label = { UseExternalFormat = true } };
       PeakExcursionDisplay m_pkExcDisplay;
       HorizDisplayLine m_correctionRefLine;
       CorrectionTrace m_correctionTrace;

@@ -47,6 +47,9 @@ namespace Agilent.SA.GPSA
             Couple("ReferenceLevel", FromRefLevel);
             Couple("ReferenceLevelOffset", FromRefLevel);
             Couple("YRefValue", FromShownRefLevel);
+            OpenEditor("AmpcorTableEditorState", "AmpcorTableEditorControl", "AmpcorSelected", "Ampcor");
+            OpenEditor("MPAdapterAmpcorTableEditorState", "MPAAmpcorTableEditorControl", "MPAdapterAmpcorSelected", "MPAdapterAmpcor");
+            OpenEditor("LimitsTableEditorState", "LimitTableEditorControl", "SelectedLimit", "Limit");
         }
 
         /// <summary>The engine.</summary>
@@ -113,6 +116,34 @@ namespace Agilent.SA.GPSA
                 ? DataDictionary.SafeGet<IRelativeAmplitudeParameter>("Electrical Atten").Value : 0.0;
             DataDictionary.SafeGet<IRelativeAmplitudeParameter>("TotalAtten").Value =
                 DataDictionary.SafeGet<IRelativeAmplitudeParameter>("Mechanical Atten").Value + electrical;
+        }
+
+        /// <summary>
+        /// As the host does when a table editor opens: loads the selected table into the editor,
+        /// which edits its first row.
+        /// </summary>
+        private void OpenEditor(string stateKey, string editorKey, string selectedKey, string prefix)
+        {
+            IBooleanParameter open = DataDictionary.SafeGet<IBooleanParameter>(stateKey);
+            open.ValueChanged += (s, e) =>
+            {
+                if (!open.Value)
+                {
+                    return;
+                }
+                var editor = (TableEditorControl)DataDictionary[editorKey];
+                int table = DataDictionary.SafeGet<IIntParameter>(selectedKey).Value - 1;
+                ListValue x = DataDictionary.SafeGet<IListParameterArray>(prefix + "FreqData")[table].Value;
+                ListValue y = DataDictionary.SafeGet<IListParameterArray>(prefix + "AmplData")[table].Value;
+                if (editor.EditParameter == null)
+                {
+                    editor.LoadSource();
+                }
+                if (x.Length > 0 && y.Length > 0)
+                {
+                    editor.Edit(Convert.ToDouble(x[0]), Convert.ToDouble(y[0]));
+                }
+            };
         }
 
         private IAmplitudeParameter Level(string key)

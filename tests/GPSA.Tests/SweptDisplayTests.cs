@@ -1,9 +1,13 @@
 using System.Drawing;
+using System.Windows.Forms;
 using Agilent.SA.GPSA;
+using Agilent.SA.Graph;
 using Agilent.SA.Measurements.SweptSA;
 using Agilent.SA.Types;
+using Keysight.Ccl.Api.UI;
 using Keysight.SA.Data;
 using Xunit;
+using MarkerMode = Agilent.SA.UI.MarkerMode;
 
 namespace GPSA.Tests
 {
@@ -53,6 +57,195 @@ namespace GPSA.Tests
             meas.DataDictionary.SafeGet<IEnumParameter>("Average Type").Value = AverageType.Voltage;
             Assert.Equal("VAVG", display.Traces[0].Label.Name);
             Assert.Equal("PEAK", DisplayUtils.DetectorAnnotation(Detector.PosPeak, AverageType.Log, TraceMathMode.None));
+        }
+
+        // As Program.cs joins them: the result data on a display, events connected, then the
+        // settings; Sweep takes one sweep and draws it.
+        private static SweptMeasResultData Start(GPSADisplay display, out GPSAMeasurement meas)
+        {
+            meas = new GPSAMeasurement();
+            display.Size = new Size(600, 400);
+            var result = new SweptMeasResultData(meas, GpsaViewType.SpecAn, display);
+            result.InitializeEvents();
+            return result;
+        }
+
+        private static void Sweep(GPSAMeasurement meas, SweptMeasResultData result)
+        {
+            meas.Engine.TakeSweep();
+            result.DrawResults();
+        }
+
+        private static Bitmap Paint(GPSADisplay display)
+        {
+            var bitmap = new Bitmap(600, 400);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                display.DrawAll(g);
+            }
+            return bitmap;
+        }
+
+        private static int Count(Bitmap bmp, Rectangle area, Color color)
+        {
+            int n = 0;
+            for (int x = area.Left; x < area.Right; x++)
+            {
+                for (int y = area.Top; y < area.Bottom; y++)
+                {
+                    if (bmp.GetPixel(x, y).ToArgb() == color.ToArgb())
+                    {
+                        n++;
+                    }
+                }
+            }
+            return n;
+        }
+
+        // Job 1: zero span draws over the sweep time; start/stop, offsets and a linear Y axis.
+        [Fact]
+        public void AxesFollowZeroSpanStartStopOffsetsAndLinearScale()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            d.SafeGet<IFrequencyParameter>("Span").Value = 0;
+            d.SafeGet<ITimeParameter>("Sweep Time").Value = 2e-3;
+            Sweep(meas, result);
+            Assert.Equal(0.0, display.Coordinate.XMin);
+            Assert.Equal(2e-3, display.Coordinate.XMax, 9);
+            Assert.Equal(2e-3, display.Traces[0].RawData[1000].X, 9);
+
+            d.SafeGet<IFrequencyParameter>("Span").Value = 10e6;
+            d.SafeGet<IBooleanParameter>("CenterSpanMode").Value = false;
+            d.SafeGet<IFrequencyParameter>("Frequency Offset").Value = 1e6;
+            d.SafeGet<IRelativeAmplitudeParameter>("Mechanical Atten").Value = 20;
+            d.SafeGet<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value = 5;
+            Sweep(meas, result);
+            Paint(display).Dispose();
+            Assert.Equal("Start 0.995000 GHz", display.Annotation.XAxis.X1.FormatedString);
+            Assert.Equal("Stop 1.005000 GHz", display.Annotation.XAxis.X2.FormatedString);
+            Assert.Equal("Freq Offset 1.0000 MHz", display.Annotation.XAxis.FreqOffset.FormatedString);
+            Assert.Equal(20.0, display.Attenuation);
+            Assert.Equal("Ref 5.00 dBm", display.YRef.FormatedString);
+            Assert.InRange(display.Traces[0].RawData[500].Y, -16.0, -14.0);
+
+            d.SafeGet<IEnumParameter>("Y Scale Type").Value = Agilent.SA.Types.ScaleType.Lin;
+            d.SafeGet<IAmplitudeUnitParameter>("Y Axis Unit").Value = AntennaAmplitudeUnit.V;
+            Paint(display).Dispose();
+            Assert.Equal("Ref 397.6 mVrms", display.YRef.FormatedString);
+        }
+
+        // Job 2: a manual RBW and VBW are marked "#", the filter type names the RBW.
+        [Fact]
+        public void ManualBandwidthsAreMarkedWithTheirFilter()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            d.SafeGet<IBooleanParameter>("RbwMode").Value = false;
+            d.SafeGet<IBooleanParameter>("VbwMode").Value = false;
+            d.SafeGet<IFrequencyParameter>("Resolution Band Width").Value = 30e3;
+            d.SafeGet<IFrequencyParameter>("Video Bandwidth").Value = 3e3;
+            d.SafeGet<IEnumParameter>("Resolution Bandwidth Filter Bandwidth").Value = RbwFilterBw.Cispr;
+            Assert.Equal("#Res BW (-6dB) 30.0 kHz", display.Annotation.XAxis.Rbw.FormatedString);
+            Assert.Equal("#VBW 3.0 kHz", display.Annotation.XAxis.Vbw.FormatedString);
+        }
+
+        private class MouseDisplay : GPSADisplay
+        {
+            public void Drag(int fromX, int toX)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, fromX, 100, 0));
+                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, toX, 100, 0));
+            }
+        }
+
+        // Job 3: normal, delta and fixed markers on the trace; dragging one writes its X.
+        [Fact]
+        public void MarkersSitOnTheTraceAndFollowADrag()
+        {
+            var display = new MouseDisplay();
+            var result = Start(display, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            IEnumParameterArray mode = d.SafeGet<IEnumParameterArray>("MarkerMode");
+            IDoubleParameterArray x = d.SafeGet<IDoubleParameterArray>("MarkerXBase");
+            mode[0].Value = MarkerMode.Normal;
+            x[0].Value = 1e9;
+            mode[1].Value = MarkerMode.Delta;
+            d.SafeGet<IIntParameterArray>("MarkerRef")[1].Value = 1;
+            x[1].Value = 1.002e9;
+            mode[2].Value = MarkerMode.Fixed;
+            x[2].Value = 0.9965e9;
+            d.SafeGet<IIntParameter>("SelectedMarker").Value = 2;
+            Sweep(meas, result);
+            Assert.Equal(Agilent.SA.Graph.MarkerMode.SINGLE, display.Markers.Items[0].Mode);
+            Assert.Equal(Agilent.SA.Graph.MarkerMode.MULTIPLE, display.Markers.Items[1].Mode);
+            Assert.Equal(Agilent.SA.Graph.MarkerMode.SINGLE, display.Markers.Items[2].Mode);
+            Assert.InRange(display.Markers.Items[1].Y, -46.0, -44.0);
+            Assert.InRange(d.SafeGet<IMarkerYParameterArray>("MarkerY")[1].Value, -26.0, -24.0);
+
+            // Marker 3 is dragged from its place a quarter across to the middle.
+            Paint(display).Dispose();
+            Rectangle grid = display.Graticule.DrawArea;
+            display.Drag(display.Coordinate.XTransform(0.9965e9), grid.Left + grid.Width / 2);
+            Assert.Equal(3, d.SafeGet<IIntParameter>("SelectedMarker").Value);
+            Assert.InRange(x[2].Value, 0.9999e9, 1.0001e9);
+        }
+
+        // Job 4: numbers at the peaks above the threshold; the threshold line shows its level.
+        [Fact]
+        public void PeaksAboveTheThresholdAreNumbered()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            d.SafeGet<IBooleanParameter>("PeakTableState").Value = true;
+            d.SafeGet<IAmplitudeParameter>("PeakThreshold").Value = -50;
+            d.SafeGet<IBooleanParameter>("PeakThreshLineState").Value = true;
+            Sweep(meas, result);
+            Assert.Equal(2, display.PeakAnnot.NumPeaks);
+            Assert.InRange(display.PeakAnnot.Peaks[0].X, 0.9999e9, 1.0001e9);
+            Assert.InRange(display.PeakAnnot.Peaks[1].X, 1.0019e9, 1.0021e9);
+            Assert.Equal("-50.00 dBm", display.PkThreshLine.Label.FormatedString);
+        }
+
+        // Job 5: a failed limit shows its Fail text; the correction editor draws the correction
+        // trace and its edit cursor.
+        [Fact]
+        public void LimitFailsAndCorrectionEditorShowsItsTrace()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            d.SafeGet<IListParameterArray>("LimitFreqData")[0].Value = new ListValue(new[] { 995e6, 1005e6 });
+            d.SafeGet<IListParameterArray>("LimitAmplData")[0].Value = new ListValue(new[] { -30.0, -30.0 });
+            d.SafeGet<IBooleanParameterArray>("LimitState")[0].Value = true;
+            Sweep(meas, result);
+            using (Bitmap bmp = Paint(display))
+            {
+                Rectangle grid = display.Graticule.DrawArea;
+                Assert.True(Count(bmp, new Rectangle(grid.Left, grid.Top, 150, 40), (Color)display.CDraw.AltColor[0]) > 20);
+            }
+
+            d.SafeGet<IListParameterArray>("AmpcorFreqData")[0].Value = new ListValue(new[] { 995e6, 1005e6 });
+            d.SafeGet<IListParameterArray>("AmpcorAmplData")[0].Value = new ListValue(new[] { 10.0, 20.0 });
+            d.SafeGet<IBooleanParameterArray>("AmpcorState")[0].Value = true;
+            d.SafeGet<IBooleanParameter>("AmpcorTableEditorState").Value = true;
+            d.SafeGet<IAmplitudeParameter>("YRefValue").Value = 30;
+            Sweep(meas, result);
+            // The 1 GHz signal is corrected by 15 dB; the correction trace runs from 10 to 20 dB
+            // with the edit cursor on its first point.
+            Assert.InRange(display.Traces[0].RawData[500].Y, -6.0, -4.0);
+            BasicTrace correction = display.Traces[display.AmpcorTraceIndex];
+            Assert.True(correction.On);
+            Assert.Equal(10.0, correction.RawData[0].Y);
+            using (Bitmap bmp = Paint(display))
+            {
+                int x = display.Coordinate.XTransform(995e6);
+                int y = display.Coordinate.YTransform(10.0);
+                Assert.True(Count(bmp, new Rectangle(x - 7, y - 7, 14, 14), display.Themes.PassColor) > 30);
+            }
         }
     }
 }
