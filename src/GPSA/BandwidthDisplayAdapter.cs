@@ -469,6 +469,8 @@ namespace Agilent.SA.GPSA
         private void GateViewChanged(Object sender, EventArgs e)
         {
             GateMethod gateMethodType = (GateMethod)m_gateMd.Value;
+            // The gate labels below are texts given as they are, also before any VBW event.
+            m_display.Annotation.XAxis.Vbw.UseExternalFormat = true;
             // Runs before the gate-view check so that turning gate view off under FFT gating
             // restores the RBW label before OnVbwChanged rewrites the VBW label.
             if (gateMethodType == GateMethod.Fft) UpdateGateBWAnnot();

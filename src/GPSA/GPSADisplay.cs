@@ -1421,9 +1421,6 @@ namespace Agilent.SA.GPSA
 
       protected virtual void DrawColorBarGraph(System.Drawing.Graphics g)
       {
-         if (m_spectrogramCtrl == null)
-            return;
-
          // When screen annotation is on, the colour bar moves 15 pixels left of the graticule
          // origin.
          if (m_drawSpectColorBar)

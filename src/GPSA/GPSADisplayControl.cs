@@ -483,6 +483,8 @@ namespace Agilent.SA.GPSA
         /// </summary>
         private void SetSingleScreenSize()
         {
+            // The graph is placed by hand here, so no docking may undo its size.
+            m_gpsaDisplay.Dock = DockStyle.None;
             int graheight;
             if (this.FreqCountOn)
             {
@@ -509,6 +511,8 @@ namespace Agilent.SA.GPSA
         /// </summary>
         private void SetSplitScreenSize()
         {
+            // The graph is placed by hand here, so no docking may undo its size.
+            m_gpsaDisplay.Dock = DockStyle.None;
             int graheight;
             if (this.FreqCountOn)
             {

@@ -9,12 +9,12 @@ namespace Agilent.SA.Graph
     {
         private TextDisplay m_label = new TextDisplay("", "");
 
-        /// <summary>Creates a hidden line.</summary>
+        /// <summary>Creates a hidden line whose label shows only the text its owner gives it.</summary>
         protected DisplayLine()
         {
             LineColor = Color.White;
             LineWidth = 1.0f;
-            m_label.FormatType = "F2";
+            m_label.UseExternalFormat = true;
         }
 
         /// <summary>Label of the line.</summary>

@@ -133,8 +133,12 @@ namespace Agilent.SA.Graph
                 : Color.FromArgb(alpha, Clamp(MaskSpectralRed), Clamp(MaskSpectralGreen), Clamp(MaskSpectralBlue));
             using (Brush brush = new SolidBrush(color))
             {
+                // A mask reaching past the reference level or the bottom shades the graticule only.
+                Region clip = g.Clip;
+                g.IntersectClip(Rectangle.FromLTRB(m.HorzIntRange.RangeBegin, m.VertIntRange.RangeBegin, m.HorzIntRange.RangeEnd, m.VertIntRange.RangeEnd));
                 Shade(m, g, brush, m_upperFreq, m_upperAmpl, m.VertIntRange.RangeBegin);
                 Shade(m, g, brush, m_lowerFreq, m_lowerAmpl, m.VertIntRange.RangeEnd);
+                g.Clip = clip;
             }
         }
 

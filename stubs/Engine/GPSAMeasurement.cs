@@ -352,11 +352,22 @@ namespace Agilent.SA.GPSA
             }
 
             // Display lines
-            Add(d, new AmplitudeParameterArray(DisplayLinesNameStrings.DefinedLineArray, lines));
+            var displayLines = new AmplitudeParameterArray(DisplayLinesNameStrings.DefinedLineArray, lines);
+            var freqLines = new FrequencyParameterArray(DisplayLinesNameStrings.FrequencyLineArray, lines);
+            var timeLines = new TimeParameterArray(DisplayLinesNameStrings.TimeLineArray, lines);
+            for (int i = 0; i < lines; i++)
+            {
+                displayLines[i].AmplitudeUnit = yUnit;
+                displayLines[i].Impedance = impedance;
+                displayLines[i].FormatString = "{0:F2} dBm";
+                freqLines[i].FormatString = "{0:A10}Hz";
+                timeLines[i].FormatString = "{0:A4}s";
+            }
+            Add(d, displayLines);
             Add(d, Bools(DisplayLinesNameStrings.DefinedLineStateArray, lines, false));
-            Add(d, new FrequencyParameterArray(DisplayLinesNameStrings.FrequencyLineArray, lines));
+            Add(d, freqLines);
             Add(d, Bools(DisplayLinesNameStrings.FrequencyLineStateArray, lines, false));
-            Add(d, new TimeParameterArray(DisplayLinesNameStrings.TimeLineArray, lines));
+            Add(d, timeLines);
             Add(d, Bools(DisplayLinesNameStrings.TimeLineStateArray, lines, false));
             Add(d, new AmplitudeParameter { Key = DisplayLinesNameStrings.PnoiseHorzLine, AmplitudeUnit = yUnit, Impedance = impedance });
             Add(d, new FrequencyParameter { Key = DisplayLinesNameStrings.PnoiseVertLine });
@@ -381,8 +392,8 @@ namespace Agilent.SA.GPSA
                 Add(d, new IntParameter { Key = "Fmt" + mask + "Transparency", Value = 50 });
                 Add(d, new IntParameter { Key = "Fmt" + mask + "EditorTransparency", Value = 50 });
                 Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskHue" });
-                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskOpacity", Value = 0.5 });
-                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskEditorOpacity", Value = 0.5 });
+                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskOpacity", Value = 50.0 });
+                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskEditorOpacity", Value = 50.0 });
             }
 
             // Gate and trigger
