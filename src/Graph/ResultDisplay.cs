@@ -72,7 +72,7 @@ namespace Agilent.SA.Graph
 
         /// <summary>
         /// Gives the result the selected marker's unit; a delta of a log unit reads in dB, and a
-        /// band power or band density readout shown per hertz gets "/Hz".
+        /// band density readout (any band function but band power) shown per hertz gets "/Hz".
         /// </summary>
         public void SetYUnit(bool showBandUnits)
         {
@@ -81,7 +81,7 @@ namespace Agilent.SA.Graph
             {
                 unit = "dB";
             }
-            if (showBandUnits && m_selectMarkerText.BFMode != BandFunctionType.Off)
+            if (showBandUnits && m_selectMarkerText.BFMode != BandFunctionType.Off && m_selectMarkerText.BFMode != BandFunctionType.Power)
             {
                 unit += "/Hz";
             }

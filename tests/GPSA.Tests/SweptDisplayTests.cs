@@ -191,6 +191,13 @@ namespace GPSA.Tests
             display.Drag(display.Coordinate.XTransform(0.9965e9), grid.Left + grid.Width / 2);
             Assert.Equal(3, d.SafeGet<IIntParameter>("SelectedMarker").Value);
             Assert.InRange(x[2].Value, 0.9999e9, 1.0001e9);
+
+            // A band power readout is in dBm, not per hertz.
+            d.SafeGet<IEnumParameterArray>("MarkerFunction")[0].Value = BandFunctionMode.Power;
+            d.SafeGet<IIntParameter>("SelectedMarker").Value = 1;
+            Sweep(meas, result);
+            Paint(display).Dispose();
+            Assert.Equal("dBm", display.MarkerResults.Result.Unit);
         }
 
         // Job 4: numbers at the peaks above the threshold; the threshold line shows its level.
