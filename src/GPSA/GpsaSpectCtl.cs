@@ -874,11 +874,11 @@ namespace Agilent.SA.GPSA
             }
             else if (nNumberOfSteps == 1)
             {
-                // A single color: nStart + 0 + nEnd - 1 makes the blank-above loop start at
-                // m_userColorSize - 1 - bottom index. stepWidth stays 0 and the ref slot is not
-                // assigned here, so it keeps its previous color.
+                // A single color: the ref slot (also the bottom slot) takes the reference hue,
+                // and nEnd is the bottom index as below, so the blank loops cover the rest.
                 nStart = m_userColorSize - (m_userColorRefIndex + 1);
-                nEnd = m_userColorSize - (m_userColorBottomIndex + 1);
+                nEnd = m_userColorSize - nStart - nNumberOfSteps;
+                m_userColors[m_userColorRefIndex] = m_hueColorRing.GetColorAtHueInDegrees(hueRef);
             }
             else
             {

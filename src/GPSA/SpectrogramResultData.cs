@@ -241,9 +241,9 @@ namespace Agilent.SA.GPSA
 			m_vsaDrawEngineCtl.YMinScale = m_refLevelParm.Value - (m_scalePdivParm.Value * 10);
 			m_vsaDrawEngineCtl.RefHueUI = m_refHue.Value;
 			m_vsaDrawEngineCtl.UpdateRefHue();
-			m_vsaDrawEngineCtl.RefHuePositionUI = m_refHuePosition.Value;
+			m_vsaDrawEngineCtl.RefHuePositionUI = m_refHuePosition.Value / 100.0;
 			m_vsaDrawEngineCtl.UpdateRefHuePosition();
-			m_vsaDrawEngineCtl.BottomHuePositionUI = m_bottomHuePosition.Value;
+			m_vsaDrawEngineCtl.BottomHuePositionUI = m_bottomHuePosition.Value / 100.0;
 			m_vsaDrawEngineCtl.UpdateBottomHuePosition();
 			m_vsaDrawEngineCtl.CurrentTheme = (Themes)m_themes.Value;
 			m_vsaDrawEngineCtl.ThemeChanged(m_vsaDrawEngineCtl.CurrentTheme);
@@ -448,6 +448,7 @@ namespace Agilent.SA.GPSA
 			OnLimitTraceStorageUpdateAfterValueChanged(this, EventArgs.Empty);
 			InitializeColors();
 			UpdateColors();
+			UpdateSpectrogramColorBar();
 			UpdateYScale(this, EventArgs.Empty);
 			
 			OnXAxisScaleChanged(this, EventArgs.Empty);
@@ -1803,7 +1804,7 @@ namespace Agilent.SA.GPSA
 				// When zoomed each slice covers several pixels, so the pixel delta is turned into
 				// slices, moving at least one slice in the drag direction.
 				fixedDeltaPosition = Math.Sign(deltaPosition) *
-					Math.Max(fixedDeltaPosition /
+					Math.Max(Math.Abs(fixedDeltaPosition) /
 						(m_vsaDrawEngineCtl.HeightGridRectangle /
 							m_vsaDrawEngineCtl.MaxScans), 1);
 			}
@@ -1906,9 +1907,9 @@ namespace Agilent.SA.GPSA
 				}
 				else
 				{
-					// The frequency offset is subtracted because the X range here already includes
-					// it.
-					_centerFreqUI.Value = newStartX + ((newStopX - newStartX) / 2) - m_freqOffsetUI.Value;
+					// The X range here is stored without the frequency offset; the center frequency
+					// setting includes it.
+					_centerFreqUI.Value = newStartX + ((newStopX - newStartX) / 2) + m_freqOffsetUI.Value;
 				}
             }			
 		}

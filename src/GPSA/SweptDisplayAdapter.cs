@@ -1750,8 +1750,8 @@ namespace Agilent.SA.GPSA
 
                     GpsaViewType newViewType = (GpsaViewType)m_viewType.Value;
 
-                    // Spectrogram views show the correction reference line and hide the external
-                    // color bar.
+                    // Spectrogram views show the correction reference line; the color bar is left
+                    // to the spectrogram, which shows it with the screen annotation.
                     if (newViewType == GpsaViewType.SgramFreq || newViewType == GpsaViewType.SgramAmpl)
                     {
                         // The mechanism to configure amplitude limit line calibration is required;
@@ -1762,7 +1762,6 @@ namespace Agilent.SA.GPSA
                         // example, a reference of 0 dBm at 10 dB/div puts it at -50. The int cast
                         // drops any fraction toward zero, so -52.5 becomes -52.
                         m_display.CorrectionRefLine.Value = (int)(refTmp - 5 * yTotalScaleTmp);
-                        m_display.DrawSpectrogramColorBar = false;//In GTC2.0, Make the external color bar invisible
                         m_display.CorrectionRefLine.Visible = true;  
                     }
                     else if (newViewType == GpsaViewType.Intensity)

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Agilent.SA.GPSA;
+using Agilent.SA.Types;
 using Keysight.SA.Data;
 
 namespace GPSAManualTest
@@ -27,7 +28,7 @@ namespace GPSAManualTest
             // view's events are connected, so each reaches the display as a change of the state.
             if (settings != null)
             {
-                SettingsFile.Apply(state, settings, key => key == "ViewType");
+                SettingsFile.Apply(state, settings, key => key == "ViewType" || key == "GramType");
             }
             GpsaEngine engine = meas.Engine;
 
@@ -41,6 +42,27 @@ namespace GPSAManualTest
             Action drawResults;
             switch (viewType)
             {
+                case GpsaViewType.SgramFreq:
+                case GpsaViewType.SgramAmpl:
+                    // Spectrogram: the gram control under the swept graph, which shows the trace
+                    // the gram's trace marker selects and the gram's colour bar; the settings give
+                    // the gram type.
+                    var spectCtl = new GpsaSpectCtl { Dock = DockStyle.Bottom, Height = 330 };
+                    form.Controls.Add(spectCtl);
+                    var sweptOfGram = new SweptMeasResultData(meas, viewType, control.GpsaScreen);
+                    sweptOfGram.InitializeEvents();
+                    var gramType = (StoredGramType)state.SafeGet<IEnumParameter>("GramType").Value;
+                    var gram = new SpectrogramResultData(meas, spectCtl, control.GpsaScreen, gramType);
+                    gram.PaletteChanged += colors => control.GpsaScreen.UpdateLeftColorBarColors(colors);
+                    gram.SetXMarginDefault(control.GpsaScreen.Graticule.XMarginLeft, control.GpsaScreen.Graticule.XMarginRight);
+                    gram.Activate();
+                    gram.ConnectEvents();
+                    drawResults = () =>
+                    {
+                        sweptOfGram.DrawResults();
+                        gram.DrawResults();
+                    };
+                    break;
                 default:
                     var swept = new SweptMeasResultData(meas, viewType, control.GpsaScreen);
                     swept.InitializeEvents();
@@ -50,7 +72,7 @@ namespace GPSAManualTest
 
             if (settings != null)
             {
-                SettingsFile.Apply(state, settings, key => key != "ViewType");
+                SettingsFile.Apply(state, settings, key => key != "ViewType" && key != "GramType");
             }
 
             IBooleanParameter splitScreen = state.SafeGet<IBooleanParameter>("SplitScreen");

@@ -512,6 +512,11 @@ namespace Agilent.SA.Graph
             get
             {
                 m_graticule.Layout(ClientSize);
+                // A map's scan texts and trace-marker line lie in the margins.
+                if (m_dataScan != null)
+                {
+                    return ClientRectangle;
+                }
                 return Rectangle.Inflate(m_graticule.DrawArea, 1, 1);
             }
         }
