@@ -2286,7 +2286,7 @@ namespace Agilent.SA.GPSA
                 delegate
                     {
                         this.UpdateFrequencyAnnotationVisibility();
-                        this.UpdateFrequencyOffsetAnnotation();
+                        this.OnFreqOffsetChanged(sender, e);
                     });
         }
 

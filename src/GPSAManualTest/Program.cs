@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Agilent.SA.GPSA;
+using Agilent.SA.Measurements.Rtsa;
 using Agilent.SA.Types;
 using Keysight.SA.Data;
 
@@ -42,6 +43,32 @@ namespace GPSAManualTest
             Action drawResults;
             switch (viewType)
             {
+                case GpsaViewType.Pvt:
+                    // Power versus time: the window shows a PvtDisplay in place of the swept graph.
+                    var pvtDisplay = new PvtDisplay(GpsaEngine.NumTraces) { Dock = DockStyle.Fill };
+                    form.Controls.Remove(control);
+                    form.Controls.Add(pvtDisplay);
+                    var pvt = new PvtResultData(meas, pvtDisplay);
+                    pvt.InitializeEvents();
+                    drawResults = pvt.DrawResults;
+                    break;
+                case GpsaViewType.Intensity:
+                    // Density: the histogram graph with the engine's density picture under its
+                    // traces and the palette in its colour strip.
+                    var histogramDisplay = new HistogramDisplay(GpsaEngine.NumTraces);
+                    form.Controls.Remove(control);
+                    form.Controls.Add(histogramDisplay);
+                    var density = new SweptMeasResultData(meas, viewType, histogramDisplay);
+                    density.InitializeEvents();
+                    var renderer = new HistogramRenderer { ResultData = engine.RtsaResults };
+                    var bridge = new HistogramRendererStateBridge(state, renderer);
+                    bridge.PaletteChanged += colors => histogramDisplay.UpdateLeftColorBarColors(colors);
+                    bridge.RepaintRequest += (sender, e) => histogramDisplay.Invalidate();
+                    bridge.ConnectEvents();
+                    bridge.InitializePalette();
+                    histogramDisplay.DrawAfterBackground += (sender, e) => renderer.DrawHistogram(e.Graphics, histogramDisplay.Graticule.DrawArea);
+                    drawResults = density.DrawResults;
+                    break;
                 case GpsaViewType.SgramFreq:
                 case GpsaViewType.SgramAmpl:
                     // Spectrogram: the gram control under the swept graph, which shows the trace

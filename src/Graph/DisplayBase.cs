@@ -521,10 +521,17 @@ namespace Agilent.SA.Graph
             }
         }
 
-        /// <summary>Called after the background and graticule are drawn.</summary>
+        /// <summary>Called after the background and graticule are drawn; raises <see cref="DrawAfterBackground"/>.</summary>
         protected virtual void OnDrawAfterBackground(DrawTraceEventArgs e)
         {
+            if (DrawAfterBackground != null)
+            {
+                DrawAfterBackground(this, e);
+            }
         }
+
+        /// <summary>Raised after the background and graticule are drawn, before the traces.</summary>
+        public event EventHandler<DrawTraceEventArgs> DrawAfterBackground;
 
         /// <summary>Called before the traces are drawn.</summary>
         protected virtual void OnDrawBeforeDataTrace(DrawTraceEventArgs e)

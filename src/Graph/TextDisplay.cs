@@ -94,16 +94,14 @@ namespace Agilent.SA.Graph
         /// <summary>
         /// The value in <see cref="FormatType"/>, without unit.
         /// </summary>
-        public string FormatValue()
+        public virtual string FormatValue()
         {
+            DisplayValue = Value;
             return string.Format(EngineeringFormatProvider.Instance, "{0:" + FormatType + "}", Value);
         }
 
-        /// <summary>The formatted value, without name or unit.</summary>
-        public string DisplayValue
-        {
-            get { return FormatValue(); }
-        }
+        /// <summary>The number the last <see cref="FormatValue"/> showed, before any prefix and unit.</summary>
+        public double DisplayValue { get; protected set; }
 
         /// <summary>
         /// Draws the text at X, Y, or with its right edge at X when not left-aligned.

@@ -198,6 +198,9 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "SweptDensityActive" });
             Add(d, new IntParameter { Key = "PvtPoints", Value = 1001 });
             Add(d, new TimeParameter { Key = "PvtSweepTime", Value = 1e-3, FormatString = "{0:A4}s" });
+            Add(d, new TimeParameter { Key = "PvtXRefValue", FormatString = "{0:A4}s" });
+            Add(d, new EnumParameter { Key = "PvtXRefPosition", Value = XAxisRefPosition.Left });
+            Add(d, new TimeParameter { Key = "PvtXScalePerDiv", Value = 100e-6, FormatString = "{0:A4}s" });
 
             // Bandwidths
             Add(d, new FrequencyParameter { Key = "Resolution Band Width", Value = 100e3, FormatString = "{0:A3}Hz" });
@@ -226,6 +229,9 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "NormalizeState" });
             Add(d, new RelativeAmplitudeParameter { Key = "NormalizeRefLevel", FormatString = "{0:F2} dB" });
             Add(d, new IntParameter { Key = "NormalizeRefPosition", Value = 10 });
+            Add(d, new AmplitudeParameter { Key = "PvtReferenceLevel", AmplitudeUnit = yUnit, Impedance = impedance, FormatString = "{0:F2} dBm" });
+            Add(d, new AmplitudeParameter { Key = "PvtReferenceLevelUI", AmplitudeUnit = yUnit, Impedance = impedance, FormatString = "{0:F2} dBm" });
+            Add(d, new RelativeAmplitudeParameter { Key = "PvtScalePerDivison", Value = 10.0, FormatString = "{0:F2} dB" });
 
             // Traces and detectors
             var display = Bools("Trace Display", traces, false);
@@ -450,6 +456,15 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "SystemAnnotations", Value = true });
             Add(d, new BooleanParameter { Key = "TraceAnnotState", Value = true });
             Add(d, new BooleanParameter { Key = "SplitScreen" });
+
+            // Real-time density picture
+            Add(d, new BooleanParameter { Key = "DensityResultState", Value = true });
+            Add(d, new DoubleParameter { Key = "HistogramHuePosition", Value = 100.0, FormatString = "{0:F1} %" });
+            Add(d, new DoubleParameter { Key = "HistogramBottomHuePosition", FormatString = "{0:F1} %" });
+            Add(d, new DoubleParameter { Key = "HistogramWeight", FormatString = "{0:F1}" });
+            Add(d, new TimeParameter { Key = "Persistence", Value = 0.3, FormatString = "{0:A4}s" });
+            Add(d, new BooleanParameter { Key = "MaxPersistence" });
+            Add(d, new EnumParameter { Key = "RtsaColorPalette", Value = RtsaColorPalette.Cool });
 
             // The simulated signals at the input
             var signalFreq = new DoubleParameterArray("SimSignalFreq", 3);

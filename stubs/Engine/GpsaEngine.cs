@@ -4,6 +4,7 @@
 namespace Agilent.SA.GPSA
 {
     using System;
+    using Agilent.SA.Measurements.Rtsa;
     using Agilent.SA.Types;
     using Agilent.SA.UI;
     using Keysight.SA.Data;
@@ -31,6 +32,10 @@ namespace Agilent.SA.GPSA
 
         /// <summary>Samples each trace point is detected from.</summary>
         private const int SamplesPerPoint = 5;
+
+        /// <summary>Frequency columns and amplitude rows of the density histogram.</summary>
+        private const int DensityWidth = 401;
+        private const int DensityHeight = 100;
 
         /// <summary>Noise density at 0 dB attenuation, in dBm/Hz.</summary>
         private const double NoiseDensity = -160.0;
@@ -89,6 +94,7 @@ namespace Agilent.SA.GPSA
             LimitHandler = new LimitHandler(NumLimits);
             FreqCntHandler = new FreqCounter(NumMarkers);
             Sweep = new SweepControl { AmpcorHandler = m_ampcor, MPAdapterAmpcorHandler = m_mpaAmpcor };
+            RtsaResults = new RtsaResults(DensityWidth, DensityHeight);
         }
 
         /// <summary>Raised after each sweep.</summary>
@@ -130,6 +136,9 @@ namespace Agilent.SA.GPSA
         /// <summary>The marker counter.</summary>
         public FreqCounter FreqCntHandler { get; }
 
+        /// <summary>The density of trace 1's points over the sweeps, while the density result is on.</summary>
+        public RtsaResults RtsaResults { get; }
+
         /// <summary>
         /// Sweeps once from the current state, derives all results from the new traces and raises
         /// <see cref="ResultsChanged"/>.
@@ -149,6 +158,7 @@ namespace Agilent.SA.GPSA
                     SizeTraceHistory();
                     SweepTraces();
                     ReadTraceHistory();
+                    AccumulateDensity();
                     UpdateMarkers();
                     UpdateBandFunctions();
                     UpdateNdBPoints();
@@ -171,10 +181,12 @@ namespace Agilent.SA.GPSA
             SweepInputs inputs = Sweep.Inputs;
             inputs.CenterFrequency = Get<IFrequencyParameter>("Center Frequency").Value;
             inputs.Span = Get<IFrequencyParameter>("Span").Value;
-            inputs.SweepTime = Get<ITimeParameter>("Sweep Time").Value;
+            // The power-versus-time view acquires the span over its own time and points.
+            bool pvt = (GpsaViewType)Get<IEnumParameter>("ViewType").Value == GpsaViewType.Pvt;
+            inputs.SweepTime = Get<ITimeParameter>(pvt ? "PvtSweepTime" : "Sweep Time").Value;
             m_rbw = Get<IFrequencyParameter>("Resolution Band Width").Value;
-            int points = Math.Max(2, Get<IIntParameter>("Sweep Points").Value);
-            bool zeroSpan = inputs.Span <= 0;
+            int points = Math.Max(2, Get<IIntParameter>(pvt ? "PvtPoints" : "Sweep Points").Value);
+            bool zeroSpan = pvt || inputs.Span <= 0;
             double start = inputs.CenterFrequency - inputs.Span / 2.0;
             double atten = Get<IRelativeAmplitudeParameter>("Mechanical Atten").Value;
             double noise = Math.Pow(10.0, (NoiseDensity + 10.0 * Math.Log10(m_rbw) + atten) / 10.0);
@@ -204,7 +216,7 @@ namespace Agilent.SA.GPSA
                 {
                     double time = inputs.SweepTime * i / (points - 1);
                     double freq = zeroSpan ? inputs.CenterFrequency : start + inputs.Span * i / (points - 1);
-                    double y = DetectPoint(freq, inputs.Span / (points - 1), noise, det, averageType, i) + ampcor.At(freq) + refOffset;
+                    double y = (pvt ? PvtPower(time, inputs, noise) : DetectPoint(freq, inputs.Span / (points - 1), noise, det, averageType, i)) + ampcor.At(freq) + refOffset;
                     if (keep && type == TraceType.MaxHold)
                     {
                         y = Math.Max(y, data.Y[i]);
@@ -312,6 +324,53 @@ namespace Agilent.SA.GPSA
                 power += Math.Pow(10.0, levels[i].Value / 10.0) * Math.Exp(-4.0 * Math.Log(2.0) * offset * offset);
             }
             return power;
+        }
+
+        /// <summary>
+        /// Power in the acquisition bandwidth (the span around the center) at a time, in dBm: the
+        /// simulated signals inside it add as phasors turning at their offsets from the center, so
+        /// two of them beat, plus the noise over the bandwidth.
+        /// </summary>
+        private double PvtPower(double time, SweepInputs inputs, double noise)
+        {
+            IDoubleParameterArray freqs = Get<IDoubleParameterArray>("SimSignalFreq");
+            IDoubleParameterArray levels = Get<IDoubleParameterArray>("SimSignalLevel");
+            double re = 0.0;
+            double im = 0.0;
+            for (int i = 0; i < freqs.Size; i++)
+            {
+                double offset = freqs[i].Value - inputs.CenterFrequency;
+                if (Math.Abs(offset) <= inputs.Span / 2.0)
+                {
+                    double amplitude = Math.Sqrt(Math.Pow(10.0, levels[i].Value / 10.0));
+                    re += amplitude * Math.Cos(2.0 * Math.PI * offset * time);
+                    im += amplitude * Math.Sin(2.0 * Math.PI * offset * time);
+                }
+            }
+            double noiseAmplitude = Math.Sqrt(-noise * Math.Max(inputs.Span, m_rbw) / m_rbw * Math.Log(1.0 - m_random.NextDouble()));
+            double phase = 2.0 * Math.PI * m_random.NextDouble();
+            re += noiseAmplitude * Math.Cos(phase);
+            im += noiseAmplitude * Math.Sin(phase);
+            return 10.0 * Math.Log10(Math.Max(re * re + im * im, 1e-30));
+        }
+
+        /// <summary>
+        /// While the density result is on, adds trace 1 of this sweep to the density histogram,
+        /// whose rows span the Y axis from the reference level down over ten divisions; cells fade
+        /// over the persistence time (never with max persistence).
+        /// </summary>
+        private void AccumulateDensity()
+        {
+            if (!Get<IBooleanParameter>("DensityResultState").Value)
+            {
+                return;
+            }
+            SweptSpectrum data = UserTraces[0].Data;
+            double[] y = new double[data.NumPoints];
+            Array.Copy(data.Y, y, y.Length);
+            double dbPerRow = Get<IRelativeAmplitudeParameter>("YScalePerDiv").Value * 10.0 / DensityHeight;
+            double persistence = Get<IBooleanParameter>("MaxPersistence").Value ? double.PositiveInfinity : Get<IDoubleParameter>("Persistence").Value;
+            RtsaResults.Accumulate(y, Get<IAmplitudeParameter>("YRefValue").Value, dbPerRow, Sweep.Inputs.SweepTime, persistence);
         }
 
         private void UpdateMarkers()
@@ -565,13 +624,12 @@ namespace Agilent.SA.GPSA
 
         /// <summary>
         /// Counts at each marker whose counter is on: the frequency of the simulated signal
-        /// nearest the marker.
+        /// nearest the marker; a delta marker counts the difference to its reference marker's.
         /// </summary>
         private void UpdateCounter()
         {
             IBooleanParameterArray countState = Get<IBooleanParameterArray>("MarkerCountState");
             IFrequencyParameterArray countResults = Get<IFrequencyParameterArray>("MarkerCountResults");
-            IDoubleParameterArray freqs = Get<IDoubleParameterArray>("SimSignalFreq");
             int selected = Get<IIntParameter>("SelectedMarker").Value - 1;
             FreqCntHandler.CounterOn = countState[selected].Value;
             for (int i = 0; i < NumMarkers; i++)
@@ -579,18 +637,33 @@ namespace Agilent.SA.GPSA
                 double counted = double.NaN;
                 if (countState[i].Value && Markers[i].Mode != MarkerMode.Off)
                 {
-                    double at = ((SweptSpectrum)Markers[i].Plot).Freq[Math.Max(0, Markers[i].XIndex)];
-                    for (int s = 0; s < freqs.Size; s++)
+                    counted = CountAt(Markers[i]);
+                    if (Markers[i].Mode == MarkerMode.Delta)
                     {
-                        if (double.IsNaN(counted) || Math.Abs(freqs[s].Value - at) < Math.Abs(counted - at))
-                        {
-                            counted = freqs[s].Value;
-                        }
+                        counted -= CountAt(Markers[Markers[i].RefMarkerNum - 1]);
                     }
                 }
                 FreqCntHandler.Results[i] = counted;
                 countResults[i].Value = counted;
             }
+        }
+
+        /// <summary>
+        /// The frequency of the simulated signal nearest a marker.
+        /// </summary>
+        private double CountAt(Marker marker)
+        {
+            IDoubleParameterArray freqs = Get<IDoubleParameterArray>("SimSignalFreq");
+            double at = ((SweptSpectrum)marker.Plot).Freq[Math.Max(0, marker.XIndex)];
+            double counted = double.NaN;
+            for (int s = 0; s < freqs.Size; s++)
+            {
+                if (double.IsNaN(counted) || Math.Abs(freqs[s].Value - at) < Math.Abs(counted - at))
+                {
+                    counted = freqs[s].Value;
+                }
+            }
+            return counted;
         }
 
         /// <summary>

@@ -84,13 +84,24 @@ namespace Agilent.SA.Measurements.Rtsa
         {
         }
 
+        /// <summary>
+        /// Sets the time axis from the current reference value, position and scale as well, so it
+        /// holds before any of them changes.
+        /// </summary>
+        public override void SyncInitialState()
+        {
+            base.SyncInitialState();
+            OnXScaleValuesChanged(this, EventArgs.Empty);
+        }
+
         private void InitializeOthers()
         {
             Dictionary<int, int> tickToMajorLineMapping = new Dictionary<int, int>();
             tickToMajorLineMapping.Add(0, 0);
-            // Ticks 0, 5 and 10 map to major lines 0, 1 and 2.
-            tickToMajorLineMapping.Add(NUM_XDIV / 2, 1);
-            tickToMajorLineMapping.Add(NUM_XDIV, 2);
+            // The reference positions left, center and right map to XAxisTimeDomain's left,
+            // center and right codes 0, 1 and 2.
+            tickToMajorLineMapping.Add((int)XAxisRefPosition.Center, 1);
+            tickToMajorLineMapping.Add((int)XAxisRefPosition.Right, 2);
             
             m_XAxisUtil = new XAxisTimeDomain(
                 m_xRefLevel,
