@@ -136,7 +136,8 @@ namespace Agilent.SA.Graph
         }
 
         /// <summary>
-        /// Draws the valid points as a line, coloured past the linked limits and margins.
+        /// Draws the valid points as a line, coloured past the linked limits and margins, inside
+        /// the map's area only.
         /// </summary>
         public virtual void Draw(CoordMap m, Graphics g)
         {
@@ -145,6 +146,20 @@ namespace Agilent.SA.Graph
             {
                 return;
             }
+            Region clip = g.Clip;
+            g.IntersectClip(System.Drawing.Rectangle.Inflate(m.Area, 1, 1));
+            try
+            {
+                DrawLine(m, g, n);
+            }
+            finally
+            {
+                g.Clip = clip;
+            }
+        }
+
+        private void DrawLine(CoordMap m, Graphics g, int n)
+        {
             PointF[] points = new PointF[n];
             m.TransformFloatStr(m_rawData, points);
 

@@ -68,6 +68,12 @@ namespace Agilent.SA.Graph
             get { return m_vert; }
         }
 
+        /// <summary>The pixel area the map draws into.</summary>
+        public Rectangle Area
+        {
+            get { return m_area; }
+        }
+
         /// <summary>
         /// Sets the pixel area the map draws into.
         /// </summary>

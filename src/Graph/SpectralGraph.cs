@@ -584,8 +584,6 @@ namespace Agilent.SA.Graph
             bool cf = m_annotation.UseCF;
             double xMin = Coordinate.XMin;
             double xMax = Coordinate.XMax;
-            x.X1.Name = x.X1Title[cf ? 0 : 1];
-            x.X2.Name = x.X2Title[cf ? 0 : 1];
             x.X1.Value = cf ? (xMin + xMax) / 2 : xMin;
             x.X2.Value = cf ? xMax - xMin : xMax;
             m_mechAtten.Value = Attenuation;
