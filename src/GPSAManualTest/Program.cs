@@ -82,6 +82,11 @@ namespace GPSAManualTest
                     var gram = new SpectrogramResultData(meas, spectCtl, control.GpsaScreen, gramType);
                     gram.PaletteChanged += colors => control.GpsaScreen.UpdateLeftColorBarColors(colors);
                     gram.SetXMarginDefault(control.GpsaScreen.Graticule.XMarginLeft, control.GpsaScreen.Graticule.XMarginRight);
+                    // Theme and palette settings recolour the map and the bar.
+                    foreach (string key in new[] { "Themes", "SpectrogramHue", "SpectrogramRefHuePosition", "SpectrogramBottomHuePosition", "PowergramHue", "PowergramRefHuePosition", "PowergramBottomHuePosition" })
+                    {
+                        ((Keysight.SA.Data.IDataObject)state[key]).ValueChanged += (sender, e) => gram.UpdateColorBar();
+                    }
                     gram.Activate();
                     gram.ConnectEvents();
                     drawResults = () =>
