@@ -68,6 +68,15 @@ namespace Agilent.SA.GPSA
             }
         }
 
+        /// <summary>
+        /// A center frequency set on a display (a pan of the spectrogram) retunes the sweep.
+        /// </summary>
+        private void FromCenterUI()
+        {
+            Freq("Center Frequency").Value = Freq("Center Frequency UI").Value;
+            FromCenterSpan();
+        }
+
         private static void AddIfMissing(DataDictionary d, IDataObject item)
         {
             if (!d.Contains(item.Key))

@@ -41,6 +41,7 @@ namespace Agilent.SA.GPSA
             Couple("Span", FromCenterSpan);
             Couple("Start Frequency UI", FromStartStop);
             Couple("Stop Frequency UI", FromStartStop);
+            Couple("Center Frequency UI", FromCenterUI);
             Couple("Mechanical Atten", FromAttenuators);
             Couple("Electrical Atten", FromAttenuators);
             Couple("Electrical Atten State", FromAttenuators);
