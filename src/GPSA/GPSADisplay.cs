@@ -47,7 +47,7 @@ namespace Agilent.SA.GPSA
       bool[] m_extraDispVertDLForSubCHStates;
 
       PeakAnnotation m_peakAnnot;
-      HorizDisplayLine m_pkThresholdLine = new HorizDisplayLine();
+      HorizDisplayLine m_pkThresholdLine = new HorizDisplayLine { Label = { UseExternalFormat = true } };
       PeakExcursionDisplay m_pkExcDisplay;
       HorizDisplayLine m_correctionRefLine;
       CorrectionTrace m_correctionTrace;
@@ -1421,9 +1421,6 @@ namespace Agilent.SA.GPSA
 
       protected virtual void DrawColorBarGraph(System.Drawing.Graphics g)
       {
-         if (m_spectrogramCtrl == null)
-            return;
-
          // When screen annotation is on, the colour bar moves 15 pixels left of the graticule
          // origin.
          if (m_drawSpectColorBar)

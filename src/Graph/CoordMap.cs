@@ -68,6 +68,12 @@ namespace Agilent.SA.Graph
             get { return m_vert; }
         }
 
+        /// <summary>The pixel area the map draws into.</summary>
+        public Rectangle Area
+        {
+            get { return m_area; }
+        }
+
         /// <summary>
         /// Sets the pixel area the map draws into.
         /// </summary>
@@ -141,7 +147,7 @@ namespace Agilent.SA.Graph
         private float YPixel(double y)
         {
             double frac;
-            if (YScale == ScaleType.Log)
+            if (YScale == ScaleType.Log && !UseVerticalMapPosition)
             {
                 frac = (ReferenceLvl - y) / (YScalePerDiv * YDivision);
             }

@@ -18,7 +18,7 @@ namespace Agilent.SA.GPSA
     /// One swept measurement: the engine and the state it sweeps from. The state's start/stop and
     /// center/span frequencies follow each other as on the instrument.
     /// </summary>
-    public class GPSAMeasurement : IMeasurement
+    public partial class GPSAMeasurement : IMeasurement
     {
         private bool m_coupling;
 
@@ -41,6 +41,16 @@ namespace Agilent.SA.GPSA
             Couple("Span", FromCenterSpan);
             Couple("Start Frequency UI", FromStartStop);
             Couple("Stop Frequency UI", FromStartStop);
+            Couple("Center Frequency UI", FromCenterUI);
+            Couple("Mechanical Atten", FromAttenuators);
+            Couple("Electrical Atten", FromAttenuators);
+            Couple("Electrical Atten State", FromAttenuators);
+            Couple("ReferenceLevel", FromRefLevel);
+            Couple("ReferenceLevelOffset", FromRefLevel);
+            Couple("YRefValue", FromShownRefLevel);
+            OpenEditor("AmpcorTableEditorState", "AmpcorTableEditorControl", "AmpcorSelected", "Ampcor");
+            OpenEditor("MPAdapterAmpcorTableEditorState", "MPAAmpcorTableEditorControl", "MPAdapterAmpcorSelected", "MPAdapterAmpcor");
+            OpenEditor("LimitsTableEditorState", "LimitTableEditorControl", "SelectedLimit", "Limit");
         }
 
         /// <summary>The engine.</summary>
@@ -101,6 +111,59 @@ namespace Agilent.SA.GPSA
             DataDictionary.SafeGet<IBooleanParameter>("ZeroSpanBoolean").Value = stop <= start;
         }
 
+        private void FromAttenuators()
+        {
+            double electrical = DataDictionary.SafeGet<IBooleanParameter>("Electrical Atten State").Value
+                ? DataDictionary.SafeGet<IRelativeAmplitudeParameter>("Electrical Atten").Value : 0.0;
+            DataDictionary.SafeGet<IRelativeAmplitudeParameter>("TotalAtten").Value =
+                DataDictionary.SafeGet<IRelativeAmplitudeParameter>("Mechanical Atten").Value + electrical;
+        }
+
+        /// <summary>
+        /// As the host does when a table editor opens: loads the selected table into the editor,
+        /// which edits its first row.
+        /// </summary>
+        private void OpenEditor(string stateKey, string editorKey, string selectedKey, string prefix)
+        {
+            IBooleanParameter open = DataDictionary.SafeGet<IBooleanParameter>(stateKey);
+            open.ValueChanged += (s, e) =>
+            {
+                if (!open.Value)
+                {
+                    return;
+                }
+                var editor = (TableEditorControl)DataDictionary[editorKey];
+                int table = DataDictionary.SafeGet<IIntParameter>(selectedKey).Value - 1;
+                ListValue x = DataDictionary.SafeGet<IListParameterArray>(prefix + "FreqData")[table].Value;
+                ListValue y = DataDictionary.SafeGet<IListParameterArray>(prefix + "AmplData")[table].Value;
+                if (editor.EditParameter == null)
+                {
+                    editor.LoadSource();
+                }
+                if (x.Length > 0 && y.Length > 0)
+                {
+                    editor.Edit(Convert.ToDouble(x[0]), Convert.ToDouble(y[0]));
+                }
+            };
+        }
+
+        private IAmplitudeParameter Level(string key)
+        {
+            return DataDictionary.SafeGet<IAmplitudeParameter>(key);
+        }
+
+        private void FromRefLevel()
+        {
+            // The reference level shown on the Y axis is the input's plus the offset, as the
+            // traces are.
+            Level("YRefValue").Value = Level("ReferenceLevel").Value + DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value;
+        }
+
+        private void FromShownRefLevel()
+        {
+            Level("ReferenceLevel").Value = Level("YRefValue").Value - DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value;
+        }
+
         /// <summary>
         /// Creates the state with every key the swept display and the engine read, at the
         /// defaults of an analyzer after preset: 1 GHz center, 10 MHz span, 1001 points, 100 kHz
@@ -136,6 +199,9 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "SweptDensityActive" });
             Add(d, new IntParameter { Key = "PvtPoints", Value = 1001 });
             Add(d, new TimeParameter { Key = "PvtSweepTime", Value = 1e-3, FormatString = "{0:A4}s" });
+            Add(d, new TimeParameter { Key = "PvtXRefValue", FormatString = "{0:A4}s" });
+            Add(d, new EnumParameter { Key = "PvtXRefPosition", Value = XAxisRefPosition.Left });
+            Add(d, new TimeParameter { Key = "PvtXScalePerDiv", Value = 100e-6, FormatString = "{0:A4}s" });
 
             // Bandwidths
             Add(d, new FrequencyParameter { Key = "Resolution Band Width", Value = 100e3, FormatString = "{0:A3}Hz" });
@@ -164,6 +230,9 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "NormalizeState" });
             Add(d, new RelativeAmplitudeParameter { Key = "NormalizeRefLevel", FormatString = "{0:F2} dB" });
             Add(d, new IntParameter { Key = "NormalizeRefPosition", Value = 10 });
+            Add(d, new AmplitudeParameter { Key = "PvtReferenceLevel", AmplitudeUnit = yUnit, Impedance = impedance, FormatString = "{0:F2} dBm" });
+            Add(d, new AmplitudeParameter { Key = "PvtReferenceLevelUI", AmplitudeUnit = yUnit, Impedance = impedance, FormatString = "{0:F2} dBm" });
+            Add(d, new RelativeAmplitudeParameter { Key = "PvtScalePerDivison", Value = 10.0, FormatString = "{0:F2} dB" });
 
             // Traces and detectors
             var display = Bools("Trace Display", traces, false);
@@ -290,11 +359,22 @@ namespace Agilent.SA.GPSA
             }
 
             // Display lines
-            Add(d, new AmplitudeParameterArray(DisplayLinesNameStrings.DefinedLineArray, lines));
+            var displayLines = new AmplitudeParameterArray(DisplayLinesNameStrings.DefinedLineArray, lines);
+            var freqLines = new FrequencyParameterArray(DisplayLinesNameStrings.FrequencyLineArray, lines);
+            var timeLines = new TimeParameterArray(DisplayLinesNameStrings.TimeLineArray, lines);
+            for (int i = 0; i < lines; i++)
+            {
+                displayLines[i].AmplitudeUnit = yUnit;
+                displayLines[i].Impedance = impedance;
+                displayLines[i].FormatString = "{0:F2} dBm";
+                freqLines[i].FormatString = "{0:A10}Hz";
+                timeLines[i].FormatString = "{0:A4}s";
+            }
+            Add(d, displayLines);
             Add(d, Bools(DisplayLinesNameStrings.DefinedLineStateArray, lines, false));
-            Add(d, new FrequencyParameterArray(DisplayLinesNameStrings.FrequencyLineArray, lines));
+            Add(d, freqLines);
             Add(d, Bools(DisplayLinesNameStrings.FrequencyLineStateArray, lines, false));
-            Add(d, new TimeParameterArray(DisplayLinesNameStrings.TimeLineArray, lines));
+            Add(d, timeLines);
             Add(d, Bools(DisplayLinesNameStrings.TimeLineStateArray, lines, false));
             Add(d, new AmplitudeParameter { Key = DisplayLinesNameStrings.PnoiseHorzLine, AmplitudeUnit = yUnit, Impedance = impedance });
             Add(d, new FrequencyParameter { Key = DisplayLinesNameStrings.PnoiseVertLine });
@@ -319,8 +399,8 @@ namespace Agilent.SA.GPSA
                 Add(d, new IntParameter { Key = "Fmt" + mask + "Transparency", Value = 50 });
                 Add(d, new IntParameter { Key = "Fmt" + mask + "EditorTransparency", Value = 50 });
                 Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskHue" });
-                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskOpacity", Value = 0.5 });
-                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskEditorOpacity", Value = 0.5 });
+                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskOpacity", Value = 50.0 });
+                Add(d, new DoubleParameter { Key = "Fmt" + mask + "MaskEditorOpacity", Value = 50.0 });
             }
 
             // Gate and trigger
@@ -376,6 +456,16 @@ namespace Agilent.SA.GPSA
             Add(d, new BooleanParameter { Key = "ScreenAnnotState", Value = true });
             Add(d, new BooleanParameter { Key = "SystemAnnotations", Value = true });
             Add(d, new BooleanParameter { Key = "TraceAnnotState", Value = true });
+            Add(d, new BooleanParameter { Key = "SplitScreen" });
+
+            // Real-time density picture
+            Add(d, new BooleanParameter { Key = "DensityResultState", Value = true });
+            Add(d, new DoubleParameter { Key = "HistogramHuePosition", Value = 100.0, FormatString = "{0:F1} %" });
+            Add(d, new DoubleParameter { Key = "HistogramBottomHuePosition", FormatString = "{0:F1} %" });
+            Add(d, new DoubleParameter { Key = "HistogramWeight", FormatString = "{0:F1}" });
+            Add(d, new TimeParameter { Key = "Persistence", Value = 0.3, FormatString = "{0:A4}s" });
+            Add(d, new BooleanParameter { Key = "MaxPersistence" });
+            Add(d, new EnumParameter { Key = "RtsaColorPalette", Value = RtsaColorPalette.Cool });
 
             // The simulated signals at the input
             var signalFreq = new DoubleParameterArray("SimSignalFreq", 3);
@@ -389,6 +479,7 @@ namespace Agilent.SA.GPSA
             }
             Add(d, signalFreq);
             Add(d, signalLevel);
+            AddSpectrogramState(d);
             return d;
         }
 
