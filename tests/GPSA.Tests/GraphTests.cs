@@ -87,7 +87,6 @@ namespace GPSA.Tests
             GPSADisplay display = MakeDisplay(MakeTrace());
             using (Bitmap bmp = Paint(display))
             {
-                bmp.Save("/tmp/gpsa-display.png");
                 Rectangle grid = display.Graticule.DrawArea;
                 Color traceColor = display.Traces[0].NormalColor;
                 // -20 dBm at 1.5 GHz: half way across, two of ten 10 dB divisions down.
