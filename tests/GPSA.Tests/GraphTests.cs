@@ -4,6 +4,7 @@ using Agilent.SA.Measurements.SweptSA;
 using Agilent.SA.Types;
 using Keysight.SA.Data;
 using Xunit;
+using static GPSA.Tests.DisplayHarness;
 
 // libgdiplus lays text out through pango, which crashes when two threads draw text at once, so the
 // test classes run one after another.
@@ -39,16 +40,6 @@ namespace GPSA.Tests
             return display;
         }
 
-        private static Bitmap Paint(GPSADisplay display)
-        {
-            var bitmap = new Bitmap(600, 400);
-            using (Graphics g = Graphics.FromImage(bitmap))
-            {
-                display.DrawAll(g);
-            }
-            return bitmap;
-        }
-
         private static bool Near(Bitmap bmp, int x, int y, Color color)
         {
             for (int dx = -1; dx <= 1; dx++)
@@ -62,23 +53,6 @@ namespace GPSA.Tests
                 }
             }
             return false;
-        }
-
-        // Pixels of a colour, or with notColor set, pixels of any other colour.
-        private static int Count(Bitmap bmp, Rectangle area, Color color, bool notColor = false)
-        {
-            int n = 0;
-            for (int x = area.Left; x < area.Right; x++)
-            {
-                for (int y = area.Top; y < area.Bottom; y++)
-                {
-                    if ((bmp.GetPixel(x, y).ToArgb() == color.ToArgb()) != notColor)
-                    {
-                        n++;
-                    }
-                }
-            }
-            return n;
         }
 
         [Fact]

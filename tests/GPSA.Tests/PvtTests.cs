@@ -8,21 +8,12 @@ using Keysight.SA.Data;
 using Rectangle = System.Drawing.Rectangle;
 using TraceDrawMode = Xsa.Presentation.DrawEngineBase.TraceDrawMode;
 using Xunit;
+using static GPSA.Tests.DisplayHarness;
 
 namespace GPSA.Tests
 {
     public class PvtTests
     {
-        private static Bitmap Paint(GPSADisplay display)
-        {
-            var bitmap = new Bitmap(display.Width, display.Height);
-            using (Graphics g = Graphics.FromImage(bitmap))
-            {
-                display.DrawAll(g);
-            }
-            return bitmap;
-        }
-
         // As Program.cs joins the PVT view: PvtResultData on a PvtDisplay, events, then a sweep
         // and DrawResults each frame.
         [Fact]

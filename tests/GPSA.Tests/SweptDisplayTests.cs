@@ -7,6 +7,7 @@ using Agilent.SA.Types;
 using Keysight.Ccl.Api.UI;
 using Keysight.SA.Data;
 using Xunit;
+using static GPSA.Tests.DisplayHarness;
 using MarkerMode = Agilent.SA.UI.MarkerMode;
 
 namespace GPSA.Tests
@@ -59,55 +60,12 @@ namespace GPSA.Tests
             Assert.Equal("PEAK", DisplayUtils.DetectorAnnotation(Detector.PosPeak, AverageType.Log, TraceMathMode.None));
         }
 
-        // As Program.cs joins them: the result data on a display, events connected, then the
-        // settings; Sweep takes one sweep and draws it.
-        private static SweptMeasResultData Start(GPSADisplay display, out GPSAMeasurement meas)
-        {
-            meas = new GPSAMeasurement();
-            display.Size = new Size(600, 400);
-            var result = new SweptMeasResultData(meas, GpsaViewType.SpecAn, display);
-            result.InitializeEvents();
-            return result;
-        }
-
-        private static void Sweep(GPSAMeasurement meas, SweptMeasResultData result)
-        {
-            meas.Engine.TakeSweep();
-            result.DrawResults();
-        }
-
-        private static Bitmap Paint(GPSADisplay display)
-        {
-            var bitmap = new Bitmap(600, 400);
-            using (Graphics g = Graphics.FromImage(bitmap))
-            {
-                display.DrawAll(g);
-            }
-            return bitmap;
-        }
-
-        private static int Count(Bitmap bmp, Rectangle area, Color color)
-        {
-            int n = 0;
-            for (int x = area.Left; x < area.Right; x++)
-            {
-                for (int y = area.Top; y < area.Bottom; y++)
-                {
-                    if (bmp.GetPixel(x, y).ToArgb() == color.ToArgb())
-                    {
-                        n++;
-                    }
-                }
-            }
-            return n;
-        }
-
         // Job 1: zero span draws over the sweep time; start/stop, offsets and a linear Y axis.
         [Fact]
         public void AxesFollowZeroSpanStartStopOffsetsAndLinearScale()
         {
             var display = new GPSADisplay();
-            var result = Start(display, out GPSAMeasurement meas);
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
             DataDictionary d = meas.DataDictionary;
             d.SafeGet<IFrequencyParameter>("Span").Value = 0;
             d.SafeGet<ITimeParameter>("Sweep Time").Value = 2e-3;
@@ -141,7 +99,7 @@ namespace GPSA.Tests
         public void ManualBandwidthsAreMarkedWithTheirFilter()
         {
             var display = new GPSADisplay();
-            var result = Start(display, out GPSAMeasurement meas);
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
             DataDictionary d = meas.DataDictionary;
             d.SafeGet<IBooleanParameter>("RbwMode").Value = false;
             d.SafeGet<IBooleanParameter>("VbwMode").Value = false;
@@ -166,7 +124,7 @@ namespace GPSA.Tests
         public void MarkersSitOnTheTraceAndFollowADrag()
         {
             var display = new MouseDisplay();
-            var result = Start(display, out GPSAMeasurement meas);
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
             DataDictionary d = meas.DataDictionary;
             IEnumParameterArray mode = d.SafeGet<IEnumParameterArray>("MarkerMode");
             IDoubleParameterArray x = d.SafeGet<IDoubleParameterArray>("MarkerXBase");
@@ -205,7 +163,7 @@ namespace GPSA.Tests
         public void PeaksAboveTheThresholdAreNumbered()
         {
             var display = new GPSADisplay();
-            var result = Start(display, out GPSAMeasurement meas);
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
             DataDictionary d = meas.DataDictionary;
             d.SafeGet<IBooleanParameter>("PeakTableState").Value = true;
             d.SafeGet<IAmplitudeParameter>("PeakThreshold").Value = -50;
@@ -223,7 +181,7 @@ namespace GPSA.Tests
         public void LimitFailsAndCorrectionEditorShowsItsTrace()
         {
             var display = new GPSADisplay();
-            var result = Start(display, out GPSAMeasurement meas);
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
             DataDictionary d = meas.DataDictionary;
             d.SafeGet<IListParameterArray>("LimitFreqData")[0].Value = new ListValue(new[] { 995e6, 1005e6 });
             d.SafeGet<IListParameterArray>("LimitAmplData")[0].Value = new ListValue(new[] { -30.0, -30.0 });

@@ -7,6 +7,7 @@ using Agilent.SA.InstInterfaces;
 using Keysight.Ccl.Api.UI;
 using Keysight.SA.Data;
 using Xunit;
+using static GPSA.Tests.DisplayHarness;
 using MarkerMode = Agilent.SA.UI.MarkerMode;
 
 namespace GPSA.Tests
@@ -15,35 +16,10 @@ namespace GPSA.Tests
     // then the settings; each sweep is drawn through DrawResults.
     public class SweptViewTests
     {
-        private static SweptMeasResultData Start(GPSADisplay display, GpsaViewType view, out GPSAMeasurement meas)
-        {
-            meas = new GPSAMeasurement(GPSAMeasurement.CreateDefaultState());
-            var result = new SweptMeasResultData(meas, view, display);
-            display.Size = new Size(600, 400);
-            result.InitializeEvents();
-            return result;
-        }
-
         private static void Set(GPSAMeasurement meas, string key, int index, object value)
         {
             var item = (Keysight.SA.Data.IDataObject)meas.DataDictionary.SafeGet(key);
             ((Keysight.SA.Data.IDataObject)(index < 0 ? item : ((IParameterArray)item)[index])).Value = value;
-        }
-
-        private static void Sweep(GPSAMeasurement meas, SweptMeasResultData result)
-        {
-            meas.Engine.TakeSweep();
-            result.DrawResults();
-        }
-
-        private static Bitmap Paint(GPSADisplay display)
-        {
-            var bitmap = new Bitmap(600, 400);
-            using (Graphics g = Graphics.FromImage(bitmap))
-            {
-                display.DrawAll(g);
-            }
-            return bitmap;
         }
 
         private static System.Collections.Generic.IEnumerable<string> Texts(Control control)
