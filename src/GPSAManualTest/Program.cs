@@ -104,7 +104,12 @@ namespace GPSAManualTest
 
             if (settings != null)
             {
-                SettingsFile.Apply(state, settings, key => key != "ViewType" && key != "GramType");
+                // A zoom request acts on the sweeps the gram holds, as on a running instrument: it
+                // follows a first sweep over the other settings.
+                Func<string, bool> zoomRequest = key => key.StartsWith("GramZoomMonitor");
+                SettingsFile.Apply(state, settings, key => key != "ViewType" && key != "GramType" && !zoomRequest(key));
+                engine.TakeSweep();
+                SettingsFile.Apply(state, settings, zoomRequest);
             }
 
             IBooleanParameter splitScreen = state.SafeGet<IBooleanParameter>("SplitScreen");
