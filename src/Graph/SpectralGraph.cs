@@ -480,15 +480,16 @@ namespace Agilent.SA.Graph
         #endregion
 
         /// <summary>
-        /// Sets the X axis to the start and stop frequencies when they make a range; in zero span
-        /// (no range) to the time from the zero span start time over the sweep time.
+        /// Sets the X axis to the start and stop frequencies when they make a range, less the
+        /// frequency offset, as the traces hold the input frequencies; in zero span (no range) to
+        /// the time from the zero span start time over the sweep time.
         /// </summary>
         public virtual void UpdateConfig()
         {
             if (m_stopFreq > m_startFreq)
             {
-                m_startFreqXRange = m_startFreq;
-                m_stopFreqXRange = m_stopFreq;
+                m_startFreqXRange = m_startFreq - m_annotation.XAxis.FreqOffset.Value;
+                m_stopFreqXRange = m_stopFreq - m_annotation.XAxis.FreqOffset.Value;
                 SetUpXRange(m_startFreqXRange, m_stopFreqXRange);
             }
             else if (SweepTime > 0)

@@ -179,7 +179,9 @@ namespace Agilent.SA.GPSA
         private void SweepTraces()
         {
             SweepInputs inputs = Sweep.Inputs;
-            inputs.CenterFrequency = Get<IFrequencyParameter>("Center Frequency").Value;
+            // With a frequency offset the analyzer tunes to the entered center less the offset;
+            // the trace's X are the tuned (input) frequencies.
+            inputs.CenterFrequency = Get<IFrequencyParameter>("Center Frequency").Value - Get<IFrequencyParameter>("Frequency Offset").Value;
             inputs.Span = Get<IFrequencyParameter>("Span").Value;
             // The power-versus-time view acquires the span over its own time and points.
             bool pvt = (GpsaViewType)Get<IEnumParameter>("ViewType").Value == GpsaViewType.Pvt;
@@ -469,7 +471,7 @@ namespace Agilent.SA.GPSA
                 markerY[i].Value = delta ? y - Markers[marker.RefMarkerNum - 1].Y : y;
                 markerXAnnot[i].InternalUnit = data.IsFreqDomain ? TimeFrequencyUnit.Hz : TimeFrequencyUnit.S;
                 XSigDigits.Format(data, markerXAnnot[i]);
-                markerXAnnot[i].Value = delta ? marker.DeltaX : marker.X;
+                markerXAnnot[i].Value = delta ? marker.DeltaX : marker.X + (data.IsFreqDomain ? Get<IFrequencyParameter>("Frequency Offset").Value : 0.0);
             }
         }
 

@@ -138,6 +138,8 @@ namespace GPSA.Tests
             var view = new GramView(StoredGramType.Spectrogram, s => s.SafeGet<IFrequencyParameter>("Frequency Offset").Value = 1e6);
             view.Sweep(120);
             int height = view.Ctl.HeightGridRectangle;
+            // The gram's axis, less the offset, starts where the sweep's data do.
+            Assert.Equal(view.History.XStart, view.Ctl.Coordinate.XMin, 0);
 
             // Vertical zoom: data indexes 40 to 70, given as their start times.
             view.State.SafeGet<IDoubleParameterArray>("GramZoomBottom")[0].Value = view.History.StartTimeForSlot(40);
@@ -162,14 +164,16 @@ namespace GPSA.Tests
             view.Gram.MoveDataReference(5 * slice);
             Assert.Equal(35, view.Gram.ZoomBottom);
 
-            // Pan, unzoomed: a tenth of the width moves the center by a tenth of the span, the
-            // frequency offset staying out of it.
+            // Pan, unzoomed, over a span narrowed since the last sweep (a pan stops at the data's
+            // edge): a tenth of the width moves the center by a tenth of the span, the frequency
+            // offset staying out of it.
             view.State.SafeGet<IBooleanParameterArray>("GramZoomState")[0].Value = false;
             view.Sweep(1);
+            view.State.SafeGet<IFrequencyParameter>("Span").Value = 5e6;
             var center = view.State.SafeGet<IFrequencyParameter>("Center Frequency UI");
             double before = center.Value;
             view.Gram.TranslateX(view.Ctl.WidthGridRectangle / 10.0);
-            Assert.Equal(before + 1e6, center.Value, 0);
+            Assert.Equal(before + 0.5e6, center.Value, 0);
         }
 
         [Fact]
