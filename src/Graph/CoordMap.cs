@@ -127,7 +127,9 @@ namespace Agilent.SA.Graph
             {
                 return ReferenceLvl - division * YScalePerDiv;
             }
-            return YMaxLin - division * (YMaxLin - YMinLin) / YDivision;
+            // Weighted from both ends, so the bottom line is exactly the bottom of the range
+            // (the top less ten steps left a round-off where the range ends at 0).
+            return (YMaxLin * (YDivision - division) + YMinLin * division) / YDivision;
         }
 
         private float XPixel(double x, double min, double max, ScaleType scale)

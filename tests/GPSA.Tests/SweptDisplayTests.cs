@@ -79,6 +79,8 @@ namespace GPSA.Tests
             d.SafeGet<IFrequencyParameter>("Frequency Offset").Value = 1e6;
             d.SafeGet<IRelativeAmplitudeParameter>("Mechanical Atten").Value = 20;
             d.SafeGet<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value = 5;
+            d.SafeGet<IEnumParameterArray>("MarkerMode")[0].Value = MarkerMode.Normal;
+            d.SafeGet<IDoubleParameterArray>("MarkerXBase")[0].Value = 1e9;
             Sweep(meas, result);
             Paint(display).Dispose();
             Assert.Equal("Start 0.995000 GHz", display.Annotation.XAxis.X1.FormatedString);
@@ -86,12 +88,20 @@ namespace GPSA.Tests
             Assert.Equal("Freq Offset 1.0000 MHz", display.Annotation.XAxis.FreqOffset.FormatedString);
             Assert.Equal(20.0, display.Attenuation);
             Assert.Equal("Ref 5.00 dBm", display.YRef.FormatedString);
-            Assert.InRange(display.Traces[0].RawData[500].Y, -16.0, -14.0);
+            // Tuned 1 MHz below the entered range: the 1 GHz input (point 600) is drawn six tenths
+            // across, at 1.001 GHz, where a marker on it reads.
+            Assert.InRange(display.Traces[0].RawData[600].Y, -16.0, -14.0);
+            Assert.Equal(0.6, (display.Traces[0].RawData[600].X - display.Coordinate.XMin) / (display.Coordinate.XMax - display.Coordinate.XMin), 6);
+            Assert.Equal(1.001e9, d.SafeGet<ITimeFreqParameterArray>("MarkerXAnnot")[0].Value, 0);
 
             d.SafeGet<IEnumParameter>("Y Scale Type").Value = Agilent.SA.Types.ScaleType.Lin;
             d.SafeGet<IAmplitudeUnitParameter>("Y Axis Unit").Value = AntennaAmplitudeUnit.V;
             Paint(display).Dispose();
             Assert.Equal("Ref 397.6 mVrms", display.YRef.FormatedString);
+            // The bottom line is 0 V, also where ten steps down from the top leave a round-off.
+            d.SafeGet<IRelativeAmplitudeParameter>("ReferenceLevelOffset").Value = 0;
+            Paint(display).Dispose();
+            Assert.Equal("0.00 Vrms", display.Graticule.YSideAnnotation[10].FormatedString);
         }
 
         // Job 2: a manual RBW and VBW are marked "#", the filter type names the RBW.
