@@ -29,8 +29,8 @@ namespace Agilent.SA.GPSA
 		public void Update(double[] xPos,
 			double[] yPos, int numPoints)
 		{
-			// Treats every element of xPos as valid, so yPos must be at least as long as xPos.
-			Update(xPos,yPos,numPoints,xPos.Length);
+			// Treats the elements of xPos up to numPoints as valid, so yPos must be at least as long.
+			Update(xPos,yPos,numPoints,System.Math.Min(xPos.Length, numPoints));
 		}
 
 		public override void Update(double[] xPos,

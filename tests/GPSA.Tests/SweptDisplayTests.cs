@@ -221,6 +221,14 @@ namespace GPSA.Tests
                 int y = display.Coordinate.YTransform(10.0);
                 Assert.True(Count(bmp, new Rectangle(x - 7, y - 7, 14, 14), display.Themes.PassColor) > 30);
             }
+
+            // The correction line takes its points from buffers longer than its point count.
+            display.CorrectionLine.Update(new[] { 996e6, 1004e6, 0, 0 }, new[] { -10.0, -10.0, 0, 0 }, 2);
+            using (Bitmap bmp = Paint(display))
+            {
+                int y = display.Coordinate.YTransform(-10.0);
+                Assert.True(Count(bmp, new Rectangle(display.Coordinate.XTransform(997e6), y - 1, 50, 3), Color.FromArgb(0, 95, 255)) > 30);
+            }
         }
     }
 }
