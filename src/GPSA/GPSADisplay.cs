@@ -1339,6 +1339,7 @@ namespace Agilent.SA.GPSA
             Coordinate.XTransform(m_editXY.X) - 6,
             Coordinate.YTransform(value) - 5,
             10, 10);
+         cirPen.Dispose();
       }
 
       /// <summary>

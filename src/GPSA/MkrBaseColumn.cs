@@ -26,6 +26,7 @@ namespace Agilent.SA.GPSA
                 float x = bounds.X + ((bounds.Width - ef.Width) / 2f);
                 g.DrawString(s, font, foreBrush, x, (float) bounds.Y);
             }
+            font.Dispose();
         }
 
         protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)

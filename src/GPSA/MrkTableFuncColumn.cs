@@ -39,6 +39,7 @@ namespace Agilent.SA.GPSA
                 SizeF ef = g.MeasureString(this.m_builder[rowNum].ToString(), font);
                 float x = bounds.X + ((bounds.Width - ef.Width) / 2f);
                 g.DrawString(this.m_builder[rowNum].ToString(), font, foreBrush, x + 3f, (float) bounds.Y);
+                font.Dispose();
             }
         }
 

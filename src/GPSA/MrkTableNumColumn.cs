@@ -27,6 +27,8 @@ namespace Agilent.SA.GPSA
             // highlights no row.
             if (rowNum == (this.m_selectNum - 1))
             {
+                brush.Dispose();
+                brush2.Dispose();
                 brush = new SolidBrush(this.m_selectFColor);
                 brush2 = new SolidBrush(this.m_selectColor);
             }

@@ -49,6 +49,7 @@ namespace Agilent.SA.GPSA
                     g.DrawString(this.m_prefix, font, foreBrush, (float) (bounds.X + 1), (float) bounds.Y);
                 }
                 g.DrawString(this.m_builder[rowNum].ToString(), font, foreBrush, x, (float) bounds.Y);
+                font.Dispose();
             }
         }
 

@@ -80,6 +80,7 @@ namespace Agilent.SA.GPSA
 
 				// is implicitly right aligned
 				g.DrawString(m_builder[rowNum].ToString(), pkTableFont, foreBrush, x, bounds.Y); 			
+				pkTableFont.Dispose();
 			}
 		}
 		#endregion

@@ -75,6 +75,7 @@ namespace Agilent.SA.GPSA
 
 				// is implicitly right aligned
 				g.DrawString(m_builder[rowNum].ToString(), pkTableFont, foreBrush, x, bounds.Y); 			
+				pkTableFont.Dispose();
 			}
 		}
 		#endregion
