@@ -162,5 +162,27 @@ namespace GPSA.Tests
                 Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(16, 90).ToArgb());
             }
         }
+
+        [Fact]
+        public void ColorBarDrawsNothingInAnEmptyRegionAndAgainWhenTheRegionReturns()
+        {
+            var bar = new ColorBar();
+            bar.UpdateColors(new[] { Color.Red, Color.Lime, Color.Blue });
+            var region = new Rectangle(10, 10, 14, 91);
+            using (var bmp = new Bitmap(40, 120))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                Assert.True(bar.DrawColorBarGraph(g, region, Color.White));
+                // A collapsed view, then a graticule taller than the view.
+                Assert.False(bar.DrawColorBarGraph(g, new Rectangle(10, 10, 14, 0), Color.White));
+                Assert.False(bar.DrawColorBarGraph(g, new Rectangle(10, 10, 14, -5), Color.White));
+                Assert.Null(bar.GetBitMap());
+
+                g.Clear(Color.Black);
+                Assert.True(bar.DrawColorBarGraph(g, region, Color.White));
+                Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(16, 20).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(16, 90).ToArgb());
+            }
+        }
     }
 }

@@ -75,12 +75,13 @@ namespace Agilent.SA.Measurements.SweptSA
             }
             if (m_bitmap != null)
             {
-                // The old bitmap is disposed before the height check, so a negative height leaves
-                // m_bitmap referring to a disposed bitmap.
+                // The old bitmap is disposed before the height check and forgotten, so an empty
+                // region leaves no disposed bitmap to redraw or hand out.
                 m_bitmap.Dispose();
+                m_bitmap = null;
             }
-            // guard to prevent trace of negative height
-            if (drawRegion.Height < 0)
+            // guard to prevent trace of negative or zero height
+            if (drawRegion.Height <= 0)
             {
                 return false;
             }
