@@ -170,9 +170,16 @@ namespace Agilent.SA.Measurements.Rtsa
 						// the other case (when we unlock it) will lock it again before using the pointer.
 						BitmapData data = _bitmap.LockBits(new Rectangle(0, 0, resultWidth, resultHeight),
 														   ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-						_histogramBitmap.ConvertToBitmap(histogram, data.Scan0, pixels, _persistence, (float)_histWeight,
-														 (float)_bottomHuePosition, (float)_refHuePosition);
-						_bitmap.UnlockBits(data);
+						// Unlocked also when the conversion throws, so the next paint can lock it again.
+						try
+						{
+							_histogramBitmap.ConvertToBitmap(histogram, data.Scan0, pixels, _persistence, (float)_histWeight,
+															 (float)_bottomHuePosition, (float)_refHuePosition);
+						}
+						finally
+						{
+							_bitmap.UnlockBits(data);
+						}
 						// Blank-colored pixels become transparent so the background shows through
 						// empty cells.
 						_bitmap.MakeTransparent(_palGen.BlankColor);
