@@ -74,7 +74,7 @@ namespace GPSA.Tests
             Assert.Equal("---", DecadeTableUtils.GetTraceValue(20e6, trace));
 
             var amRejection = new FrequencyParameter { Value = 10e3 };
-            Assert.Equal("Offset(10 kHz)", SoftPanelUtils.GetSupplementalTextForAmRejection(amRejection, "Offset("));
+            Assert.Equal("Offset(10 kHz)", SoftPanelUtils.GetSupplementalTextForAmRejection(amRejection, "Offset"));
         }
 
         [Fact]

@@ -24,9 +24,8 @@ namespace Agilent.SA.Measurements.LogPlot
             // undefined.
             int numDigits = (int)((Math.Floor(Math.Log10(amRejectionOffset.Value))) - 5.0);
             string freq = NumericStringFormatter.ToFrequencyDigitsString(amRejectionOffset.Value, numDigits, false);
-            // Only the closing parenthesis is added here, so the label passed in must already end
-            // with the opening one.
-            return label + freq + ")";
+            // The frequency is bracketed after the label.
+            return label + "(" + freq + ")";
         }
     }
 }
