@@ -24,7 +24,8 @@ namespace Agilent.SA.MeasPresentationCommon
             unitConversionData.Value = result.Value;
             string strResult = unitConversionData.FormattedValue;
             int unitIdx = strResult.IndexOf(GetUnitString(yAxisUnit.Value));
-            if (unitIdx != -1)
+            // The unit follows the value, so a match at 0 is the empty string of an unlisted unit.
+            if (unitIdx > 0)
             {
                 // Remove keeps everything before the unit, so any separating space stays, e.g.
                 // "-12.5 dBm" gives "-12.5 ".
@@ -106,7 +107,7 @@ namespace Agilent.SA.MeasPresentationCommon
                     return "W";
             }
             // Unlisted units give an empty string, which IndexOf finds at position 0, so
-            // GetUnitTerminatedResult then returns an empty string.
+            // GetUnitTerminatedResult then gives the two-decimal value.
             return "";
         }
 

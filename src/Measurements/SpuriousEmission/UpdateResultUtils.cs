@@ -134,8 +134,8 @@ namespace Agilent.SA.Measurements.SpuriousEmission
 				yUnitValue.Value = amplitude - limit;
 				String deltaText = yUnitValue.FormattedValue;
 				// A difference of two dBm levels is a relative level, so the "dBm" suffix is
-				// rewritten to "dB".
-				if (yUnitValue.FormattedValue.Contains("dBm"))
+				// rewritten to "dB"; units such as dBmV keep their name.
+				if (yUnitValue.FormattedValue.EndsWith("dBm"))
 				{
 					deltaText = deltaText.Replace("dBm", "dB");
 				}
@@ -190,8 +190,7 @@ namespace Agilent.SA.Measurements.SpuriousEmission
                     return Application.ResourceCatalog.EnumDisplayNames.DetectorNegPeakAnnot;
             }
             AssertUtil.DebugAssert("AcpTraceUpdateUtil", false, "Unexpected Detector Type: " + detectorParam, "");
-            // The fallback name casts through the trace 1 enum, not the trace 2 enum.
-            return ((Detector1Selection)detectorParam.Value).ToString();
+            return detectorVal.ToString();
         }
 
         private static IEnumParameter RangeDetector1(IDataDictionary dataDictionary)
