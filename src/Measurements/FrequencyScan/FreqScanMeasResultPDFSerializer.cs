@@ -747,6 +747,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                     // DrawImage does not move the cursor, so the scaled image height is added by
                     // hand before the text that follows.
                     yDimension += (int)(img.PixelHeight / ratio);
+                    img.Dispose();
                     PDFWriteLine("");
                     PDFWriteLine("");
                 }
@@ -913,7 +914,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                             int yLoc = 50;
                             // Reserves more room when full detail is printed, so the block starts
                             // on a fresh page rather than beginning at the bottom of a page.
-                            if ((MeasResultLimitMode)m_measResultLimitMode.Value == MeasResultLimitMode.OnFull)
+                            if ((MeasResultAmpCorrMode)m_measResultAmpCorrMode.Value == MeasResultAmpCorrMode.OnFull)
                                 yLoc = 150;
                             CheckIfNeedNewPage(yLoc);
 
@@ -1125,6 +1126,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 // depend on the same m_measResultScreenMode check.
                 XImage logo = XImage.FromFile(m_imageName);
                 gfx.DrawImage(logo, XMARGIN, yDimension, page.Width - XMARGIN * 2, 400);
+                logo.Dispose();
 
                 yDimension += 400;
                 PDFWriteLine("");
