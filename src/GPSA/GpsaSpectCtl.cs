@@ -57,7 +57,7 @@ namespace Agilent.SA.GPSA
         /// <summary>
         ///  Setting hue position.
         /// </summary>
-        protected double m_refHuePositionUI = 100;
+        protected double m_refHuePositionUI = 1.0;
         /// <summary>
         ///  Setting the reference hue (starting color).
         ///  Hue stands for the color position in the color ring.
@@ -232,9 +232,9 @@ namespace Agilent.SA.GPSA
                 }
                 else if (value > this.BottomGridRectangle + 1)
                 {
-                    // Below the grid the line is parked at the control's Bottom + 1, not at the
-                    // grid bottom. It is drawn yellow and dashed.
-                    m_traceMarkerPosition = this.BottomGridRectangle > 0 ? this.Bottom + 1 : 0;
+                    // Below the grid the line is parked just below the grid bottom. It is drawn
+                    // yellow and dashed.
+                    m_traceMarkerPosition = this.BottomGridRectangle > 0 ? this.BottomGridRectangle + 1 : 0;
                     if (m_spectPen != null)
                     {
                         m_spectPen.Color = Color.Yellow;
@@ -864,13 +864,13 @@ namespace Agilent.SA.GPSA
                 hueRef = 0;     // not change the default color
 
             // Empty range: nothing is hue-colored and the two blank loops fill the array. The
-            // first runs from m_userColorSize - 1 down past the ref index, the second from the top
-            // down to 0.
+            // first runs from m_userColorSize - 1 down past the ref index, the second from the ref
+            // index down to 0.
             if (nNumberOfSteps <= 0)
             {
-                nStart = m_userColorSize;
+                nStart = m_userColorSize - (m_userColorRefIndex + 1);
                 nNumberOfSteps = 0;
-                nEnd = 0;
+                nEnd = m_userColorRefIndex + 1;
             }
             else if (nNumberOfSteps == 1)
             {
@@ -1181,9 +1181,8 @@ namespace Agilent.SA.GPSA
             double floor = Math.Floor(tmp);
             double remainder = tmp - floor;
             int index = (int)floor;
-            // This compares the fractional part with half a degree-per-index, not with 0.5.
-            // Rounding up therefore happens at a different point than ordinary rounding would use.
-            if (remainder >= _degreePerHueIndex / 2.0) index++;
+            // The fractional part is in index units, so it rounds up from half an index.
+            if (remainder >= 0.5) index++;
             return index;
         }
     }
@@ -1287,9 +1286,9 @@ namespace Agilent.SA.GPSA
 
             m_hueColorRing = new Color[_hueColorRingSize];
 
-            // The index counts down from 193, not 214, so this ring runs from gray 193 to gray 0,
-            // darker at higher hue.
-            int index = _hueColorRingSize - 1;
+            // The index counts down from 214, so this ring runs from gray 214 to gray 21, darker
+            // at higher hue.
+            int index = _colorIndexMax;
             int red, green, blue;
             for (int i = 0; i < _hueColorRingSize; ++i)
             {
