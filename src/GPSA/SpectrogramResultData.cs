@@ -924,7 +924,8 @@ namespace Agilent.SA.GPSA
             bool isContinuousMode = m_data.SafeGet<IBooleanParameter>("Continuous Mode").Value;
             int measCount = m_data.SafeGet<IIntParameter>("Average Counter").Value;
             int measAvg = m_data.SafeGet<IIntParameter>("Average Number").Value;
-			bool measPaused = m_data.SafeGet<IBooleanParameter>("m_isPausing").Value;
+			// A measurement with no pausing parameter is never paused, as in InitializeDataObjects.
+			bool measPaused = m_pausing != null && m_pausing.Value;
 			// Stopped means a single run has finished averaging, or the measurement is pausing in
 			// either mode.
 			return (  (!isContinuousMode) && (measCount >= measAvg) || measPaused
@@ -1833,7 +1834,7 @@ namespace Agilent.SA.GPSA
 				// so if we are moving the graph by x, bottom should have same amount.
 				if (IsZoomed)
 				{
-					m_topDataIdx = m_bottomReferenceDataIdx + (newDataReference - m_bottomReferenceDataIdx);
+					m_topDataIdx = m_topDataIdx + (newDataReference - m_bottomReferenceDataIdx);
 				}
 				// ZoomBottom follows the bottom reference so zoomed and unzoomed views keep the
 				// same scroll position.

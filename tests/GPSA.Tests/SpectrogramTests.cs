@@ -21,9 +21,9 @@ namespace GPSA.Tests
             public GpsaSpectCtl Ctl;
             public SpectrogramResultData Gram;
 
-            public GramView(StoredGramType gramType, Action<IDataDictionary> settings = null, int gramHeight = 200)
+            public GramView(StoredGramType gramType, Action<IDataDictionary> settings = null, int gramHeight = 200, DataDictionary state = null)
             {
-                Meas = new GPSAMeasurement();
+                Meas = new GPSAMeasurement(state ?? GPSAMeasurement.CreateDefaultState());
                 State = Meas.DataDictionary;
                 State.SafeGet<IEnumParameter>("ViewType").Value = GpsaViewType.SgramFreq;
                 settings?.Invoke(State);
@@ -224,6 +224,26 @@ namespace GPSA.Tests
             view.Gram.UpdateColorBar();
             view.Sweep(1);
             Assert.Equal(Color.FromArgb(0, 255, 0).ToArgb(), view.Ctl.CMap.Colors[64].ToArgb());
+        }
+
+        // A measurement with no pausing parameter is never paused: a span change is drawn.
+        [Fact]
+        public void SpanChangeIsDrawnForAMeasurementWithoutPausing()
+        {
+            DataDictionary defaults = GPSAMeasurement.CreateDefaultState();
+            var state = new DataDictionary();
+            foreach (string key in defaults.Keys)
+            {
+                if (key != "m_isPausing")
+                {
+                    state[key] = defaults[key];
+                }
+            }
+            var view = new GramView(StoredGramType.Spectrogram, state: state);
+            view.State.SafeGet<IFrequencyParameter>("Span").Value = 5e6;
+            view.Gram.DrawResults();
+            Assert.Equal(997.5e6, view.Ctl.Coordinate.XMin, 0);
+            Assert.Equal(1002.5e6, view.Ctl.Coordinate.XMax, 0);
         }
 
         [Fact]
