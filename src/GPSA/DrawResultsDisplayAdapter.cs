@@ -422,11 +422,12 @@ namespace Agilent.SA.GPSA
             }
 
 
-            // A null argument, as passed by OnDisplayValueChanged and HandleYScaleChanged, and any
-            // args that are not DataChangeEventArgs leave every flag untouched; those callers rely
-            // on their own flags or on DirtyFlag for the repaint.
+            // A null argument, as passed by OnDisplayValueChanged and HandleYScaleChanged, asks for
+            // the whole screen, so the next UpdateDisplayData redraws the traces. Any other args
+            // that are not DataChangeEventArgs leave every flag untouched.
             if (e == null)
             {
+                m_traceUpdate = true;
                 return;
             }
 
@@ -601,9 +602,9 @@ namespace Agilent.SA.GPSA
                         double[] marginY = null;
 
                         ConvertYArray(spectrum.Y, spectrumY, spectrum.NumPoints);
-                        // Margin lines are converted only when a positive margin is set; otherwise
-                        // null is passed for them.
-                        if (limit.Margin > 0d)
+                        // Margin lines are converted only when a margin is set (negative for an
+                        // upper limit); otherwise null is passed for them.
+                        if (limit.Margin != 0d)
                         {
                             marginY = new double[limit.MarginY.Length];
                             // NumPoints of the limit is used as the loop length, so MarginY has to
@@ -938,18 +939,24 @@ namespace Agilent.SA.GPSA
                     m_scaledYTraceData[i],      m_gpsaMeas.Engine.UserTraces[i].Result.NumPoints);
             }
 
-            // Linear zoom always uses the frequency centre, even when the span is zero.
+            // As on the log scale, a non-zero span zooms on frequency, otherwise on time.
             if (m_adapterType != GpsaViewType.ZeroSpan ||
                 (!m_traceZoomOn.Value && !m_traceZoomState.Value))
             {
                 // Update traces with no zoom
                 m_display.UpdateTraces(m_gpsaMeas.Engine.UserTraces, m_scaledYTraceData, m_maxPoints, m_clearedTrace, 0, 0);
             }
-            else
+            else if (m_span.Value != 0)
             {
                 // Trace zoom on Frequency span
                 m_display.UpdateTraces(m_gpsaMeas.Engine.UserTraces, m_scaledYTraceData, m_maxPoints, m_clearedTrace,
                     m_zoomCF.Value - m_freqOffset.Value, m_zoomPoints.Value);
+            }
+            else
+            {
+                // Trace zoom on Time span
+                m_display.UpdateTraces(m_gpsaMeas.Engine.UserTraces, m_scaledYTraceData, m_maxPoints, m_clearedTrace,
+                    m_zoomCenterTime.Value, m_zoomPoints.Value);
             }
 
             m_maxPoints = 0;

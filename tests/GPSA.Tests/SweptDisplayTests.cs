@@ -42,6 +42,32 @@ namespace GPSA.Tests
             Assert.Equal("Center 1.002000 GHz", display.Annotation.XAxis.X1.FormatedString);
         }
 
+        // A held sweep is drawn again in the new Y scale, and after the display is switched
+        // back on, in both cases without a new sweep event.
+        [Fact]
+        public void ScaleChangeAndDisplayOnRedrawTheHeldSweep()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            Sweep(meas, result);
+            d.SafeGet<IEnumParameter>("Y Scale Type").Value = Agilent.SA.Types.ScaleType.Lin;
+            result.DrawResults();
+            // The -20 dBm signal is 22.4 mVrms into 50 ohm.
+            Assert.Equal(0.0224, display.Traces[0].RawData[500].Y, 4);
+
+            // A sweep taken while the view's events are off reaches it when the display is
+            // switched on again.
+            result.UnInitializeEvents();
+            d.SafeGet<IFrequencyParameter>("Center Frequency").Value = 1.002e9;
+            meas.Engine.TakeSweep();
+            result.InitializeEvents();
+            d.SafeGet<IBooleanParameter>("DisplayEnable").Value = false;
+            d.SafeGet<IBooleanParameter>("DisplayEnable").Value = true;
+            result.DrawResults();
+            Assert.Equal(1.002e9, display.Traces[0].RawData[500].X, 0);
+        }
+
         // The trace label follows the trace's detector, and for the average detector the
         // average type.
         [Fact]
@@ -221,6 +247,25 @@ namespace GPSA.Tests
                 int y = display.Coordinate.YTransform(10.0);
                 Assert.True(Count(bmp, new Rectangle(x - 7, y - 7, 14, 14), display.Themes.PassColor) > 30);
             }
+        }
+
+        // Job 5: an upper limit's negative margin keeps its margin line on a linear scale.
+        [Fact]
+        public void LimitMarginLineOnALinearScale()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            d.SafeGet<IListParameterArray>("LimitFreqData")[0].Value = new ListValue(new[] { 995e6, 1005e6 });
+            d.SafeGet<IListParameterArray>("LimitAmplData")[0].Value = new ListValue(new[] { -35.0, -35.0 });
+            d.SafeGet<IRelativeAmplitudeParameterArray>("LimitMargin")[0].Value = -5;
+            d.SafeGet<IBooleanParameterArray>("LimitState")[0].Value = true;
+            d.SafeGet<IEnumParameter>("Y Scale Type").Value = Agilent.SA.Types.ScaleType.Lin;
+            Sweep(meas, result);
+            BasicTrace margin = display.Traces[display.MarginTraceStartIndex];
+            Assert.True(margin.On);
+            double expected = Keysight.Ccl.Api.UnitConversions.ConvertAmplitudeAndPower.DbmToVrms(meas.Engine.LimitHandler[0].MarginY[0], 50);
+            Assert.Equal(expected, margin.RawData[0].Y, 9);
         }
     }
 }

@@ -148,6 +148,27 @@ namespace GPSA.Tests
             Assert.Equal(1.0025e9, zoomDisplay.Coordinate.XMax, 0);
         }
 
+        // Job 9: in zero span the zoomed time trace starts half the zoom points before the zoom
+        // center time, on a linear scale as on a log one.
+        [Fact]
+        public void ZeroSpanTraceZoomOnALinearScale()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
+            Set(meas, "Span", -1, 0.0);
+            Set(meas, "TraceZoom", -1, true);
+            Set(meas, "TraceZoomCenterTime", -1, 0.8e-3);
+            Set(meas, "TraceZoomPoints", -1, 101);
+            Set(meas, "Y Scale Type", -1, Agilent.SA.Types.ScaleType.Lin);
+            var zoomDisplay = new GPSADisplay { Size = new Size(600, 400) };
+            var zoom = new SweptMeasResultData(meas, GpsaViewType.ZeroSpan, zoomDisplay);
+            zoom.InitializeEvents();
+            Sweep(meas, zoom);
+            Assert.Equal(101, zoomDisplay.Traces[0].NumValidPoints);
+            Assert.Equal(0.75e-3, zoomDisplay.Traces[0].RawData[0].X, 9);
+            Assert.InRange(zoomDisplay.Traces[0].RawData[0].Y, 0.0, 1.0);
+        }
+
         // Job 10: split screen halves the height under the counter line; the counter reads the
         // signal at the marker, and a delta marker the difference to its reference.
         [Fact]
