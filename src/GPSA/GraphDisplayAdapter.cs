@@ -207,7 +207,8 @@ namespace Agilent.SA.GPSA
             // frequency changes.
             if ((!m_traceZoomOn.Value && !m_traceZoomState.Value))
                 return;
-            m_display.BarGraph.BarMiddleX = m_span.Value > 0.0 ? m_zoomCF.Value - m_freqOffset.Value : m_zoomCenterTime.Value;
+            // As when zoom is switched on, the AIQ band subtracts no frequency offset.
+            m_display.BarGraph.BarMiddleX = m_span.Value > 0.0 ? m_zoomCF.Value - (m_adapterType == GpsaViewType.AIQ ? 0.0 : m_freqOffset.Value) : m_zoomCenterTime.Value;
             m_display.BarGraph.BarWidth = m_span.Value > 0.0 ? m_zoomSpan.Value : m_zoomTime.Value;
             m_display.RefreshAnnotation = true;
         }

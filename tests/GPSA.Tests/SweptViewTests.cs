@@ -169,6 +169,20 @@ namespace GPSA.Tests
             Assert.InRange(zoomDisplay.Traces[0].RawData[0].Y, 0.0, 1.0);
         }
 
+        // Job 9: in the AIQ view the zoom band sits at the zoom center, also after the center
+        // moves, with a frequency offset set.
+        [Fact]
+        public void AiqZoomBandFollowsTheZoomCenter()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.AIQ, out GPSAMeasurement meas);
+            Set(meas, "Frequency Offset", -1, 2e6);
+            Set(meas, "TraceZoom", -1, true);
+            Assert.Equal(1e9, display.BarGraph.BarMiddleX, 0);
+            Set(meas, "TraceZoomCF", -1, 1.001e9);
+            Assert.Equal(1.001e9, display.BarGraph.BarMiddleX, 0);
+        }
+
         // Job 10: split screen halves the height under the counter line; the counter reads the
         // signal at the marker, and a delta marker the difference to its reference.
         [Fact]
