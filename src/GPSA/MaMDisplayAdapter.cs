@@ -315,7 +315,7 @@ namespace Agilent.SA.GPSA
                         }
                     }
 
-                    if (doUpdateMAM)
+                    if (!doUpdateMAM)
                     {
                         UpdateMAM(false);
                         return;

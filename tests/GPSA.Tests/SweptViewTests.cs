@@ -122,6 +122,27 @@ namespace GPSA.Tests
             Assert.Equal(3, texts.Count(t => t.StartsWith("-4") && t.EndsWith(" dBm")));
         }
 
+        // Job 8: in the LTE view the readout shows on the LTE view's graph, and on the other
+        // graph while the trace zoom window is active.
+        [Fact]
+        public void MeasureAtMarkerPanelInTheLteView()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.Lte, out GPSAMeasurement meas);
+            var zoomDisplay = new GPSADisplay { Size = new Size(600, 400) };
+            var zoom = new SweptMeasResultData(meas, GpsaViewType.TraceZoom, zoomDisplay);
+            zoom.InitializeEvents();
+            Set(meas, "ViewType", -1, GpsaViewType.Lte);
+            Set(meas, "MAMWindow", -1, true);
+            Sweep(meas, result);
+            Assert.True(display.MaMDisplay.Visible);
+            Assert.False(zoomDisplay.MaMDisplay.Visible);
+
+            Set(meas, "TraceZoomWindowActive", -1, true);
+            Assert.False(display.MaMDisplay.Visible);
+            Assert.True(zoomDisplay.MaMDisplay.Visible);
+        }
+
         // Job 9: the trace zoom band is painted on the swept graph; the trace zoom view shows the
         // zoomed range and names its sweep.
         [Fact]
