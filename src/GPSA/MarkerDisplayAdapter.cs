@@ -265,10 +265,10 @@ namespace Agilent.SA.GPSA
                     lock (this.m_markerXRead)
                     {
                         bool flag = false;
-                        string formatString = this.m_markerXRead[index].FormatString;
+                        string formatString = this.m_markerXRead[index].FormatString ?? "";
                         // If the format string does not yet carry the unit that matches the
-                        // internal unit, the value is still mid-update, so formatting is skipped
-                        // and the dirty flag stays set.
+                        // internal unit, or there is none yet, the value is still mid-update, so
+                        // formatting is skipped and the dirty flag stays set.
                         if (this.m_markerXRead[index].InternalUnit == TimeFrequencyUnit.Frequency)
                         {
                             // With frequency annotation hidden, absolute frequency is masked as

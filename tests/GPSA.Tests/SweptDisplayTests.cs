@@ -194,6 +194,23 @@ namespace GPSA.Tests
             Assert.Equal("dBm", display.MarkerResults.Result.Unit);
         }
 
+        // A repaint while the marker's X annotation has no format yet leaves the readout to the
+        // next repaint, which shows it once the format is set.
+        [Fact]
+        public void MarkerReadoutWaitsForTheXFormat()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
+            DataDictionary d = meas.DataDictionary;
+            d.SafeGet<IEnumParameterArray>("MarkerMode")[0].Value = MarkerMode.Normal;
+            d.SafeGet<IDoubleParameterArray>("MarkerXBase")[0].Value = 1e9;
+            d.SafeGet<ITimeFreqParameterArray>("MarkerXAnnot")[0].FormatString = null;
+            result.DrawResults();
+            // The sweep formats the annotation by the trace's resolution; its repaint shows it.
+            Sweep(meas, result);
+            Assert.Equal("Mkr1 1.000 000 GHz", display.MarkerResults.FirstLine.FormatedString);
+        }
+
         // Job 4: numbers at the peaks above the threshold; the threshold line shows its level.
         [Fact]
         public void PeaksAboveTheThresholdAreNumbered()
