@@ -94,7 +94,7 @@ namespace Agilent.SA.GPSA
 
         private void InitializeEvents()
         {
-            // One parameter may drive several handlers; gate method changes fire four of them in
+            // One parameter may drive several handlers; gate method changes fire five of them in
             // the order they are added here.
             m_eventConnectionManager.Add(m_points, new EventHandler(UpdateNextPt));
             m_eventConnectionManager.Add(m_gateViewState, new EventHandler(GateViewStateChanged));
@@ -106,9 +106,11 @@ namespace Agilent.SA.GPSA
             m_eventConnectionManager.Add(m_gateControl, new EventHandler(UpdateStopLine));
             m_eventConnectionManager.Add(m_gateMd, new EventHandler(UpdateNextPt));
             // UpdateRef and UpdateRef2 only change visibility; the values are moved by
-            // GateRefChanged and BoundChanged.
+            // GateRefChanged and BoundChanged, so GateRefChanged follows them to place lines
+            // shown by the new method at the current reference and min fast.
             m_eventConnectionManager.Add(m_gateMd, new EventHandler(UpdateRef));
             m_eventConnectionManager.Add(m_gateMd, new EventHandler(UpdateRef2));
+            m_eventConnectionManager.Add(m_gateMd, new EventHandler(GateRefChanged));
             m_eventConnectionManager.Add(m_gateMd, new EventHandler(UpdateStartLine));
             m_eventConnectionManager.Add(m_gateSWTime, new EventHandler(OnSweepTimeChanged));
             m_eventConnectionManager.Add(m_gateViewStart, new EventHandler(OnSweepTimeChanged));
@@ -166,6 +168,9 @@ namespace Agilent.SA.GPSA
                                              UpdateRef(this, null);
                                              UpdateRef2(this, null);
                                              GateRefChanged(this, null);
+                                             // GateRefChanged leaves the start line when the
+                                             // reference is hidden, so it is placed here too.
+                                             UpdateStartLine(this, null);
                                              m_display.RefreshAnnotation = true;
                                          }
                                      };

@@ -105,6 +105,27 @@ namespace GPSA.Tests
             Assert.Equal("Gate View Sweep", display.Annotation.XAxis.SweepTime.Name.Trim());
         }
 
+        // Job 7: a min fast set while the swept method hides the bound line places that line
+        // once the method is switched to FFT.
+        [Fact]
+        public void GateBoundLineFollowsASwitchToFft()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
+            Set(meas, "Span", -1, 0.0);
+            Set(meas, "GateView", -1, true);
+            Set(meas, "GateMethod", -1, GateMethod.SWEPT);
+            Sweep(meas, result);
+            Paint(display).Dispose();
+            Set(meas, "GateReference", -1, 200e-6);
+            Set(meas, "GateMinFast", -1, 700e-6);
+            Set(meas, "GateMethod", -1, GateMethod.FFT);
+            Assert.True(display.Ref2Line.Visible);
+            Assert.Equal(900e-6, display.Ref2Line.Value, 12);
+            Assert.Equal(200e-6, display.RefLine.Value, 12);
+            Assert.Equal(300e-6, display.StartLine.Value, 12);
+        }
+
         // Job 8: the measure-at-marker panel shows its frequency and three detector readings.
         [Fact]
         public void MeasureAtMarkerPanel()
