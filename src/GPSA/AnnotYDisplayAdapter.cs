@@ -403,7 +403,7 @@ namespace Agilent.SA.GPSA
                     if (charLoc > 5)  //-59.99
                     {
                         charLoc = 5; //need to include the '.'
-                        var zeroForm = new System.Text.RegularExpressions.Regex(@"0.00");
+                        var zeroForm = new System.Text.RegularExpressions.Regex(@"^0.00");
                         if (zeroForm.IsMatch(strAmp.Substring(0, charLoc)))
                             strAmp = "0.00";
                         else
