@@ -229,6 +229,7 @@ namespace Agilent.SA.GPSA
                 bw = StateHelpers.IsDetectorActive(m_state, StateHelpers.VbwBasedDetectors);
             }
             m_display.Annotation.XAxis.Vbw.FormatedString = bw ? m_vbw.FormattedValue : "---";
+            m_display.RefreshAnnotation = true;
         }
         
         protected virtual void OnRbwChanged(object sender, EventArgs arg)

@@ -751,11 +751,15 @@ namespace Agilent.SA.GPSA
 
             // uses display text instead of member variable
             this.m_display.ElecAtten.Name = "Elec Atten:";
-            // This only turns the electronic attenuation annotation on. It is not hidden here when
-            // the state is off.
+            // The electronic attenuation annotation shows while its state is on and is hidden
+            // again when it is off.
             if (m_elecAttenState.Value)
             {
                 this.m_display.ElecAtten.Visible = true;
+            }
+            else
+            {
+                this.m_display.ElecAtten.Visible = false;
             }
             this.OnElecAttenChanged(this, null);
             TriggerSourceChanged(this, null);
@@ -2632,7 +2636,7 @@ namespace Agilent.SA.GPSA
                         // formatted value.
                         if (!VertDispLineLabelsOnLine)
                         {
-                            label.FormatedString = "T" + i + " " + m_tLinesArray[i].Value + "s DELAY " + m_trigDelay.Value;
+                            label.FormatedString = "T" + (i + 1) + " " + m_tLinesArray[i].Value + "s DELAY " + m_trigDelay.Value;
                         }
                         else
                         {

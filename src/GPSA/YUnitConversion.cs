@@ -192,7 +192,8 @@ namespace Agilent.SA.GPSA
             mkrYRes.Result.FormatType = "F3";
 
             // A NaN or infinite value shows dashes. The delta or unknown-unit branch below turns
-            // external format off again and shows the raw value instead.
+            // external format off again and shows the raw value instead; the known-unit branch
+            // keeps the dashes.
             if (Double.IsNaN(m_YValues[mrkIndex].Value) || Double.IsInfinity(m_YValues[mrkIndex].Value) )
             { 
                  mkrYRes.Result.UseExternalFormat = true ;
@@ -216,7 +217,7 @@ namespace Agilent.SA.GPSA
                  }
               }
             }
-            else
+            else if (!Double.IsNaN(m_YValues[mrkIndex].Value) && !Double.IsInfinity(m_YValues[mrkIndex].Value))
             {
                 mkrYRes.Result.UseExternalFormat = true;
 
