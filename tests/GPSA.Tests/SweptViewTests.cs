@@ -105,6 +105,27 @@ namespace GPSA.Tests
             Assert.Equal("Gate View Sweep", display.Annotation.XAxis.SweepTime.Name.Trim());
         }
 
+        // Job 7: a min fast set while the swept method hides the bound line places that line
+        // once the method is switched to FFT.
+        [Fact]
+        public void GateBoundLineFollowsASwitchToFft()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
+            Set(meas, "Span", -1, 0.0);
+            Set(meas, "GateView", -1, true);
+            Set(meas, "GateMethod", -1, GateMethod.SWEPT);
+            Sweep(meas, result);
+            Paint(display).Dispose();
+            Set(meas, "GateReference", -1, 200e-6);
+            Set(meas, "GateMinFast", -1, 700e-6);
+            Set(meas, "GateMethod", -1, GateMethod.FFT);
+            Assert.True(display.Ref2Line.Visible);
+            Assert.Equal(900e-6, display.Ref2Line.Value, 12);
+            Assert.Equal(200e-6, display.RefLine.Value, 12);
+            Assert.Equal(300e-6, display.StartLine.Value, 12);
+        }
+
         // Job 8: the measure-at-marker panel shows its frequency and three detector readings.
         [Fact]
         public void MeasureAtMarkerPanel()
@@ -120,6 +141,27 @@ namespace GPSA.Tests
             Assert.Contains("1 Peak", texts);
             // The -45 dBm signal at 1.002 GHz, read by each of the three detectors.
             Assert.Equal(3, texts.Count(t => t.StartsWith("-4") && t.EndsWith(" dBm")));
+        }
+
+        // Job 8: in the LTE view the readout shows on the LTE view's graph, and on the other
+        // graph while the trace zoom window is active.
+        [Fact]
+        public void MeasureAtMarkerPanelInTheLteView()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.Lte, out GPSAMeasurement meas);
+            var zoomDisplay = new GPSADisplay { Size = new Size(600, 400) };
+            var zoom = new SweptMeasResultData(meas, GpsaViewType.TraceZoom, zoomDisplay);
+            zoom.InitializeEvents();
+            Set(meas, "ViewType", -1, GpsaViewType.Lte);
+            Set(meas, "MAMWindow", -1, true);
+            Sweep(meas, result);
+            Assert.True(display.MaMDisplay.Visible);
+            Assert.False(zoomDisplay.MaMDisplay.Visible);
+
+            Set(meas, "TraceZoomWindowActive", -1, true);
+            Assert.False(display.MaMDisplay.Visible);
+            Assert.True(zoomDisplay.MaMDisplay.Visible);
         }
 
         // Job 9: the trace zoom band is painted on the swept graph; the trace zoom view shows the
@@ -146,6 +188,41 @@ namespace GPSA.Tests
             Assert.Equal("Zoom Sweep", zoomDisplay.Annotation.XAxis.SweepTime.Name);
             Assert.Equal(1.0015e9, zoomDisplay.Coordinate.XMin, 0);
             Assert.Equal(1.0025e9, zoomDisplay.Coordinate.XMax, 0);
+        }
+
+        // Job 9: in zero span the zoomed time trace starts half the zoom points before the zoom
+        // center time, on a linear scale as on a log one.
+        [Fact]
+        public void ZeroSpanTraceZoomOnALinearScale()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.SpecAn, out GPSAMeasurement meas);
+            Set(meas, "Span", -1, 0.0);
+            Set(meas, "TraceZoom", -1, true);
+            Set(meas, "TraceZoomCenterTime", -1, 0.8e-3);
+            Set(meas, "TraceZoomPoints", -1, 101);
+            Set(meas, "Y Scale Type", -1, Agilent.SA.Types.ScaleType.Lin);
+            var zoomDisplay = new GPSADisplay { Size = new Size(600, 400) };
+            var zoom = new SweptMeasResultData(meas, GpsaViewType.ZeroSpan, zoomDisplay);
+            zoom.InitializeEvents();
+            Sweep(meas, zoom);
+            Assert.Equal(101, zoomDisplay.Traces[0].NumValidPoints);
+            Assert.Equal(0.75e-3, zoomDisplay.Traces[0].RawData[0].X, 9);
+            Assert.InRange(zoomDisplay.Traces[0].RawData[0].Y, 0.0, 1.0);
+        }
+
+        // Job 9: in the AIQ view the zoom band sits at the zoom center, also after the center
+        // moves, with a frequency offset set.
+        [Fact]
+        public void AiqZoomBandFollowsTheZoomCenter()
+        {
+            var display = new GPSADisplay();
+            var result = Start(display, GpsaViewType.AIQ, out GPSAMeasurement meas);
+            Set(meas, "Frequency Offset", -1, 2e6);
+            Set(meas, "TraceZoom", -1, true);
+            Assert.Equal(1e9, display.BarGraph.BarMiddleX, 0);
+            Set(meas, "TraceZoomCF", -1, 1.001e9);
+            Assert.Equal(1.001e9, display.BarGraph.BarMiddleX, 0);
         }
 
         // Job 10: split screen halves the height under the counter line; the counter reads the
