@@ -15,9 +15,8 @@ namespace Agilent.SA.GPSA
 
         public MarkerResolution()
         {
-            int capacity = 20;
             this.m_transform = new MultTransform();
-            this.m_result = new StringBuilder(capacity);
+            this.m_result = new StringBuilder(20);
         }
 
         public string XResFreq(double xVal)
