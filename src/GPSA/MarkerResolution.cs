@@ -31,10 +31,10 @@ namespace Agilent.SA.GPSA
         /// </summary>
         public string XResTime(double xValue)
         {
-            int num = 4;
-            double num2 = double.Parse(xValue.ToString("G4", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-            double num3 = this.m_transform.Format(num2);
-            string str = this.m_transform.Unit;
+            int digits = 4;
+            double roundedValue = double.Parse(xValue.ToString("G4", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            double scaledValue = this.m_transform.Format(roundedValue);
+            string prefix = this.m_transform.Unit;
             this.m_result.Remove(0, this.m_result.Length);
             // Format works on the absolute value, so the minus sign is added here separately.
             if (xValue < 0.0)
@@ -43,26 +43,26 @@ namespace Agilent.SA.GPSA
             }
             // When G4 gives fewer than four digits, fixed patterns pad the result to four
             // significant digits according to its magnitude.
-            if ((num3.ToString("G4").Length - 1) < num)
+            if ((scaledValue.ToString("G4").Length - 1) < digits)
             {
-                if (num3 < 10.0)
+                if (scaledValue < 10.0)
                 {
-                    this.m_result.Append(num3.ToString("0.000"));
+                    this.m_result.Append(scaledValue.ToString("0.000"));
                 }
-                else if (num3 < 100.0)
+                else if (scaledValue < 100.0)
                 {
-                    this.m_result.Append(num3.ToString("00.00"));
+                    this.m_result.Append(scaledValue.ToString("00.00"));
                 }
                 else
                 {
-                    this.m_result.Append(num3.ToString("000.0"));
+                    this.m_result.Append(scaledValue.ToString("000.0"));
                 }
             }
             else
             {
-                this.m_result.Append(num3.ToString("G4"));
+                this.m_result.Append(scaledValue.ToString("G4"));
             }
-            this.m_result.Append(" " + str + "s");
+            this.m_result.Append(" " + prefix + "s");
             return this.m_result.ToString();
         }
 
