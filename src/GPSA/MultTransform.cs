@@ -26,13 +26,13 @@ namespace Agilent.SA.GPSA
         public double Format(double val)
         {
             this.m_index = 4;
-            double num = 1000.0;
+            double prefixStep = 1000.0;
             this.m_displayVal = Math.Abs(val);
-            if (this.m_displayVal >= num)
+            if (this.m_displayVal >= prefixStep)
             {
-                while ((this.m_index < (this.m_units.Length - 1)) && (this.m_displayVal >= num))
+                while ((this.m_index < (this.m_units.Length - 1)) && (this.m_displayVal >= prefixStep))
                 {
-                    this.m_displayVal /= num;
+                    this.m_displayVal /= prefixStep;
                     this.m_index++;
                 }
             }
@@ -40,7 +40,7 @@ namespace Agilent.SA.GPSA
             {
                 while ((this.m_index > 0) && (this.m_displayVal < 1.0))
                 {
-                    this.m_displayVal *= num;
+                    this.m_displayVal *= prefixStep;
                     this.m_index--;
                 }
             }
