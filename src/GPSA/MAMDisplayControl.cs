@@ -178,7 +178,6 @@ namespace Agilent.SA.GPSA
         /// </summary>
         private string MamDetectorName(Agilent.SA.Types.DetectorMAM mamDetector)
         {
-            string str = "";
             switch (mamDetector)
             {
                 case Agilent.SA.Types.DetectorMAM.OFF:
@@ -208,8 +207,7 @@ namespace Agilent.SA.GPSA
                 case Agilent.SA.Types.DetectorMAM.RMS_AVERAGE:
                     return "RMS Avg";
             }
-            string str2 = "MAM Detector: " + mamDetector.ToString();
-            return str;
+            return "";
         }
 
         /// <summary>
