@@ -264,7 +264,7 @@ namespace Agilent.SA.GPSA
                     this.m_display.MarkerResults.FirstLine.Value = this.m_markerXRead[index].Value;
                     lock (this.m_markerXRead)
                     {
-                        bool flag = false;
+                        bool maskFrequency = false;
                         string formatString = this.m_markerXRead[index].FormatString ?? "";
                         // If the format string does not yet carry the unit that matches the
                         // internal unit, or there is none yet, the value is still mid-update, so
@@ -273,7 +273,7 @@ namespace Agilent.SA.GPSA
                         {
                             // With frequency annotation hidden, absolute frequency is masked as
                             // "--- Hz". Delta readouts stay visible.
-                            flag = !this.m_frequencyAnnotationVisible && (mode != MarkerMode.Delta);
+                            maskFrequency = !this.m_frequencyAnnotationVisible && (mode != MarkerMode.Delta);
                             if (formatString.IndexOf("Hz") < 0)
                             {
                                 return;
@@ -283,7 +283,7 @@ namespace Agilent.SA.GPSA
                         {
                             return;
                         }
-                        string formatedValue = flag ? "--- Hz" : InsertWhiteSpace.Format(this.m_markerXRead[index].FormattedValue);
+                        string formatedValue = maskFrequency ? "--- Hz" : InsertWhiteSpace.Format(this.m_markerXRead[index].FormattedValue);
                         this.m_display.MarkerResults.FirstLine.FormatedString = this.m_display.MarkerResults.FirstLine.Name + " " + formatedValue;
                     }
                 }
