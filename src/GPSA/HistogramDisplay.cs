@@ -89,12 +89,12 @@ namespace Agilent.SA.GPSA
         /// </summary>
         private System.Drawing.Color GetTraceColor()
         {
-            System.Drawing.Color white = this.m_defaultNormalColor;
+            System.Drawing.Color color = this.m_defaultNormalColor;
             if (this.IsWhiteTrace)
             {
-                white = System.Drawing.Color.White;
+                color = System.Drawing.Color.White;
             }
-            return white;
+            return color;
         }
 
         private void InitializeComponent()
