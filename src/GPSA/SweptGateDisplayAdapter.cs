@@ -187,8 +187,7 @@ namespace Agilent.SA.GPSA
                                          {
                                              return;
                                          }
-                                         double tmp = m_gateReference.Value;
-                                         m_display.RefLine.Value = tmp;
+                                         m_display.RefLine.Value = m_gateReference.Value;
                                          // The bound and start lines are offsets from the
                                          // reference line, so both must be recomputed after it
                                          // moves.
@@ -204,11 +203,10 @@ namespace Agilent.SA.GPSA
                                      {
                                          if (m_display.Ref2Line.Visible == true)
                                          {
-                                             double tmp = m_gateMinFast.Value;
                                              // The bound line is drawn relative to the reference,
                                              // e.g. reference 2 ms plus min fast 1 ms places it at
                                              // 3 ms.
-                                             m_display.Ref2Line.Value = tmp + m_display.RefLine.Value;
+                                             m_display.Ref2Line.Value = m_gateMinFast.Value + m_display.RefLine.Value;
                                              m_display.RefreshData = true;
                                          }
                                      };
@@ -243,8 +241,7 @@ namespace Agilent.SA.GPSA
             // A hack, this should be fed out by the engine.
             Keysight.SA.Data.ITimeParameter sweepTime = (Keysight.SA.Data.ITimeParameter)m_state["Sweep Time"];
             // Divide by points-1 because there is one more point at the stop freq
-            double freq = sweepTime.Value / Math.Max(m_points.Value - 1, 1);
-            return freq;
+            return sweepTime.Value / Math.Max(m_points.Value - 1, 1);
         }
 
         private void UpdateNextPt(object sender, EventArgs e)
