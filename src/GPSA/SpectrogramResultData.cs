@@ -230,9 +230,7 @@ namespace Agilent.SA.GPSA
 			_gramIndex = m_traceNumberDisplayTrace[(int)_gramType].Value;
 			m_spectrogramTraceNum = _gramIndex + 1;
 
-			SpectrumCollection e = (SpectrumCollection)((GPSAMeasurement)m_meas).Engine.UserTraces[m_spectrogramTraceNum - 1].Result;
-
-			m_engineVector = e;
+			m_engineVector = (SpectrumCollection)((GPSAMeasurement)m_meas).Engine.UserTraces[m_spectrogramTraceNum - 1].Result;
 			arrFreq = new DoubleArray[m_engineVector.NumSlots];
 			InitializeDisplayCache();
 			m_vsaDrawEngineCtl.YMaxScale = m_refLevelParm.Value;
