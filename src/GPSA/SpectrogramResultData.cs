@@ -1656,9 +1656,9 @@ namespace Agilent.SA.GPSA
 			// The bounds are ordered so a right-to-left selection gives the same zoom.
 			if (xStart > xStop)
 			{
-				double local = xStop;
+				double swap = xStop;
 				xStop = xStart;
-				xStart = local;
+				xStart = swap;
 			}
 
 			double actualxStart;
@@ -1928,13 +1928,13 @@ namespace Agilent.SA.GPSA
 
 		protected virtual void OnProposedSizeChange(object sender, EventArgs e)
 		{
-			int e2 = m_vsaDrawEngineCtl.ProposedGridHeight;
+			int proposedHeight = m_vsaDrawEngineCtl.ProposedGridHeight;
 			m_sizeChanged = true;
 			// The limit is compared with the proposed height but stored one above it, so it is
 			// written on every proposed change.
-			if (m_limitTraceStorageUpdate != null && e2 != m_limitTraceStorageUpdate.Value)
+			if (m_limitTraceStorageUpdate != null && proposedHeight != m_limitTraceStorageUpdate.Value)
 			{
-				m_limitTraceStorageUpdate.Value = e2 + 1;
+				m_limitTraceStorageUpdate.Value = proposedHeight + 1;
 			}
 		}
 
@@ -2145,8 +2145,8 @@ namespace Agilent.SA.GPSA
 			}
 			// The mirror of GetMarkerZIndexFromPosition, turning a data index back into a screen
 			// position.
-			double xIndex = (m_vsaDrawEngineCtl.BottomGridRectangle + m_vsaDrawEngineCtl.TopGridRectangle) - result;
-			return xIndex;
+			double position = (m_vsaDrawEngineCtl.BottomGridRectangle + m_vsaDrawEngineCtl.TopGridRectangle) - result;
+			return position;
 		}
 
 		public double GetMarkerZIndexFromTime(double time)
