@@ -188,7 +188,7 @@ namespace Agilent.SA.GPSA
             if (!m_normState.Value)
                 return;
 
-            m_display.RefPosSymbols.RefPosition = (int) m_normRefPos.Value;
+            m_display.RefPosSymbols.RefPosition = m_normRefPos.Value;
             UpdateReference(sender, e);
         }
 
@@ -219,7 +219,7 @@ namespace Agilent.SA.GPSA
                 // The normalized view is always shown in dB, whatever the Y axis unit setting is.
                 m_display.YUnitConversion.CurrentUnit = YUnitType.Db;
                 m_display.RefPosSymbols.On = true;
-                m_display.RefPosSymbols.RefPosition = (int) m_normRefPos.Value;
+                m_display.RefPosSymbols.RefPosition = m_normRefPos.Value;
                 UpdateReference(sender, e);
             }
             else

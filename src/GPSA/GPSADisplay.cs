@@ -1366,14 +1366,14 @@ namespace Agilent.SA.GPSA
                   }
                   else if (m_tracePassFail[i] == 2)
                   {
-                     using (System.Drawing.Brush mgnBrush = new System.Drawing.SolidBrush((System.Drawing.Color)CDraw.MgnColor[i]))
+                     using (System.Drawing.Brush mgnBrush = new System.Drawing.SolidBrush(CDraw.MgnColor[i]))
                      {
                         g.DrawString("Trace " + (i + 1) +" Fail Margin", font, mgnBrush, xLoc, yLoc);
                      }
                   }
                   else
                   {
-                     using (System.Drawing.Brush failBrush = new System.Drawing.SolidBrush((System.Drawing.Color)CDraw.AltColor[i]))
+                     using (System.Drawing.Brush failBrush = new System.Drawing.SolidBrush(CDraw.AltColor[i]))
                      {
                         g.DrawString("Trace " + (i + 1) +" Fail", font, failBrush, xLoc, yLoc);
                      }

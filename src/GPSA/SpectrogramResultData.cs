@@ -1737,7 +1737,7 @@ namespace Agilent.SA.GPSA
 				ZoomBottom = m_engineVector.NumValidSlots - numSlices;
 			}
 			// The zoom never covers more slices than the grid has pixel rows.
-			ZoomSlices = Math.Min(m_vsaDrawEngineCtl.HeightGridRectangle, (int)numSlices);
+			ZoomSlices = Math.Min(m_vsaDrawEngineCtl.HeightGridRectangle, numSlices);
 
 			// The chosen edges are written to the display parameters so the visible range follows
 			// the zoom.

@@ -1896,7 +1896,7 @@ namespace Agilent.SA.GPSA
                 // Both an X and a Y edit value are needed before the edit point is moved.
                 if (m_AmpcorEditParameter.Count > 1)
                 {
-                    m_display.EditXY((double)m_AmpcorEditParameter[0].Value, (double)m_AmpcorEditParameter[1].Value);
+                    m_display.EditXY(m_AmpcorEditParameter[0].Value, m_AmpcorEditParameter[1].Value);
                 }
             };
             SafeExecute(del);
@@ -1940,7 +1940,7 @@ namespace Agilent.SA.GPSA
         {
             MethodInvoker del = delegate
             {
-                 m_display.EditXY((double)m_MPAdapterAmpcorEditParameter[0].Value, (double)m_MPAdapterAmpcorEditParameter[1].Value);
+                 m_display.EditXY(m_MPAdapterAmpcorEditParameter[0].Value, m_MPAdapterAmpcorEditParameter[1].Value);
             };
             SafeExecute(del);
         }
@@ -1990,7 +1990,7 @@ namespace Agilent.SA.GPSA
                 // The editor works in raw limit values. The selected limit's Y offset is added so
                 // the edit arrow lands where the offset line is drawn. For example, a point at -40
                 // with a +3 offset is marked at -37.
-                m_display.EditXY((double)paramBool[0].Value, (double)paramBool[1].Value + offset);
+                m_display.EditXY(paramBool[0].Value, paramBool[1].Value + offset);
 
                 #endregion
             };
