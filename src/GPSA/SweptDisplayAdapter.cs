@@ -1975,10 +1975,10 @@ namespace Agilent.SA.GPSA
 
                 //Get the parameter updated from the LimitTableEditorControl
                 TableEditorControl limitData = (TableEditorControl)m_state["LimitTableEditorControl"];
-                List<INumericParameter> paramBool = limitData.EditParameter;
+                List<INumericParameter> editParameters = limitData.EditParameter;
 
                 // Nothing is drawn until the limit editor has edit parameters.
-                if (paramBool == null)
+                if (editParameters == null)
                 {
                     return;
                 }
@@ -1990,7 +1990,7 @@ namespace Agilent.SA.GPSA
                 // The editor works in raw limit values. The selected limit's Y offset is added so
                 // the edit arrow lands where the offset line is drawn. For example, a point at -40
                 // with a +3 offset is marked at -37.
-                m_display.EditXY(paramBool[0].Value, paramBool[1].Value + offset);
+                m_display.EditXY(editParameters[0].Value, editParameters[1].Value + offset);
 
                 #endregion
             };
