@@ -33,8 +33,8 @@ namespace Agilent.SA.GPSA
       
       System.ComponentModel.Container components;
       const int m_numExtraDisplayLines = 4;
-      HorizDisplayLine[] m_extraHoriDisplayLines = new HorizDisplayLine[4];
-      VertDisplayLine[] m_extraVertDisplayLines = new VertDisplayLine[4];
+      HorizDisplayLine[] m_extraHoriDisplayLines = new HorizDisplayLine[m_numExtraDisplayLines];
+      VertDisplayLine[] m_extraVertDisplayLines = new VertDisplayLine[m_numExtraDisplayLines];
       bool[] m_extraHoriDisplayLinesStates;
       bool[] m_extraVertDisplayLinesStates;
 
