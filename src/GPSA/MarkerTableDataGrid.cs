@@ -63,7 +63,7 @@ namespace Agilent.SA.GPSA
             this.m_markerTable.Columns.Add(column);
             // Row i holds marker number i + 1. Every other cell starts as DBNull, so a column
             // painter sees no value until a caller fills it.
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < m_maxRows; i++)
             {
                 DataRow row = this.m_markerTable.NewRow();
                 row[0] = i + 1;
