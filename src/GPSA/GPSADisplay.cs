@@ -509,12 +509,12 @@ namespace Agilent.SA.GPSA
                // The number of points to draw is at least maxPoints when the trace has valid
                // points and is being updated or displayed. A static (view-only) trace, an overflow
                // past NumPoints, a cleared empty trace, or a nonzero slot shows the whole buffer.
-               int value = 0;
+               int pointsToDraw = 0;
                if( outputSpectrum.NumValidPoints > 0 && updateOrDisplay )
-                  value = System.Math.Max(outputSpectrum.NumValidPoints, maxPoints);
+                  pointsToDraw = System.Math.Max(outputSpectrum.NumValidPoints, maxPoints);
 
-               if( staticTrace || value > outputSpectrum.NumPoints || value == 0 && cleared || outputSpectrum.SlotNumber > 0 )
-                  value = outputSpectrum.NumPoints;
+               if( staticTrace || pointsToDraw > outputSpectrum.NumPoints || pointsToDraw == 0 && cleared || outputSpectrum.SlotNumber > 0 )
+                  pointsToDraw = outputSpectrum.NumPoints;
 
                DoubleArray zArray = scaledYData != null ? scaledYData[i] : outputSpectrum.FindYArrayFromZIndex(outputSpectrum.SlotNumber);
                int x = outputSpectrum.NumPoints;
@@ -545,9 +545,9 @@ namespace Agilent.SA.GPSA
                {
                   // The count is capped at the Y array length so that Update never reads past
                   // zArray.
-                  value = value > zArray.Length ? zArray.Length : value;
+                  pointsToDraw = pointsToDraw > zArray.Length ? zArray.Length : pointsToDraw;
 
-                  Traces.Items[i].Update( outputSpectrum.X, zArray, outputSpectrum.NumPoints, value, 0 );
+                  Traces.Items[i].Update( outputSpectrum.X, zArray, outputSpectrum.NumPoints, pointsToDraw, 0 );
                   // A static trace that is only partly filled is reported as full, so its whole
                   // stored buffer keeps being drawn.
                   if( staticTrace && outputSpectrum.NumValidPoints < outputSpectrum.NumPoints)
