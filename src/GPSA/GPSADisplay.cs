@@ -1439,9 +1439,7 @@ namespace Agilent.SA.GPSA
             if (drawEngine == null)
                 return;
 
-            System.Drawing.Color graph_BackColor;
-               graph_BackColor = System.Drawing.Color.Empty;
-            m_colorBar.DrawColorBarGraph(g, (System.Drawing.Rectangle)drawRegion, graph_BackColor, false);
+            m_colorBar.DrawColorBarGraph(g, (System.Drawing.Rectangle)drawRegion, System.Drawing.Color.Empty, false);
          }
 
 
