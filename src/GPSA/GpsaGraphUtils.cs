@@ -47,8 +47,7 @@ namespace Agilent.SA.GPSA
 
 			//always have at least one digit
 			int digitsToDisplay = Math.Max(1, exponent - digits + 1);
-			string returnString = "{0:A" + digitsToDisplay.ToString() + "}Hz";
-			return returnString;
+			return "{0:A" + digitsToDisplay.ToString() + "}Hz";
 		}
 
 		// Create the start frequency scale annotation. This is needed for displays where the frequency precision is not dynamically scaled
