@@ -128,21 +128,21 @@ namespace Agilent.SA.GPSA
 					annotationScale = Math.Pow(10, Math.Floor(Math.Log10(span/2000)));
 			}
 
-			string freqString1;
+			string startText;
 			if(startFreqScale < annotationScale | showStart)
 			{
 				double annotationStart = System.Math.Round(startFreq/annotationScale)*annotationScale;
-				freqString1 = (annotationStart/startFreqScale).ToString("G");
+				startText = (annotationStart/startFreqScale).ToString("G");
 			}
 			else
 			{
 				// Decimal places equal the decades between the unit scale and the resolution, e.g.
 				// 1e9 over 1e3 gives 6.
-				int digits1 = (int)System.Math.Log10(startFreqScale/annotationScale);
-				freqString1 = (startFreq/startFreqScale).ToString("F" + digits1.ToString());
+				int decimals = (int)System.Math.Log10(startFreqScale/annotationScale);
+				startText = (startFreq/startFreqScale).ToString("F" + decimals.ToString());
 			}
-			string freqString2 = Agilent.SA.Measurements.NumericStringFormatter.FreqUnitString(startFreqScale);
-			return freqString1 + " " + freqString2;
+			string unitText = Agilent.SA.Measurements.NumericStringFormatter.FreqUnitString(startFreqScale);
+			return startText + " " + unitText;
 		}
 
 		public static double EngineeringExponent(double value)
