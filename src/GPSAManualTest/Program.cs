@@ -37,8 +37,8 @@ namespace GPSAManualTest
             var control = new GPSADisplayControl { Dock = DockStyle.Fill };
             form.Controls.Add(control);
 
-            // Each view creates the display and result-data classes the first commit defines for
-            // it; drawResults draws the latest sweep.
+            // Each view creates the display and result-data classes it is shown with; drawResults
+            // draws the latest sweep.
             var viewType = (GpsaViewType)state.SafeGet<IEnumParameter>("ViewType").Value;
             Action drawResults;
             switch (viewType)
