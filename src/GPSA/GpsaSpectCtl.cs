@@ -992,8 +992,7 @@ namespace Agilent.SA.GPSA
         }
         public override System.Array DataAtScan(int iScan)
         {
-            System.Array data = m_dataVector.DataAtScan(iScan);
-            return data;
+            return m_dataVector.DataAtScan(iScan);
         }
 
         public System.Array DataAtScan2(int iScan)
@@ -1007,8 +1006,7 @@ namespace Agilent.SA.GPSA
         }
         public override int ScanAtId(int iScanId)
         {
-            int scanIdx = m_dataVector.ScanAtId(iScanId);
-            return scanIdx;
+            return m_dataVector.ScanAtId(iScanId);
         }
 
         public override int ScanAtTime(double timeSec)
@@ -1032,8 +1030,7 @@ namespace Agilent.SA.GPSA
             if (laststoptime < stoptime)
                 stoptime = laststoptime;
 
-            int stopscan = ScanAtTime(stoptime);
-            return stopscan;
+            return ScanAtTime(stoptime);
         }
 
         public override int ScanAtTimeNear(double timeSec, int scanFirst, int scanLast, int scanNear)
@@ -1228,8 +1225,7 @@ namespace Agilent.SA.GPSA
 		{
 			// The offset of 510 (two segments) starts the ring at the G-fixed, B-ascending
 			// segment.
-			int tmp = (index + m_colorOffset); 
-			base.GetRGBFromIndex(tmp, out red, out green, out blue);			
+			base.GetRGBFromIndex(index + m_colorOffset, out red, out green, out blue);			
 		}
     }
 
