@@ -1760,12 +1760,12 @@ namespace Agilent.SA.GPSA
                     {
                         // The mechanism to configure amplitude limit line calibration is required;
                         // simulate it now;the refresh affected lines and labels
-                        var refTmp = m_state.SafeGet<IAmplitudeParameter>("ReferenceLevel").Value;
-                        var yTotalScaleTmp = m_state.SafeGet<IRelativeAmplitudeParameter>("YScalePerDiv").Value;
+                        var refLevel = m_state.SafeGet<IAmplitudeParameter>("ReferenceLevel").Value;
+                        var scalePerDiv = m_state.SafeGet<IRelativeAmplitudeParameter>("YScalePerDiv").Value;
                         // The correction line sits five divisions below the reference level. For
                         // example, a reference of 0 dBm at 10 dB/div puts it at -50. The int cast
                         // drops any fraction toward zero, so -52.5 becomes -52.
-                        m_display.CorrectionRefLine.Value = (int)(refTmp - 5 * yTotalScaleTmp);
+                        m_display.CorrectionRefLine.Value = (int)(refLevel - 5 * scalePerDiv);
                         m_display.CorrectionRefLine.Visible = true;  
                     }
                     else if (newViewType == GpsaViewType.Intensity)
