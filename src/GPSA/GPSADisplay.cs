@@ -517,17 +517,17 @@ namespace Agilent.SA.GPSA
                   pointsToDraw = outputSpectrum.NumPoints;
 
                DoubleArray zArray = scaledYData != null ? scaledYData[i] : outputSpectrum.FindYArrayFromZIndex(outputSpectrum.SlotNumber);
-               int x = outputSpectrum.NumPoints;
+               int numPoints = outputSpectrum.NumPoints;
 
                // Zoom shows zoomPts points centred on zoomCF. It assumes evenly spaced X values.
                // For example, with 1001 points from 0 to 1000, zoomCF=700 and zoomPts=100, the
                // offset is 700, start is 650, and points 650 to 749 are shown. The start is
                // clamped so the window stays inside the buffer.
-               if (ForTraceZoom && zoomPts != 0 &&zoomPts <= x)
+               if (ForTraceZoom && zoomPts != 0 &&zoomPts <= numPoints)
                {    
-                  // This divides by x-1, so it depends on a trace with more than one point.
-                  double span = outputSpectrum.X[x-1] - outputSpectrum.X[0];
-                  double step = span / (x-1);
+                  // This divides by numPoints-1, so it depends on a trace with more than one point.
+                  double span = outputSpectrum.X[numPoints-1] - outputSpectrum.X[0];
+                  double step = span / (numPoints-1);
                   double xbega = outputSpectrum.X[0];
                   int offset = (int)((zoomCF - xbega)/step);
                   // A zoomCF below the first X value places the window at zoomPts.
@@ -536,8 +536,8 @@ namespace Agilent.SA.GPSA
                   int start = offset - zoomPts/2;
                   if (start < 0)
                      start = 0;
-                  if (start > (x-zoomPts))
-                     start = (x-zoomPts);
+                  if (start > (numPoints-zoomPts))
+                     start = (numPoints-zoomPts);
                   Traces.Items[i].Update(outputSpectrum.X,zArray, zoomPts, zoomPts,start);
                   Traces.Items[i].NumValidPoints = zoomPts;            
                }
