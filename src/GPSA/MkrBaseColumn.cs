@@ -22,8 +22,8 @@ namespace Agilent.SA.GPSA
             if (base.GetColumnValueAtRow(source, rowNum) != null)
             {
                 string s = base.GetColumnValueAtRow(source, rowNum).ToString();
-                SizeF ef = g.MeasureString(s, font);
-                float x = bounds.X + ((bounds.Width - ef.Width) / 2f);
+                SizeF size = g.MeasureString(s, font);
+                float x = bounds.X + ((bounds.Width - size.Width) / 2f);
                 g.DrawString(s, font, foreBrush, x, (float) bounds.Y);
             }
             font.Dispose();

@@ -36,8 +36,8 @@ namespace Agilent.SA.GPSA
             if (this.m_builder[rowNum].Length > 0)
             {
                 Font font = new Font("Arial", 12f, FontStyle.Regular);
-                SizeF ef = g.MeasureString(this.m_builder[rowNum].ToString(), font);
-                float x = bounds.X + ((bounds.Width - ef.Width) / 2f);
+                SizeF size = g.MeasureString(this.m_builder[rowNum].ToString(), font);
+                float x = bounds.X + ((bounds.Width - size.Width) / 2f);
                 g.DrawString(this.m_builder[rowNum].ToString(), font, foreBrush, x + 3f, (float) bounds.Y);
                 font.Dispose();
             }

@@ -33,9 +33,9 @@ namespace Agilent.SA.GPSA
                 brush2 = new SolidBrush(this.m_selectColor);
             }
             g.FillRectangle(brush2, bounds);
-            SizeF ef = g.MeasureString((rowNum + 1).ToString(), font);
+            SizeF size = g.MeasureString((rowNum + 1).ToString(), font);
             // One pixel of right padding keeps the digits off the cell border.
-            float x = ((bounds.X + bounds.Width) - ef.Width) - 1f;
+            float x = ((bounds.X + bounds.Width) - size.Width) - 1f;
             g.DrawString((rowNum + 1).ToString(), font, brush, x, (float) bounds.Y);
             brush.Dispose();
             brush2.Dispose();

@@ -41,9 +41,9 @@ namespace Agilent.SA.GPSA
             if (this.m_builder[rowNum].Length > 0)
             {
                 Font font = new Font("Arial", 12f, FontStyle.Bold);
-                SizeF ef = g.MeasureString(this.m_builder[rowNum].ToString(), font);
+                SizeF size = g.MeasureString(this.m_builder[rowNum].ToString(), font);
                 // Right-aligned: the text ends at the cell's right edge.
-                float x = (bounds.X + bounds.Width) - ef.Width;
+                float x = (bounds.X + bounds.Width) - size.Width;
                 if ((this.m_prefix.Length > 0) && this.m_showPrefix[rowNum])
                 {
                     g.DrawString(this.m_prefix, font, foreBrush, (float) (bounds.X + 1), (float) bounds.Y);
