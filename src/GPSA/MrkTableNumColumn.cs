@@ -21,24 +21,24 @@ namespace Agilent.SA.GPSA
         protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
         {
             Font font = new Font("Arial", 12f, FontStyle.Bold);
-            Brush brush = new SolidBrush(this.m_foreColor);
-            Brush brush2 = new SolidBrush(this.m_backColor);
+            Brush textBrush = new SolidBrush(this.m_foreColor);
+            Brush fillBrush = new SolidBrush(this.m_backColor);
             // SelectNum is 1-based, so the row it names is SelectNum - 1. A value of 0 or less
             // highlights no row.
             if (rowNum == (this.m_selectNum - 1))
             {
-                brush.Dispose();
-                brush2.Dispose();
-                brush = new SolidBrush(this.m_selectFColor);
-                brush2 = new SolidBrush(this.m_selectColor);
+                textBrush.Dispose();
+                fillBrush.Dispose();
+                textBrush = new SolidBrush(this.m_selectFColor);
+                fillBrush = new SolidBrush(this.m_selectColor);
             }
-            g.FillRectangle(brush2, bounds);
+            g.FillRectangle(fillBrush, bounds);
             SizeF size = g.MeasureString((rowNum + 1).ToString(), font);
             // One pixel of right padding keeps the digits off the cell border.
             float x = ((bounds.X + bounds.Width) - size.Width) - 1f;
-            g.DrawString((rowNum + 1).ToString(), font, brush, x, (float) bounds.Y);
-            brush.Dispose();
-            brush2.Dispose();
+            g.DrawString((rowNum + 1).ToString(), font, textBrush, x, (float) bounds.Y);
+            textBrush.Dispose();
+            fillBrush.Dispose();
             font.Dispose();
         }
 

@@ -32,9 +32,9 @@ namespace Agilent.SA.GPSA
         {
             if (this.m_traceNum[rowNum] > 0)
             {
-                Brush foreBrush2 = new SolidBrush(this.m_color[rowNum]);
-                base.DrawText(g, bounds, source, rowNum, backBrush, foreBrush2);
-                foreBrush2.Dispose();
+                Brush traceBrush = new SolidBrush(this.m_color[rowNum]);
+                base.DrawText(g, bounds, source, rowNum, backBrush, traceBrush);
+                traceBrush.Dispose();
             }
             else
             {
