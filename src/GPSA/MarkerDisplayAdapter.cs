@@ -110,11 +110,11 @@ namespace Agilent.SA.GPSA
             // An indexer lookup rather than SafeGet, so a missing or differently typed entry just
             // skips annotation tracking. It is called once at once to seed
             // m_frequencyAnnotationVisible.
-            IBooleanParameter parameter = this.m_state["FrequencyAnnotationVisible"] as IBooleanParameter;
-            if (parameter != null)
+            IBooleanParameter freqAnnotVisible = this.m_state["FrequencyAnnotationVisible"] as IBooleanParameter;
+            if (freqAnnotVisible != null)
             {
-                this.m_eventConnectionManager.Add(parameter, new EventHandler(this.OnFrequencyAnnotationVisibleChanged));
-                this.OnFrequencyAnnotationVisibleChanged(parameter, EventArgs.Empty);
+                this.m_eventConnectionManager.Add(freqAnnotVisible, new EventHandler(this.OnFrequencyAnnotationVisibleChanged));
+                this.OnFrequencyAnnotationVisibleChanged(freqAnnotVisible, EventArgs.Empty);
             }
             // Every parameter array is indexed by the size of MarkerMode, so all of them must have
             // at least that many elements.

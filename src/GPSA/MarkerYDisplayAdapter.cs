@@ -58,10 +58,10 @@ namespace Agilent.SA.GPSA
                         {
                             return;
                         }
-                        IBooleanParameter parameter = this.m_state.SafeGet<IBooleanParameter>("NormalizeState");
+                        IBooleanParameter normalizeState = this.m_state.SafeGet<IBooleanParameter>("NormalizeState");
                         // The Y display unit is refreshed only when NormalizeState is missing or
                         // false. While normalizing, the unit set elsewhere is left alone.
-                        if ((parameter == null) || ((parameter != null) && (parameter.Value == false)))
+                        if ((normalizeState == null) || ((normalizeState != null) && (normalizeState.Value == false)))
                         {
                             YDisplayUnit.Update(this.m_display, this.m_yUnit);
                         }
