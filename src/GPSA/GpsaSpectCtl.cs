@@ -1174,9 +1174,9 @@ namespace Agilent.SA.GPSA
         /// <returns></returns>
         public virtual int GetIndexFromHueDegrees(double hue)
         {
-            double tmp = hue / _degreePerHueIndex;
-            double floor = Math.Floor(tmp);
-            double remainder = tmp - floor;
+            double exactIndex = hue / _degreePerHueIndex;
+            double floor = Math.Floor(exactIndex);
+            double remainder = exactIndex - floor;
             int index = (int)floor;
             // The fractional part is in index units, so it rounds up from half an index.
             if (remainder >= 0.5) index++;
