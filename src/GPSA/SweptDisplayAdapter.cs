@@ -1883,7 +1883,7 @@ namespace Agilent.SA.GPSA
                 AmpcorEditParameter_ValueChanged(null, null);
                 m_display.EditAmpcor = m_AmpcorTableEditorState.Value;
 
-                ((DisplayBase)m_display).Traces[this.m_display.AmpcorTraceIndex].On = m_AmpcorTableEditorState.Value;
+                m_display.Traces[this.m_display.AmpcorTraceIndex].On = m_AmpcorTableEditorState.Value;
             };
             SafeExecute(del);
         }
@@ -1932,7 +1932,7 @@ namespace Agilent.SA.GPSA
                 m_display.EditAmpcor = m_MPAdapterAmpcorTableEditorState.Value;
 
                 //M1 trace is fixed to index 18
-                ((DisplayBase)m_display).Traces[18].On = m_MPAdapterAmpcorTableEditorState.Value;
+                m_display.Traces[18].On = m_MPAdapterAmpcorTableEditorState.Value;
             };
             SafeExecute(del);
         }
@@ -2464,7 +2464,7 @@ namespace Agilent.SA.GPSA
         {
             MethodInvoker del = delegate
             {
-                ((DisplayBase)m_display).PnoiseHorzDisplayLine.Value = DisplayConvertY.Perform(this.m_display, m_state, this.m_pnoiseHorzLine.Value);
+                m_display.PnoiseHorzDisplayLine.Value = DisplayConvertY.Perform(this.m_display, m_state, this.m_pnoiseHorzLine.Value);
                 On_PnoiseEvent();
             };
             SafeExecute(del);
@@ -2474,7 +2474,7 @@ namespace Agilent.SA.GPSA
         {
             MethodInvoker del = delegate
             {
-                ((DisplayBase)m_display).PnoiseVertDisplayLine.Value = this.m_pnoiseVertLine.Value;
+                m_display.PnoiseVertDisplayLine.Value = this.m_pnoiseVertLine.Value;
                 On_PnoiseEvent();
             };
             SafeExecute(del);
@@ -2485,8 +2485,8 @@ namespace Agilent.SA.GPSA
             // In zero span both phase noise lines are hidden, whatever their state parameters say.
             if (m_zeroSpan.Value)
             {
-                ((DisplayBase)m_display).PnoiseHorzDisplayLine.Visible = false;
-                ((DisplayBase)m_display).PnoiseVertDisplayLine.Visible = false;
+                m_display.PnoiseHorzDisplayLine.Visible = false;
+                m_display.PnoiseVertDisplayLine.Visible = false;
             }
             else
             {
@@ -2494,30 +2494,30 @@ namespace Agilent.SA.GPSA
                 // order as PnoiseHorzVertDisplayLinesStates.
                 if (m_pnoiseLinesStateArray[0].Value)
                 {
-                    ((DisplayBase)m_display).PnoiseHorzDisplayLine.Label.UseExternalFormat = true;
-                    ((DisplayBase)m_display).PnoiseHorzDisplayLine.Label.FormatedString = "PHN " + (m_pnoiseHorzLine.Value).ToString() + "dBm";
-                    ((DisplayBase)m_display).PnoiseHorzDisplayLine.Visible = true;
-                    ((DisplayBase)m_display).PnoiseHorzVertDisplayLinesStates[0] = true;
+                    m_display.PnoiseHorzDisplayLine.Label.UseExternalFormat = true;
+                    m_display.PnoiseHorzDisplayLine.Label.FormatedString = "PHN " + (m_pnoiseHorzLine.Value).ToString() + "dBm";
+                    m_display.PnoiseHorzDisplayLine.Visible = true;
+                    m_display.PnoiseHorzVertDisplayLinesStates[0] = true;
                     m_display.RefreshAnnotation = true;
                 }
                 else
                 {
-                    ((DisplayBase)m_display).PnoiseHorzDisplayLine.Visible = false;
-                    ((DisplayBase)m_display).PnoiseHorzVertDisplayLinesStates[0] = false;
+                    m_display.PnoiseHorzDisplayLine.Visible = false;
+                    m_display.PnoiseHorzVertDisplayLinesStates[0] = false;
                 }
 
                 if (m_pnoiseLinesStateArray[1].Value)
                 {
-                    ((DisplayBase)m_display).PnoiseVertDisplayLine.Label.UseExternalFormat = true;
-                    ((DisplayBase)m_display).PnoiseVertDisplayLine.Label.FormatedString = "F " + (m_pnoiseVertLine.Value).ToString() + "Hz";
-                    ((DisplayBase)m_display).PnoiseVertDisplayLine.Visible = true;
-                    ((DisplayBase)m_display).PnoiseHorzVertDisplayLinesStates[1] = true;
+                    m_display.PnoiseVertDisplayLine.Label.UseExternalFormat = true;
+                    m_display.PnoiseVertDisplayLine.Label.FormatedString = "F " + (m_pnoiseVertLine.Value).ToString() + "Hz";
+                    m_display.PnoiseVertDisplayLine.Visible = true;
+                    m_display.PnoiseHorzVertDisplayLinesStates[1] = true;
                     m_display.RefreshAnnotation = true;
                 }
                 else
                 {
-                    ((DisplayBase)m_display).PnoiseVertDisplayLine.Visible = false;
-                    ((DisplayBase)m_display).PnoiseHorzVertDisplayLinesStates[1] = false;
+                    m_display.PnoiseVertDisplayLine.Visible = false;
+                    m_display.PnoiseHorzVertDisplayLinesStates[1] = false;
                 }
             }
 
@@ -2536,8 +2536,8 @@ namespace Agilent.SA.GPSA
         {
             MethodInvoker del = delegate
             {
-                ((DisplayBase)m_display).PnoiseHorzDisplayLine.Value = DisplayConvertY.Perform(this.m_display, m_state, this.m_pnoiseHorzLine.Value);
-                ((DisplayBase)m_display).PnoiseVertDisplayLine.Value = this.m_pnoiseVertLine.Value;
+                m_display.PnoiseHorzDisplayLine.Value = DisplayConvertY.Perform(this.m_display, m_state, this.m_pnoiseHorzLine.Value);
+                m_display.PnoiseVertDisplayLine.Value = this.m_pnoiseVertLine.Value;
                 On_PnoiseEvent();
             };
             SafeExecute(del);
@@ -2548,13 +2548,13 @@ namespace Agilent.SA.GPSA
             // This runs on the calling thread, not through SafeExecute, unlike most handlers here.
             int index = this.m_dLinesArray.FindIndex(sender);
 
-            ((DisplayBase)m_display).ExtraHDisplayLines[index].Value = DisplayConvertY.Perform(this.m_display, m_state, m_dLinesArray[index].Value);
+            m_display.ExtraHDisplayLines[index].Value = DisplayConvertY.Perform(this.m_display, m_state, m_dLinesArray[index].Value);
 
             // The label is rebuilt only while the line is visible. DisplayLinesStateValueChanged
             // calls back here after showing a line, so the label is current when it appears.
-            if (((DisplayBase)m_display).ExtraHDisplayLines[index].Visible)//if set to visible
+            if (m_display.ExtraHDisplayLines[index].Visible)//if set to visible
             {
-                ((DisplayBase)m_display).ExtraHDisplayLines[index].Label.FormatedString = this.m_labelDispLine[index] + m_dLinesArray[index].FormattedValue;
+                m_display.ExtraHDisplayLines[index].Label.FormatedString = this.m_labelDispLine[index] + m_dLinesArray[index].FormattedValue;
                 m_display.RefreshAnnotation = true;
             }
         }
@@ -2563,18 +2563,18 @@ namespace Agilent.SA.GPSA
         {
             int index = this.m_dLinesStateArray.FindIndex(sender);
 
-            ((DisplayBase)m_display).ExtraHDisplayLinesStates[index] = m_dLinesStateArray[index].Value;
+            m_display.ExtraHDisplayLinesStates[index] = m_dLinesStateArray[index].Value;
 
             if (m_dLinesStateArray[index].Value)
             {
-                ((DisplayBase)m_display).ExtraHDisplayLines[index].Visible = true;
+                m_display.ExtraHDisplayLines[index].Visible = true;
                 // The value parameter is passed as the sender so that FindIndex in
                 // DisplayLinesValueChanged resolves the same index in the value array.
                 this.DisplayLinesValueChanged(m_dLinesArray[index], e);
             }
             else
             {
-                ((DisplayBase)m_display).ExtraHDisplayLines[index].Visible = false;
+                m_display.ExtraHDisplayLines[index].Visible = false;
             }
             m_display.RefreshAnnotation = true;
         }
@@ -2585,26 +2585,26 @@ namespace Agilent.SA.GPSA
             // serves every value and state parameter.
             for (int i = 0; i < this.m_fLinesArray.Size; i++)
             {
-                ((DisplayBase)m_display).ExtraVDisplayLines[i].Value = m_fLinesArray[i].Value;
+                m_display.ExtraVDisplayLines[i].Value = m_fLinesArray[i].Value;
                 // Frequency lines are hidden in zero span. Their display states are cleared there
                 // as well, not only their visibility.
                 if (m_zeroSpan.Value)
                 {
-                    ((DisplayBase)m_display).ExtraVDisplayLines[i].Visible = false;
-                    ((DisplayBase)m_display).ExtraVDisplayLinesStates[i] = false;
+                    m_display.ExtraVDisplayLines[i].Visible = false;
+                    m_display.ExtraVDisplayLinesStates[i] = false;
                 }
                 else if (m_fLinesStateArray[i].Value)
                 {
-                    ((DisplayBase)m_display).ExtraVDisplayLines[i].Label.UseExternalFormat = true;
+                    m_display.ExtraVDisplayLines[i].Label.UseExternalFormat = true;
 
-                    ((DisplayBase)m_display).ExtraVDisplayLines[i].Label.FormatedString = m_labelFreqLine[i] + m_fLinesArray[i].FormattedValue;
-                    ((DisplayBase)m_display).ExtraVDisplayLines[i].Visible = true;
-                    ((DisplayBase)m_display).ExtraVDisplayLinesStates[i] = true;
+                    m_display.ExtraVDisplayLines[i].Label.FormatedString = m_labelFreqLine[i] + m_fLinesArray[i].FormattedValue;
+                    m_display.ExtraVDisplayLines[i].Visible = true;
+                    m_display.ExtraVDisplayLinesStates[i] = true;
                 }
                 else
                 {
-                    ((DisplayBase)m_display).ExtraVDisplayLines[i].Visible = false;
-                    ((DisplayBase)m_display).ExtraVDisplayLinesStates[i] = false;
+                    m_display.ExtraVDisplayLines[i].Visible = false;
+                    m_display.ExtraVDisplayLinesStates[i] = false;
                 }
             }
             m_display.RefreshAnnotation = true;            
@@ -2614,19 +2614,19 @@ namespace Agilent.SA.GPSA
         {
             for (int i = 0; i < this.m_tLinesArray.Size; i++)
             {
-                ((DisplayBase)m_display).ExtraVZeroSpanDisplayLines[i].Value = m_tLinesArray[i].Value - m_trigDelay.Value;
+                m_display.ExtraVZeroSpanDisplayLines[i].Value = m_tLinesArray[i].Value - m_trigDelay.Value;
                 // Time lines are shown only in zero span. Outside zero span they are hidden and
                 // their states are cleared, whatever the user state says.
                 if (!m_zeroSpan.Value)
                 {
-                    ((DisplayBase)m_display).ExtraVZeroSpanDisplayLines[i].Visible = false;
-                    ((DisplayBase)m_display).ExtraVZeroSpanDisplayLinesStates[i] = false;
+                    m_display.ExtraVZeroSpanDisplayLines[i].Visible = false;
+                    m_display.ExtraVZeroSpanDisplayLinesStates[i] = false;
                 }
                 else
                 {
                     if (m_tLinesStateArray[i].Value)
                     {
-                        TextDisplay label = ((DisplayBase)m_display).ExtraVZeroSpanDisplayLines[i].Label;
+                        TextDisplay label = m_display.ExtraVZeroSpanDisplayLines[i].Label;
 
                         label.UseExternalFormat = true;
 
@@ -2643,13 +2643,13 @@ namespace Agilent.SA.GPSA
                             label.FormatedString = this.m_labelTimeLine[i] + m_tLinesArray[i].FormattedValue;
                         }
 
-						((DisplayBase)m_display).ExtraVZeroSpanDisplayLines[i].Visible = true;
-                        ((DisplayBase)m_display).ExtraVZeroSpanDisplayLinesStates[i] = true;
+						m_display.ExtraVZeroSpanDisplayLines[i].Visible = true;
+                        m_display.ExtraVZeroSpanDisplayLinesStates[i] = true;
                     }
                     else
                     {
-                        ((DisplayBase)m_display).ExtraVZeroSpanDisplayLines[i].Visible = false;
-                        ((DisplayBase)m_display).ExtraVZeroSpanDisplayLinesStates[i] = false;
+                        m_display.ExtraVZeroSpanDisplayLines[i].Visible = false;
+                        m_display.ExtraVZeroSpanDisplayLinesStates[i] = false;
                     }
 
                     // Relative-to-trigger axes depend on the delay, so the sweep time annotation
@@ -2668,7 +2668,7 @@ namespace Agilent.SA.GPSA
             {
                 for (int i = 0; i < this.m_mainChVertDLFreqsArray.Size; i++)
                 {
-                    ((DisplayBase)m_display).ExtraVMainCHDisplayLines[i].Value = m_mainChVertDLFreqsArray[i].Value;
+                    m_display.ExtraVMainCHDisplayLines[i].Value = m_mainChVertDLFreqsArray[i].Value;
                 }
             };
             SafeExecute(del);
@@ -2680,7 +2680,7 @@ namespace Agilent.SA.GPSA
             {
                 for (int i = 0; i < this.m_mainChVertDLStatesArray.Size; i++)
                 {
-                    ((DisplayBase)m_display).ExtraVMainCHDisplayLines[i].Visible = m_mainChVertDLStatesArray[i].Value;
+                    m_display.ExtraVMainCHDisplayLines[i].Visible = m_mainChVertDLStatesArray[i].Value;
                 }
             };
             SafeExecute(del);
@@ -2692,7 +2692,7 @@ namespace Agilent.SA.GPSA
             {
                 for (int i = 0; i < this.m_subChVertDLFreqsArray.Size; i++)
                 {
-                    ((DisplayBase)m_display).ExtraVSubCHDisplayLines[i].Value = m_subChVertDLFreqsArray[i].Value;
+                    m_display.ExtraVSubCHDisplayLines[i].Value = m_subChVertDLFreqsArray[i].Value;
                 }
             };
             SafeExecute(del);
@@ -2704,7 +2704,7 @@ namespace Agilent.SA.GPSA
             {
                 for (int i = 0; i < this.m_subChVertDLStatesArray.Size; i++)
                 {
-                    ((DisplayBase)m_display).ExtraVSubCHDisplayLines[i].Visible = m_subChVertDLStatesArray[i].Value;
+                    m_display.ExtraVSubCHDisplayLines[i].Visible = m_subChVertDLStatesArray[i].Value;
                 }
             };
             SafeExecute(del);
