@@ -88,10 +88,6 @@ namespace Agilent.SA.GPSA
             this.m_yRelative = this.m_state.SafeGet<IRelativeAmplitudeParameter>("MarkerYRelative");
             this.m_yPercent = this.m_state.SafeGet<IDoubleParameter>("MarkerYPercent");
             this.m_yType = this.m_state.SafeGet<IIntParameter>("MarkerYType");
-            this.m_yRelative = this.m_state.SafeGet<IRelativeAmplitudeParameter>("MarkerYRelative");
-            this.m_yRelative = this.m_state.SafeGet<IRelativeAmplitudeParameter>("MarkerYRelative");
-            this.m_yRelative = this.m_state.SafeGet<IRelativeAmplitudeParameter>("MarkerYRelative");
-            this.m_yRelative = this.m_state.SafeGet<IRelativeAmplitudeParameter>("MarkerYRelative");
         }
 
         private void InitializeEvents()
