@@ -130,7 +130,7 @@ namespace Agilent.SA.GPSA
 
       /// <summary>
       /// The base graph is created with the full slot count before m_numTrace is assigned. The
-      /// index properties read m_numTrace, so they must not be used until after line 131.
+      /// index properties read m_numTrace, so they must not be used until it is set below.
       /// </summary>
       public GPSADisplay(int numTrace) : base(GetTotalNumTraces(numTrace))
       {

@@ -44,8 +44,8 @@ namespace GPSAManualTest
                 SetUpXRange(0, result.Sweep.Inputs.SweepTime);
             }
 
-            // Calling UpdateTraces(myTraces, 0, false) results in these traces being copied; i.e., not Referenced.
-            UpdateTraces(new UserTrace[] { result.UserTraces[traceIndex] }, 0 /* xStart */, false /* xReferenced */);
+            // With maxPoints 0 and cleared false, the trace draws its own valid points.
+            UpdateTraces(new UserTrace[] { result.UserTraces[traceIndex] }, 0 /* maxPoints */, false /* cleared */);
 
             // Marks the display for redraw after the new range and trace are set.
             DirtyFlag = true;
