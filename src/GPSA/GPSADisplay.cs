@@ -33,8 +33,8 @@ namespace Agilent.SA.GPSA
       
       System.ComponentModel.Container components;
       const int m_numExtraDisplayLines = 4;
-      HorizDisplayLine[] m_extraHoriDisplayLines = new HorizDisplayLine[4];
-      VertDisplayLine[] m_extraVertDisplayLines = new VertDisplayLine[4];
+      HorizDisplayLine[] m_extraHoriDisplayLines = new HorizDisplayLine[m_numExtraDisplayLines];
+      VertDisplayLine[] m_extraVertDisplayLines = new VertDisplayLine[m_numExtraDisplayLines];
       bool[] m_extraHoriDisplayLinesStates;
       bool[] m_extraVertDisplayLinesStates;
 
@@ -130,7 +130,7 @@ namespace Agilent.SA.GPSA
 
       /// <summary>
       /// The base graph is created with the full slot count before m_numTrace is assigned. The
-      /// index properties read m_numTrace, so they must not be used until after line 131.
+      /// index properties read m_numTrace, so they must not be used until it is set below.
       /// </summary>
       public GPSADisplay(int numTrace) : base(GetTotalNumTraces(numTrace))
       {
@@ -509,25 +509,25 @@ namespace Agilent.SA.GPSA
                // The number of points to draw is at least maxPoints when the trace has valid
                // points and is being updated or displayed. A static (view-only) trace, an overflow
                // past NumPoints, a cleared empty trace, or a nonzero slot shows the whole buffer.
-               int value = 0;
+               int pointsToDraw = 0;
                if( outputSpectrum.NumValidPoints > 0 && updateOrDisplay )
-                  value = System.Math.Max(outputSpectrum.NumValidPoints, maxPoints);
+                  pointsToDraw = System.Math.Max(outputSpectrum.NumValidPoints, maxPoints);
 
-               if( staticTrace || value > outputSpectrum.NumPoints || value == 0 && cleared || outputSpectrum.SlotNumber > 0 )
-                  value = outputSpectrum.NumPoints;
+               if( staticTrace || pointsToDraw > outputSpectrum.NumPoints || pointsToDraw == 0 && cleared || outputSpectrum.SlotNumber > 0 )
+                  pointsToDraw = outputSpectrum.NumPoints;
 
                DoubleArray zArray = scaledYData != null ? scaledYData[i] : outputSpectrum.FindYArrayFromZIndex(outputSpectrum.SlotNumber);
-               int x = outputSpectrum.NumPoints;
+               int numPoints = outputSpectrum.NumPoints;
 
                // Zoom shows zoomPts points centred on zoomCF. It assumes evenly spaced X values.
                // For example, with 1001 points from 0 to 1000, zoomCF=700 and zoomPts=100, the
                // offset is 700, start is 650, and points 650 to 749 are shown. The start is
                // clamped so the window stays inside the buffer.
-               if (ForTraceZoom && zoomPts != 0 &&zoomPts <= x)
+               if (ForTraceZoom && zoomPts != 0 &&zoomPts <= numPoints)
                {    
-                  // This divides by x-1, so it depends on a trace with more than one point.
-                  double span = outputSpectrum.X[x-1] - outputSpectrum.X[0];
-                  double step = span / (x-1);
+                  // This divides by numPoints-1, so it depends on a trace with more than one point.
+                  double span = outputSpectrum.X[numPoints-1] - outputSpectrum.X[0];
+                  double step = span / (numPoints-1);
                   double xbega = outputSpectrum.X[0];
                   int offset = (int)((zoomCF - xbega)/step);
                   // A zoomCF below the first X value places the window at zoomPts.
@@ -536,8 +536,8 @@ namespace Agilent.SA.GPSA
                   int start = offset - zoomPts/2;
                   if (start < 0)
                      start = 0;
-                  if (start > (x-zoomPts))
-                     start = (x-zoomPts);
+                  if (start > (numPoints-zoomPts))
+                     start = (numPoints-zoomPts);
                   Traces.Items[i].Update(outputSpectrum.X,zArray, zoomPts, zoomPts,start);
                   Traces.Items[i].NumValidPoints = zoomPts;            
                }
@@ -545,9 +545,9 @@ namespace Agilent.SA.GPSA
                {
                   // The count is capped at the Y array length so that Update never reads past
                   // zArray.
-                  value = value > zArray.Length ? zArray.Length : value;
+                  pointsToDraw = pointsToDraw > zArray.Length ? zArray.Length : pointsToDraw;
 
-                  Traces.Items[i].Update( outputSpectrum.X, zArray, outputSpectrum.NumPoints, value, 0 );
+                  Traces.Items[i].Update( outputSpectrum.X, zArray, outputSpectrum.NumPoints, pointsToDraw, 0 );
                   // A static trace that is only partly filled is reported as full, so its whole
                   // stored buffer keeps being drawn.
                   if( staticTrace && outputSpectrum.NumValidPoints < outputSpectrum.NumPoints)
@@ -1366,14 +1366,14 @@ namespace Agilent.SA.GPSA
                   }
                   else if (m_tracePassFail[i] == 2)
                   {
-                     using (System.Drawing.Brush mgnBrush = new System.Drawing.SolidBrush((System.Drawing.Color)CDraw.MgnColor[i]))
+                     using (System.Drawing.Brush mgnBrush = new System.Drawing.SolidBrush(CDraw.MgnColor[i]))
                      {
                         g.DrawString("Trace " + (i + 1) +" Fail Margin", font, mgnBrush, xLoc, yLoc);
                      }
                   }
                   else
                   {
-                     using (System.Drawing.Brush failBrush = new System.Drawing.SolidBrush((System.Drawing.Color)CDraw.AltColor[i]))
+                     using (System.Drawing.Brush failBrush = new System.Drawing.SolidBrush(CDraw.AltColor[i]))
                      {
                         g.DrawString("Trace " + (i + 1) +" Fail", font, failBrush, xLoc, yLoc);
                      }
@@ -1439,9 +1439,7 @@ namespace Agilent.SA.GPSA
             if (drawEngine == null)
                 return;
 
-            System.Drawing.Color graph_BackColor;
-               graph_BackColor = System.Drawing.Color.Empty;
-            m_colorBar.DrawColorBarGraph(g, (System.Drawing.Rectangle)drawRegion, graph_BackColor, false);
+            m_colorBar.DrawColorBarGraph(g, (System.Drawing.Rectangle)drawRegion, System.Drawing.Color.Empty, false);
          }
 
 

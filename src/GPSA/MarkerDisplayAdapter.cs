@@ -110,11 +110,11 @@ namespace Agilent.SA.GPSA
             // An indexer lookup rather than SafeGet, so a missing or differently typed entry just
             // skips annotation tracking. It is called once at once to seed
             // m_frequencyAnnotationVisible.
-            IBooleanParameter parameter = this.m_state["FrequencyAnnotationVisible"] as IBooleanParameter;
-            if (parameter != null)
+            IBooleanParameter freqAnnotVisible = this.m_state["FrequencyAnnotationVisible"] as IBooleanParameter;
+            if (freqAnnotVisible != null)
             {
-                this.m_eventConnectionManager.Add(parameter, new EventHandler(this.OnFrequencyAnnotationVisibleChanged));
-                this.OnFrequencyAnnotationVisibleChanged(parameter, EventArgs.Empty);
+                this.m_eventConnectionManager.Add(freqAnnotVisible, new EventHandler(this.OnFrequencyAnnotationVisibleChanged));
+                this.OnFrequencyAnnotationVisibleChanged(freqAnnotVisible, EventArgs.Empty);
             }
             // Every parameter array is indexed by the size of MarkerMode, so all of them must have
             // at least that many elements.
@@ -264,7 +264,7 @@ namespace Agilent.SA.GPSA
                     this.m_display.MarkerResults.FirstLine.Value = this.m_markerXRead[index].Value;
                     lock (this.m_markerXRead)
                     {
-                        bool flag = false;
+                        bool maskFrequency = false;
                         string formatString = this.m_markerXRead[index].FormatString ?? "";
                         // If the format string does not yet carry the unit that matches the
                         // internal unit, or there is none yet, the value is still mid-update, so
@@ -273,7 +273,7 @@ namespace Agilent.SA.GPSA
                         {
                             // With frequency annotation hidden, absolute frequency is masked as
                             // "--- Hz". Delta readouts stay visible.
-                            flag = !this.m_frequencyAnnotationVisible && (mode != MarkerMode.Delta);
+                            maskFrequency = !this.m_frequencyAnnotationVisible && (mode != MarkerMode.Delta);
                             if (formatString.IndexOf("Hz") < 0)
                             {
                                 return;
@@ -283,7 +283,7 @@ namespace Agilent.SA.GPSA
                         {
                             return;
                         }
-                        string formatedValue = flag ? "--- Hz" : InsertWhiteSpace.Format(this.m_markerXRead[index].FormattedValue);
+                        string formatedValue = maskFrequency ? "--- Hz" : InsertWhiteSpace.Format(this.m_markerXRead[index].FormattedValue);
                         this.m_display.MarkerResults.FirstLine.FormatedString = this.m_display.MarkerResults.FirstLine.Name + " " + formatedValue;
                     }
                 }

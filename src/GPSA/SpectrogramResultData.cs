@@ -230,9 +230,7 @@ namespace Agilent.SA.GPSA
 			_gramIndex = m_traceNumberDisplayTrace[(int)_gramType].Value;
 			m_spectrogramTraceNum = _gramIndex + 1;
 
-			SpectrumCollection e = (SpectrumCollection)((GPSAMeasurement)m_meas).Engine.UserTraces[m_spectrogramTraceNum - 1].Result;
-
-			m_engineVector = e;
+			m_engineVector = (SpectrumCollection)((GPSAMeasurement)m_meas).Engine.UserTraces[m_spectrogramTraceNum - 1].Result;
 			arrFreq = new DoubleArray[m_engineVector.NumSlots];
 			InitializeDisplayCache();
 			m_vsaDrawEngineCtl.YMaxScale = m_refLevelParm.Value;
@@ -1658,9 +1656,9 @@ namespace Agilent.SA.GPSA
 			// The bounds are ordered so a right-to-left selection gives the same zoom.
 			if (xStart > xStop)
 			{
-				double local = xStop;
+				double swap = xStop;
 				xStop = xStart;
-				xStart = local;
+				xStart = swap;
 			}
 
 			double actualxStart;
@@ -1739,7 +1737,7 @@ namespace Agilent.SA.GPSA
 				ZoomBottom = m_engineVector.NumValidSlots - numSlices;
 			}
 			// The zoom never covers more slices than the grid has pixel rows.
-			ZoomSlices = Math.Min(m_vsaDrawEngineCtl.HeightGridRectangle, (int)numSlices);
+			ZoomSlices = Math.Min(m_vsaDrawEngineCtl.HeightGridRectangle, numSlices);
 
 			// The chosen edges are written to the display parameters so the visible range follows
 			// the zoom.
@@ -1930,13 +1928,13 @@ namespace Agilent.SA.GPSA
 
 		protected virtual void OnProposedSizeChange(object sender, EventArgs e)
 		{
-			int e2 = m_vsaDrawEngineCtl.ProposedGridHeight;
+			int proposedHeight = m_vsaDrawEngineCtl.ProposedGridHeight;
 			m_sizeChanged = true;
 			// The limit is compared with the proposed height but stored one above it, so it is
 			// written on every proposed change.
-			if (m_limitTraceStorageUpdate != null && e2 != m_limitTraceStorageUpdate.Value)
+			if (m_limitTraceStorageUpdate != null && proposedHeight != m_limitTraceStorageUpdate.Value)
 			{
-				m_limitTraceStorageUpdate.Value = e2 + 1;
+				m_limitTraceStorageUpdate.Value = proposedHeight + 1;
 			}
 		}
 
@@ -2147,8 +2145,8 @@ namespace Agilent.SA.GPSA
 			}
 			// The mirror of GetMarkerZIndexFromPosition, turning a data index back into a screen
 			// position.
-			double xIndex = (m_vsaDrawEngineCtl.BottomGridRectangle + m_vsaDrawEngineCtl.TopGridRectangle) - result;
-			return xIndex;
+			double position = (m_vsaDrawEngineCtl.BottomGridRectangle + m_vsaDrawEngineCtl.TopGridRectangle) - result;
+			return position;
 		}
 
 		public double GetMarkerZIndexFromTime(double time)
