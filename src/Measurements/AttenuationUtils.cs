@@ -10,10 +10,10 @@ namespace Agilent.SA.Measurements
         /// </summary>
         public static void AdjustAttenForMinClip()
         {
-            var dict = InstrumentServiceProvider.GetService<IApplicationContainer>();
-            if (dict != null)
+            var container = InstrumentServiceProvider.GetService<IApplicationContainer>();
+            if (container != null)
             {
-                var app = dict.CurrentApplication as IApplication;
+                var app = container.CurrentApplication as IApplication;
                 if (app != null)
                 {
                     AttenParamFactory.DoAdjustAttenForMinClip(app.CurrentMeasurement);
