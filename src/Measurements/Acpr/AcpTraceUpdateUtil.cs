@@ -26,7 +26,7 @@ namespace Agilent.SA.Measurements.Acpr
       {
         if (isTraceNeeded)
         {
-          SAListParameterArray<Single> resultTraceParamArrayCopyForUpdate = dataDictionary.SafeGet<SAListParameterArray<Single>>("ResultTraceArray");
+          SAListParameterArray<Single> resultTraceArray = dataDictionary.SafeGet<SAListParameterArray<Single>>("ResultTraceArray");
           IBooleanParameterArray traceUpdateParamArray = dataDictionary.SafeGet<IBooleanParameterArray>(AcprNameStrings.TraceUpdateArray);
           IBooleanParameterArray traceVisibleParamArray = dataDictionary.SafeGet<IBooleanParameterArray>(AcprNameStrings.TraceVisibleArray);
 
@@ -44,13 +44,13 @@ namespace Agilent.SA.Measurements.Acpr
                 // If the valid count is larger than the point count, or the stored trace is
                 // shorter than the point count, the trace is not updated and only a debug assert
                 // fires.
-                if ((numberOfPoints < validNumberOfPoints || ((ListValue)resultTraceParamArrayCopyForUpdate[index].Value).Length < numberOfPoints))
+                if ((numberOfPoints < validNumberOfPoints || resultTraceArray[index].Value.Length < numberOfPoints))
                 {
                   AssertUtil.DebugAssert("AcpGraphResult", false, "numberOfPoints, validNumberOfPoints and trace length are inconsistent.");
                 }
                 else
                 {
-                  updateAction(index, numberOfPoints, validNumberOfPoints, resultTraceParamArrayCopyForUpdate);
+                  updateAction(index, numberOfPoints, validNumberOfPoints, resultTraceArray);
                 }
               }
             }
@@ -61,8 +61,8 @@ namespace Agilent.SA.Measurements.Acpr
 
     public static string GetTraceAnnotationLabel(IDataDictionary dataDictionary)
     {
-        IEnumParameter detectorType = dataDictionary.SafeGet<IEnumParameter>("Detector");
-        Detector detector = (Detector)detectorType.Value;
+        IEnumParameter detectorParam = dataDictionary.SafeGet<IEnumParameter>("Detector");
+        Detector detector = (Detector)detectorParam.Value;
         switch (detector)
         {
             case Types.Detector.Rms:
@@ -77,8 +77,7 @@ namespace Agilent.SA.Measurements.Acpr
                 return EnumDisplayNames.DetectorSampleAnnot;
             // An unknown detector falls back to the enum's name instead of an annotation resource.
             default :
-                AssertUtil.DebugAssert("AcpTraceUpdateUtil", false,"Unexpected Detector Type: " + detectorType);
-                detector = (Detector)detectorType.Value;
+                AssertUtil.DebugAssert("AcpTraceUpdateUtil", false,"Unexpected Detector Type: " + detectorParam);
                 return detector.ToString();
         }
 
