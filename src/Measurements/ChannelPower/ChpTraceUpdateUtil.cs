@@ -44,9 +44,9 @@ namespace Agilent.SA.Measurements.ChannelPower
         public static string GetTraceAnnotationLabel(IDataDictionary dataDictionary)
         {
             var measDetectorParam = dataDictionary.SafeGet<IEnumParameter>("Detector");
-            // The boxed value is cast through object so the parameter's enum value can become a
-            // TraceDetector; this relies on both enums sharing underlying values.
-            TraceDetector detType = (TraceDetector)(object)measDetectorParam.Value;
+            // The boxed value is unboxed as a TraceDetector; this relies on both enums sharing
+            // underlying values.
+            TraceDetector detType = (TraceDetector)measDetectorParam.Value;
             switch (detType)
             {
                 case TraceDetector.AverageRms:
