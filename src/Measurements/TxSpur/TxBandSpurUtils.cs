@@ -92,14 +92,14 @@ namespace Agilent.SA.Measurements.TxSpur
             // Maps the marker frequency to the nearest bin. Example: 101 bins over 1 to 2 GHz,
             // marker at 1.5 GHz gives index 50.
             int index = (int)Math.Round((double)(((peakArray.Value.Length - 1) * (markerVal - startFreq)) / (stopFreq - startFreq)));
-            double limit;
+            double peak;
             if (index >= 0 && index < peakArray.Value.Length)
             {
-                limit = (double)peakArray.Value[index];
+                peak = (double)peakArray.Value[index];
             }
             else
             {
-                limit = double.NaN;
+                peak = double.NaN;
             }
             double limitVal;
             if (index >= 0 && index < limitArray.Value.Length)
@@ -114,9 +114,9 @@ namespace Agilent.SA.Measurements.TxSpur
             offsetFreq = offset;
             // NaN from an out-of-range index carries through into both amplitudes rather than
             // raising an exception.
-            limitAmplitude = limit - limitVal;
+            limitAmplitude = peak - limitVal;
             //  A-D (peak - carrier avg power) D in user preferences, PEAK is current display
-            carrOffsAmplitude = limit - carrPowerData.Value;
+            carrOffsAmplitude = peak - carrPowerData.Value;
         }
     } //end class TxBandSpurUtils
 } //end namespace Agilent.SA.Measurements.TxSpur
