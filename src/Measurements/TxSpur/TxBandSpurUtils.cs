@@ -91,7 +91,7 @@ namespace Agilent.SA.Measurements.TxSpur
 
             // Maps the marker frequency to the nearest bin. Example: 101 bins over 1 to 2 GHz,
             // marker at 1.5 GHz gives index 50.
-            int index = (int)Math.Round((double)(((peakArray.Value.Length - 1) * (markerVal - startFreq)) / (stopFreq - startFreq)));
+            int index = (int)Math.Round(((peakArray.Value.Length - 1) * (markerVal - startFreq)) / (stopFreq - startFreq));
             double peak;
             if (index >= 0 && index < peakArray.Value.Length)
             {
