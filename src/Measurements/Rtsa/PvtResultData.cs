@@ -49,8 +49,7 @@ namespace Agilent.SA.Measurements.Rtsa
         /// </summary>
         static int GetNumTraces()
         {
-            int validPoints = 12;
-            return validPoints;
+            return 12;
         }
 
         // Initializes display adapters by GPSA view type

@@ -153,12 +153,12 @@ namespace Agilent.SA.Measurements.Rtsa
             {
                 // The last argument chooses the result: false returns the minimum and true the
                 // maximum.
-                double xMinAndMax = m_XAxisUtil.CalcXMinMax(refLevel, scalePerDiv, xRefPos, NUM_XDIV, false);
+                double xMin = m_XAxisUtil.CalcXMinMax(refLevel, scalePerDiv, xRefPos, NUM_XDIV, false);
                 double xMax = m_XAxisUtil.CalcXMinMax(refLevel, scalePerDiv, xRefPos, NUM_XDIV, true);
 
-                m_display.UpdateXCoordinate(xMinAndMax, xMax, m_display.TraceList.ToArray());
+                m_display.UpdateXCoordinate(xMin, xMax, m_display.TraceList.ToArray());
 
-                UpdateXAnnotations(xMinAndMax, xMax, scalePerDiv);
+                UpdateXAnnotations(xMin, xMax, scalePerDiv);
             };
 
             ControlsHelper.SafeBeginInvoke(m_display, invoke);
