@@ -251,7 +251,7 @@ namespace Agilent.SA.Measurements.Rtsa
 
                         if (bright == 0.0f) // if brightness is zero...
                         {
-                            color = unchecked((int)0);
+                            color = 0;
                         }
                         else if (bright == 1.0f) // if maximum brightness is reached...
                         {
@@ -265,7 +265,7 @@ namespace Agilent.SA.Measurements.Rtsa
                             int r = ((int)(bright * ((p >> 16) & 0xff))) << 16;
                             int g = ((int)(bright * ((p >> 8) & 0xff))) << 8;
                             int b = ((int)(bright * (p & 0xff)));
-                            color = unchecked((int)((int)0xff000000 | r | g | b));
+                            color = unchecked((int)0xff000000 | r | g | b);
                         }
 
                         dest[index] = color;

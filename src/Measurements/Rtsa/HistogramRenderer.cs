@@ -96,7 +96,7 @@ namespace Agilent.SA.Measurements.Rtsa
         {
             _histogramBitmap = new HistogramBitmap();
             _palGen = new HistogramPalette();
-            _histUpdates = (ulong)1000;
+            _histUpdates = 1000;
         }
 
         #region IDisposable Members
