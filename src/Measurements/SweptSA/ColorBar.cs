@@ -117,7 +117,7 @@ namespace Agilent.SA.Measurements.SweptSA
                     bottom = (int)start;  //bottom wall of the region is same as next top wall
                 }
 
-                bg.FillRectangle(colorBrush, xstart, (int)top, (int)xwidth, (int)(bottom - top));
+                bg.FillRectangle(colorBrush, xstart, top, xwidth, bottom - top);
                 colorBrush.Dispose();
             }
             pen.Dispose();

@@ -76,7 +76,7 @@ namespace Agilent.SA.Measurements.SweptSA
                     entry.Mode = "Fixed";
                     break;
                 case MarkerMode.Delta:
-                    int refVal = (int)_refMarkerNum[i].Value;
+                    int refVal = _refMarkerNum[i].Value;
                     // Delta mode shows the reference marker number after the delta sign, e.g.
                     // "Δ2".
                     entry.Mode = "Δ" + refVal;
@@ -92,7 +92,7 @@ namespace Agilent.SA.Measurements.SweptSA
         {
             // The trace value is read even when the mode is Off, so the row index must be valid in
             // every mode.
-            int traceVal = (int)_traceNum[row].Value;
+            int traceVal = _traceNum[row].Value;
             if (mode == MarkerMode.Off)
             {
                 // blank out if the marker mode is Off
