@@ -390,24 +390,24 @@ namespace Agilent.SA.Measurements.CodeDomainWcdma
         /// </summary>
         public static string BitToDigitString(double bit)
         {
-            string str;
+            string digit;
             if (bit == 0.0)
             {
-                str = "0";
+                digit = "0";
             }
             else if (bit == 1.0)
             {
-                str = "1";
+                digit = "1";
             }
             else if (bit == -1.0)
             {
-                str = "X";
+                digit = "X";
             }
             else
             {
-                str = "0";
+                digit = "0";
             }
-            return str;
+            return digit;
         }
 
         /// <summary>
