@@ -74,7 +74,7 @@ namespace Agilent.SA.Measurements.CodeDomainWcdma
                         }
                     case 8:       // SF = 256
                         {
-                            bitsPerSlot = NUM_OF_BITS_PER_BLOCK;
+                            bitsPerSlot = 20;
                             data1Bits = 2;
                             tpcBits = 2;
                             tfciBits = 2;
@@ -84,7 +84,7 @@ namespace Agilent.SA.Measurements.CodeDomainWcdma
                         }
                     case 7:       // SF = 128
                         {
-                            bitsPerSlot = NUM_OF_BITS_PER_BLOCK_16QAM;
+                            bitsPerSlot = 40;
                             data1Bits = 6;
                             tpcBits = 2;
                             tfciBits = 2;
