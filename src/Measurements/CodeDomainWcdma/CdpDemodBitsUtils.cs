@@ -1264,17 +1264,17 @@ namespace Agilent.SA.Measurements.CodeDomainWcdma
             }
             else if (modScheme == WcdmaDemodCommon.DemodModSchemeType.Hpsk64Qam)
             {
-                bitsStr = GenerateDemodBitsStringHspkI4PamQ4Pam(slotNum, slotLength,
+                bitsStr = GenerateDemodBitsStringHpskI4PamQ4Pam(slotNum, slotLength,
             bitsPerSlot, headLength, bitsData);
             }
             else if (modScheme == WcdmaDemodCommon.DemodModSchemeType.Hpsk4PamQbpsk)
             {
-                bitsStr = GenerateDemodBitsStringHspkI4PamQBpsk(slotNum, slotLength,
+                bitsStr = GenerateDemodBitsStringHpskI4PamQBpsk(slotNum, slotLength,
             bitsPerSlot, headLength, bitsData);
             }
             else if (modScheme == WcdmaDemodCommon.DemodModSchemeType.Hpsk4PamIBpskQ)
             {
-                bitsStr = GenerateDemodBitsStringHspkIBpskQ4Pam(slotNum, slotLength,
+                bitsStr = GenerateDemodBitsStringHpskIBpskQ4Pam(slotNum, slotLength,
             bitsPerSlot, headLength, bitsData);
             }
             else
@@ -1389,7 +1389,7 @@ namespace Agilent.SA.Measurements.CodeDomainWcdma
         /// Four rows per slot. The entry order inside each symbol is I1, I2, Q1, Q2, which differs
         /// from the I1, Q1, I2, Q2 order used by the 16QAM view.
         /// </summary>
-        private static string GenerateDemodBitsStringHspkI4PamQ4Pam(
+        private static string GenerateDemodBitsStringHpskI4PamQ4Pam(
             int slotNum, int slotLength,
             int bitsPerSlot, int headLength, SAListValue<float> bitsData)
         {
@@ -1490,7 +1490,7 @@ namespace Agilent.SA.Measurements.CodeDomainWcdma
             return bitsStr.ToString();
         }
 
-        private static string GenerateDemodBitsStringHspkI4PamQBpsk(int slotNum, int slotLength,
+        private static string GenerateDemodBitsStringHpskI4PamQBpsk(int slotNum, int slotLength,
             int bitsPerSlot, int headLength, SAListValue<float> bitsData)
         {
             // Build headString first.
@@ -1580,7 +1580,7 @@ namespace Agilent.SA.Measurements.CodeDomainWcdma
             return bitsStr.ToString();
         }
 
-        private static string GenerateDemodBitsStringHspkIBpskQ4Pam(
+        private static string GenerateDemodBitsStringHpskIBpskQ4Pam(
             int slotNum, int slotLength,
             int bitsPerSlot, int headLength, SAListValue<float> bitsData)
         {
