@@ -791,7 +791,7 @@ namespace Agilent.SA.Measurements.LteAdvEvm
         /// Caches every manual downlink parameter array from the carrier dictionary into fields. It
         /// must run before the downlink copy routine for the same carrier.
         /// </summary>
-        void UpdateLocalReferenceForDonwlink(IDataDictionary _dataDictionaryCC)
+        void UpdateLocalReferenceForDownlink(IDataDictionary _dataDictionaryCC)
         {
             m_dlUserCount = _dataDictionaryCC.SafeGet<IIntParameter>("DemodLTE_DL_Count");
             m_dlUserIncludeArray = _dataDictionaryCC.SafeGet<IEnumParameterArray>(
@@ -882,7 +882,7 @@ namespace Agilent.SA.Measurements.LteAdvEvm
             int numUsers = _dataDictionaryCC.SafeGet<IIntParameter>("DemodLTE_DL_Count").Value;
             // The cached array fields must point at this carrier's dictionary before they are
             // indexed. Calling this again for another carrier replaces the cached fields.
-            UpdateLocalReferenceForDonwlink(_dataDictionaryCC);
+            UpdateLocalReferenceForDownlink(_dataDictionaryCC);
 
             LteDownlinkUsers dlUsers = demod.ManualDownlinkUsers;
             dlUsers.Clear();
