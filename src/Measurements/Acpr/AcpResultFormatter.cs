@@ -48,7 +48,7 @@ namespace Agilent.SA.Measurements.Acpr
       /// Returns the power with a trailing "/" so the bandwidth text can be appended, for example
       /// "-10.00 dBm/".
       /// </summary>
-      public string CarrierPow(double totalCariierPower)
+      public string CarrierPow(double totalCarrierPower)
       {
           string carrierPower = "";
 
@@ -57,12 +57,12 @@ namespace Agilent.SA.Measurements.Acpr
           {
               // The shared converter is reused, so Value must be set right before FormattedValue
               // is read.
-              AmplitudeUnitConverter.Value = totalCariierPower;
+              AmplitudeUnitConverter.Value = totalCarrierPower;
               carrierPower = AmplitudeUnitConverter.FormattedValue + "/";
           }
           else
           {
-              carrierPower = NumericStringFormatter.ToFourDigitsStringWithNanHandling(totalCariierPower,false) + " dBm/";
+              carrierPower = NumericStringFormatter.ToFourDigitsStringWithNanHandling(totalCarrierPower,false) + " dBm/";
           }
           return carrierPower;
       }
