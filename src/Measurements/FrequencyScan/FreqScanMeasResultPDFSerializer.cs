@@ -1437,7 +1437,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         // The page check runs before each signal. It reserves 80 points so that
                         // the 30 points of a signal's three rows stay on one page.
                         CheckIfNeedNewPage(80);
-                        string xyz;
+                        string formattedAmplitude;
 
                         PDFWriteScanTable((cnt + 1).ToString(), indent, false);
                         // Trace indexes are stored zero-based and shown one-based. A negative
@@ -1447,7 +1447,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         // and element [1] fills the unit row below, so each signal uses three
                         // 10-point rows.
                         PDFWriteScanTable(((ColumnData<double>)m_freqList.Value).GetFormattedValue(typeof(IFrequencyParameter), cnt, 0.0, false).Split(' ')[0], indent += listWidth[1], false);
-                        string[] temp;
+                        string[] amplitudeParts;
                         // A NaN amplitude prints "---" on the value row and an empty cell on the
                         // unit row. This keeps the columns aligned because indent still advances.
                         if (double.IsNaN(m_det1ValueList.Value[cnt]))
@@ -1456,9 +1456,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
-                            PDFWriteScanTable(temp[0], indent += listWidth[2], false);
+                            formattedAmplitude = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
+                            PDFWriteScanTable(amplitudeParts[0], indent += listWidth[2], false);
                         }
 
 
@@ -1468,9 +1468,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
-                            PDFWriteScanTable(temp[0], indent += listWidth[3], false);
+                            formattedAmplitude = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
+                            PDFWriteScanTable(amplitudeParts[0], indent += listWidth[3], false);
                         }
 
                         if (double.IsNaN(m_det3ValueList.Value[cnt]))
@@ -1479,10 +1479,10 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
+                            formattedAmplitude = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
 
-                            PDFWriteScanTable(temp[0], indent += listWidth[4], false);
+                            PDFWriteScanTable(amplitudeParts[0], indent += listWidth[4], false);
                         }
 
                         if (double.IsNaN(m_det1LimitDeltaList.Value[cnt]))
@@ -1575,10 +1575,10 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
+                            formattedAmplitude = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
 
-                            string unit = EmiUtilities.RemoveSpecialChar(temp[1]);
+                            string unit = EmiUtilities.RemoveSpecialChar(amplitudeParts[1]);
 
                             PDFWriteScanTable(unit, indent += listWidth[2], false);
                         }
@@ -1589,9 +1589,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
-                            string unit = EmiUtilities.RemoveSpecialChar(temp[1]);
+                            formattedAmplitude = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
+                            string unit = EmiUtilities.RemoveSpecialChar(amplitudeParts[1]);
                             PDFWriteScanTable(unit, indent += listWidth[3], false);
                         }
 
@@ -1601,10 +1601,10 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
+                            formattedAmplitude = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
 
-                            string unit = EmiUtilities.RemoveSpecialChar(temp[1]);
+                            string unit = EmiUtilities.RemoveSpecialChar(amplitudeParts[1]);
 
                             PDFWriteScanTable(unit, indent += listWidth[4], false);
                         }
