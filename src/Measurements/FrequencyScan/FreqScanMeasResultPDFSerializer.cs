@@ -663,7 +663,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
             #region Screen Image
 
-            string m_imageName = folder + "screenImage.png";
+            string imageName = folder + "screenImage.png";
 
             // The advisory message is cleared before SaveImage captures the screen and posted
             // again afterwards, so the message is not on screen while the capture runs.
@@ -673,31 +673,31 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 ISAResourceManager mgr = mgrFactory.GetResourceManager("BaseInstrument");
                 string messageName = mgr.GetMessage("SaveRecall.Saving");
 
-                IMessageService m_messageService =
+                IMessageService messageService =
                 InstrumentServiceProvider.GetService<IMessageService>();
-                m_messageService.ClearAdvisoryMsg(messageName);
-                m_messageService.ClearPopupAdvisoryMsg();
+                messageService.ClearAdvisoryMsg(messageName);
+                messageService.ClearPopupAdvisoryMsg();
 
                 if (SaveImage != null)
                 {
-                    SaveImage(m_imageName);
+                    SaveImage(imageName);
                 }
 
                 DateTime ts = DateTime.Now;
 
-                bool m_imageFileReady;
+                bool imageFileReady;
                 // SaveImage may write the file asynchronously, so the file is polled every 250 ms
                 // for at most 5 minutes; with no SaveImage nothing is awaited. If it never
                 // appears, export carries on without the Screen Image section.
                 do
                 {
-                    m_imageFileReady = File.Exists(m_imageName);
+                    imageFileReady = File.Exists(imageName);
                     System.Threading.Thread.Sleep(250);
                 }
-                while (m_imageFileReady == false && SaveImage != null && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
+                while (imageFileReady == false && SaveImage != null && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
 
-                m_messageService.PostAdvisoryMsg(messageName);
-                m_messageService.PostPopupAdvisoryMsg(messageName);
+                messageService.PostAdvisoryMsg(messageName);
+                messageService.PostPopupAdvisoryMsg(messageName);
             }
 
             #endregion Screen Image
@@ -1112,7 +1112,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 }
             }
 
-            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None && File.Exists(m_imageName))
+            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None && File.Exists(imageName))
             {
                 CheckIfNeedNewPage(400);
                 outlinefirst.Outlines.Add("Screen Image", page, true, PdfOutlineStyle.Regular);
@@ -1124,7 +1124,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                 // This reads the same fixed path that SaveImage was given above, so both blocks
                 // depend on the same m_measResultScreenMode check.
-                XImage logo = XImage.FromFile(m_imageName);
+                XImage logo = XImage.FromFile(imageName);
                 gfx.DrawImage(logo, XMARGIN, yDimension, page.Width - XMARGIN * 2, 400);
                 logo.Dispose();
 
@@ -1135,8 +1135,8 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                 // The screen image is a temporary file in the report folder. It is removed only
                 // after it has been drawn into the PDF.
-                if (File.Exists(m_imageName))
-                    File.Delete(m_imageName);
+                if (File.Exists(imageName))
+                    File.Delete(imageName);
             }
 
             if (m_measResultScanTableState.Value == true)
