@@ -1064,7 +1064,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                                 // The clone keeps the stored values, and the 1000 gap test reads
                                 // from it.
-                                double[] YDataConverted = (double[])YData.Clone();
+                                double[] YDataStored = (double[])YData.Clone();
                                 YAxisConversion.ConvertFromDbm((double[])YData, m_yAxisUnit, m_impedance);
 
                                 bool notCoupled = false;
@@ -1079,7 +1079,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                                         // table. A run of such points prints one blank row, and
                                         // notCoupled is reset once a real point follows, so the
                                         // next run gets its own blank row.
-                                        if (YDataConverted[i] == 1000)
+                                        if (YDataStored[i] == 1000)
                                         {
                                             if (notCoupled == false)
                                             {
@@ -1124,9 +1124,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                 // This reads the same fixed path that SaveImage was given above, so both blocks
                 // depend on the same m_measResultScreenMode check.
-                XImage logo = XImage.FromFile(imageName);
-                gfx.DrawImage(logo, XMARGIN, yDimension, page.Width - XMARGIN * 2, 400);
-                logo.Dispose();
+                XImage screenImage = XImage.FromFile(imageName);
+                gfx.DrawImage(screenImage, XMARGIN, yDimension, page.Width - XMARGIN * 2, 400);
+                screenImage.Dispose();
 
                 yDimension += 400;
                 PDFWriteLine("");
