@@ -694,7 +694,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                     imageFileReady = File.Exists(imageName);
                     System.Threading.Thread.Sleep(250);
                 }
-                while (imageFileReady == false && SaveImage != null && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
+                while (imageFileReady == false && SaveImage != null && (DateTime.Now - ts).TotalMinutes < 5.0);
 
                 messageService.PostAdvisoryMsg(messageName);
                 messageService.PostPopupAdvisoryMsg(messageName);
@@ -890,7 +890,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 // m_limitDisplay and the per-index lists must each hold at least six entries.
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_corrState[i]).Value)
+                    if (m_corrState[i].Value)
                     {
                         ampCorrOn[i] = true;
                         ampCorrNum++;
@@ -977,7 +977,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 limitsNum = 0;
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_limitDisplay[i]).Value)
+                    if (m_limitDisplay[i].Value)
                     {
                         limitDisp[i] = true;
                         limitsNum++;
@@ -1065,7 +1065,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                                 // The clone keeps the stored values, and the 1000 gap test reads
                                 // from it.
                                 double[] YDataStored = (double[])YData.Clone();
-                                YAxisConversion.ConvertFromDbm((double[])YData, m_yAxisUnit, m_impedance);
+                                YAxisConversion.ConvertFromDbm(YData, m_yAxisUnit, m_impedance);
 
                                 bool notCoupled = false;
 
@@ -1344,19 +1344,19 @@ namespace Agilent.SA.Measurements.FrequencyScan
                     {
                         // DetectorMAM.Off is tested before GetDetectorColumnHeader, because that
                         // method has no case for Off and would return an empty header.
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)m_mamDetType[i].Value == DetectorMAM.Off)
                         {
                             detName[i] = "Off";
                         }
                         else
                         {
-                            detName[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]);
+                            detName[i] = GetDetectorColumnHeader(m_mamDetType[i]);
                         }
                     }
 
                     for (int i = 0; i < 3; i++)
                     {
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)m_mamDetType[i].Value == DetectorMAM.Off)
                         {
                             offset[i] = "Off";
                         }
@@ -1366,7 +1366,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                             // separator, for example "PEAK|vs LL1". The part before '|' goes on
                             // the first header row and the part after on the second. A detector
                             // that is "Off" has no '|', so its second row stays empty.
-                            offset[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]) + "|vs LL" + ((IIntParameter)m_mamDetLLine[i]).Value;
+                            offset[i] = GetDetectorColumnHeader(m_mamDetType[i]) + "|vs LL" + m_mamDetLLine[i].Value;
                         }
                     }
 
@@ -1442,7 +1442,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         PDFWriteScanTable((cnt + 1).ToString(), indent, false);
                         // Trace indexes are stored zero-based and shown one-based. A negative
                         // index means no trace and prints "-".
-                        PDFWriteScanTable(m_traceList.Value[cnt] < 0 ? "-" : ((int)(m_traceList.Value[cnt] + 1)).ToString(), indent += listWidth[0], false);
+                        PDFWriteScanTable(m_traceList.Value[cnt] < 0 ? "-" : (m_traceList.Value[cnt] + 1).ToString(), indent += listWidth[0], false);
                         // GetFormattedValue returns "value unit". Element [0] fills this first row
                         // and element [1] fills the unit row below, so each signal uses three
                         // 10-point rows.
