@@ -38,7 +38,7 @@ namespace Agilent.SA.Measurements.LogPlot
                 // and also shows "---".
                 if (displayPoint >= 0 && displayPoint < trace.Length)
                 {
-                    var val = (double)trace[displayPoint];
+                    var val = trace[displayPoint];
                     // double.MinValue marks a point with no trace value, so it falls through to
                     // "---".
                     if (val != double.MinValue)
