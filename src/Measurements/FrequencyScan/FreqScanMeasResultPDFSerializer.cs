@@ -663,7 +663,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
             #region Screen Image
 
-            string m_imageName = folder + "screenImage.png";
+            string imageName = folder + "screenImage.png";
 
             // The advisory message is cleared before SaveImage captures the screen and posted
             // again afterwards, so the message is not on screen while the capture runs.
@@ -673,31 +673,31 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 ISAResourceManager mgr = mgrFactory.GetResourceManager("BaseInstrument");
                 string messageName = mgr.GetMessage("SaveRecall.Saving");
 
-                IMessageService m_messageService =
+                IMessageService messageService =
                 InstrumentServiceProvider.GetService<IMessageService>();
-                m_messageService.ClearAdvisoryMsg(messageName);
-                m_messageService.ClearPopupAdvisoryMsg();
+                messageService.ClearAdvisoryMsg(messageName);
+                messageService.ClearPopupAdvisoryMsg();
 
                 if (SaveImage != null)
                 {
-                    SaveImage(m_imageName);
+                    SaveImage(imageName);
                 }
 
                 DateTime ts = DateTime.Now;
 
-                bool m_imageFileReady;
+                bool imageFileReady;
                 // SaveImage may write the file asynchronously, so the file is polled every 250 ms
                 // for at most 5 minutes; with no SaveImage nothing is awaited. If it never
                 // appears, export carries on without the Screen Image section.
                 do
                 {
-                    m_imageFileReady = File.Exists(m_imageName);
+                    imageFileReady = File.Exists(imageName);
                     System.Threading.Thread.Sleep(250);
                 }
-                while (m_imageFileReady == false && SaveImage != null && ((TimeSpan)(DateTime.Now - ts)).TotalMinutes < 5.0);
+                while (imageFileReady == false && SaveImage != null && (DateTime.Now - ts).TotalMinutes < 5.0);
 
-                m_messageService.PostAdvisoryMsg(messageName);
-                m_messageService.PostPopupAdvisoryMsg(messageName);
+                messageService.PostAdvisoryMsg(messageName);
+                messageService.PostPopupAdvisoryMsg(messageName);
             }
 
             #endregion Screen Image
@@ -890,7 +890,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 // m_limitDisplay and the per-index lists must each hold at least six entries.
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_corrState[i]).Value)
+                    if (m_corrState[i].Value)
                     {
                         ampCorrOn[i] = true;
                         ampCorrNum++;
@@ -977,7 +977,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 limitsNum = 0;
                 for (int i = 0; i < 6; i++)
                 {
-                    if (((IBooleanParameter)m_limitDisplay[i]).Value)
+                    if (m_limitDisplay[i].Value)
                     {
                         limitDisp[i] = true;
                         limitsNum++;
@@ -1064,8 +1064,8 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                                 // The clone keeps the stored values, and the 1000 gap test reads
                                 // from it.
-                                double[] YDataConverted = (double[])YData.Clone();
-                                YAxisConversion.ConvertFromDbm((double[])YData, m_yAxisUnit, m_impedance);
+                                double[] YDataStored = (double[])YData.Clone();
+                                YAxisConversion.ConvertFromDbm(YData, m_yAxisUnit, m_impedance);
 
                                 bool notCoupled = false;
 
@@ -1079,7 +1079,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                                         // table. A run of such points prints one blank row, and
                                         // notCoupled is reset once a real point follows, so the
                                         // next run gets its own blank row.
-                                        if (YDataConverted[i] == 1000)
+                                        if (YDataStored[i] == 1000)
                                         {
                                             if (notCoupled == false)
                                             {
@@ -1112,7 +1112,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                 }
             }
 
-            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None && File.Exists(m_imageName))
+            if ((MeasResultScreenMode)m_measResultScreenMode.Value != MeasResultScreenMode.None && File.Exists(imageName))
             {
                 CheckIfNeedNewPage(400);
                 outlinefirst.Outlines.Add("Screen Image", page, true, PdfOutlineStyle.Regular);
@@ -1124,9 +1124,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                 // This reads the same fixed path that SaveImage was given above, so both blocks
                 // depend on the same m_measResultScreenMode check.
-                XImage logo = XImage.FromFile(m_imageName);
-                gfx.DrawImage(logo, XMARGIN, yDimension, page.Width - XMARGIN * 2, 400);
-                logo.Dispose();
+                XImage screenImage = XImage.FromFile(imageName);
+                gfx.DrawImage(screenImage, XMARGIN, yDimension, page.Width - XMARGIN * 2, 400);
+                screenImage.Dispose();
 
                 yDimension += 400;
                 PDFWriteLine("");
@@ -1135,8 +1135,8 @@ namespace Agilent.SA.Measurements.FrequencyScan
 
                 // The screen image is a temporary file in the report folder. It is removed only
                 // after it has been drawn into the PDF.
-                if (File.Exists(m_imageName))
-                    File.Delete(m_imageName);
+                if (File.Exists(imageName))
+                    File.Delete(imageName);
             }
 
             if (m_measResultScanTableState.Value == true)
@@ -1344,19 +1344,19 @@ namespace Agilent.SA.Measurements.FrequencyScan
                     {
                         // DetectorMAM.Off is tested before GetDetectorColumnHeader, because that
                         // method has no case for Off and would return an empty header.
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)m_mamDetType[i].Value == DetectorMAM.Off)
                         {
                             detName[i] = "Off";
                         }
                         else
                         {
-                            detName[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]);
+                            detName[i] = GetDetectorColumnHeader(m_mamDetType[i]);
                         }
                     }
 
                     for (int i = 0; i < 3; i++)
                     {
-                        if ((DetectorMAM)((IEnumParameter)m_mamDetType[i]).Value == DetectorMAM.Off)
+                        if ((DetectorMAM)m_mamDetType[i].Value == DetectorMAM.Off)
                         {
                             offset[i] = "Off";
                         }
@@ -1366,7 +1366,7 @@ namespace Agilent.SA.Measurements.FrequencyScan
                             // separator, for example "PEAK|vs LL1". The part before '|' goes on
                             // the first header row and the part after on the second. A detector
                             // that is "Off" has no '|', so its second row stays empty.
-                            offset[i] = GetDetectorColumnHeader((IEnumParameter)m_mamDetType[i]) + "|vs LL" + ((IIntParameter)m_mamDetLLine[i]).Value;
+                            offset[i] = GetDetectorColumnHeader(m_mamDetType[i]) + "|vs LL" + m_mamDetLLine[i].Value;
                         }
                     }
 
@@ -1437,17 +1437,17 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         // The page check runs before each signal. It reserves 80 points so that
                         // the 30 points of a signal's three rows stay on one page.
                         CheckIfNeedNewPage(80);
-                        string xyz;
+                        string formattedAmplitude;
 
                         PDFWriteScanTable((cnt + 1).ToString(), indent, false);
                         // Trace indexes are stored zero-based and shown one-based. A negative
                         // index means no trace and prints "-".
-                        PDFWriteScanTable(m_traceList.Value[cnt] < 0 ? "-" : ((int)(m_traceList.Value[cnt] + 1)).ToString(), indent += listWidth[0], false);
+                        PDFWriteScanTable(m_traceList.Value[cnt] < 0 ? "-" : (m_traceList.Value[cnt] + 1).ToString(), indent += listWidth[0], false);
                         // GetFormattedValue returns "value unit". Element [0] fills this first row
                         // and element [1] fills the unit row below, so each signal uses three
                         // 10-point rows.
                         PDFWriteScanTable(((ColumnData<double>)m_freqList.Value).GetFormattedValue(typeof(IFrequencyParameter), cnt, 0.0, false).Split(' ')[0], indent += listWidth[1], false);
-                        string[] temp;
+                        string[] amplitudeParts;
                         // A NaN amplitude prints "---" on the value row and an empty cell on the
                         // unit row. This keeps the columns aligned because indent still advances.
                         if (double.IsNaN(m_det1ValueList.Value[cnt]))
@@ -1456,9 +1456,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
-                            PDFWriteScanTable(temp[0], indent += listWidth[2], false);
+                            formattedAmplitude = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
+                            PDFWriteScanTable(amplitudeParts[0], indent += listWidth[2], false);
                         }
 
 
@@ -1468,9 +1468,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
-                            PDFWriteScanTable(temp[0], indent += listWidth[3], false);
+                            formattedAmplitude = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
+                            PDFWriteScanTable(amplitudeParts[0], indent += listWidth[3], false);
                         }
 
                         if (double.IsNaN(m_det3ValueList.Value[cnt]))
@@ -1479,10 +1479,10 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
+                            formattedAmplitude = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
 
-                            PDFWriteScanTable(temp[0], indent += listWidth[4], false);
+                            PDFWriteScanTable(amplitudeParts[0], indent += listWidth[4], false);
                         }
 
                         if (double.IsNaN(m_det1LimitDeltaList.Value[cnt]))
@@ -1575,10 +1575,10 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
+                            formattedAmplitude = ((ColumnData<double>)m_det1ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
 
-                            string unit = EmiUtilities.RemoveSpecialChar(temp[1]);
+                            string unit = EmiUtilities.RemoveSpecialChar(amplitudeParts[1]);
 
                             PDFWriteScanTable(unit, indent += listWidth[2], false);
                         }
@@ -1589,9 +1589,9 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
-                            string unit = EmiUtilities.RemoveSpecialChar(temp[1]);
+                            formattedAmplitude = ((ColumnData<double>)m_det2ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
+                            string unit = EmiUtilities.RemoveSpecialChar(amplitudeParts[1]);
                             PDFWriteScanTable(unit, indent += listWidth[3], false);
                         }
 
@@ -1601,10 +1601,10 @@ namespace Agilent.SA.Measurements.FrequencyScan
                         }
                         else
                         {
-                            xyz = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
-                            temp = xyz.Split(' ');
+                            formattedAmplitude = ((ColumnData<double>)m_det3ValueList.Value).GetFormattedValue(typeof(IAmplitudeParameter), cnt, m_impedance.Value, false);
+                            amplitudeParts = formattedAmplitude.Split(' ');
 
-                            string unit = EmiUtilities.RemoveSpecialChar(temp[1]);
+                            string unit = EmiUtilities.RemoveSpecialChar(amplitudeParts[1]);
 
                             PDFWriteScanTable(unit, indent += listWidth[4], false);
                         }
