@@ -1,4 +1,5 @@
-// Namespaces that the first commit imports and that hold none of the types it uses.
+// Namespaces that the source files import and that hold none of the types they use, declared
+// empty so that those using directives compile.
 namespace Agilent.FrameworkCore { }
 namespace Agilent.SA.AppCommon { }
 namespace Agilent.SA.ApplicationState { }
