@@ -86,7 +86,7 @@ namespace GPSA.Tests
             Assert.Equal("PEAK", DisplayUtils.DetectorAnnotation(Detector.PosPeak, AverageType.Log, TraceMathMode.None));
         }
 
-        // Job 1: zero span draws over the sweep time; start/stop, offsets and a linear Y axis.
+        // Zero span draws over the sweep time; start/stop, offsets and a linear Y axis.
         [Fact]
         public void AxesFollowZeroSpanStartStopOffsetsAndLinearScale()
         {
@@ -130,7 +130,7 @@ namespace GPSA.Tests
             Assert.Equal("0.00 Vrms", display.Graticule.YSideAnnotation[10].FormatedString);
         }
 
-        // Job 2: a manual RBW and VBW are marked "#", the filter type names the RBW.
+        // A manual RBW and VBW are marked "#", the filter type names the RBW.
         [Fact]
         public void ManualBandwidthsAreMarkedWithTheirFilter()
         {
@@ -155,7 +155,7 @@ namespace GPSA.Tests
             }
         }
 
-        // Job 3: normal, delta and fixed markers on the trace; dragging one writes its X.
+        // Normal, delta and fixed markers on the trace; dragging one writes its X.
         [Fact]
         public void MarkersSitOnTheTraceAndFollowADrag()
         {
@@ -211,7 +211,7 @@ namespace GPSA.Tests
             Assert.Equal("Mkr1 1.000 000 GHz", display.MarkerResults.FirstLine.FormatedString);
         }
 
-        // Job 4: numbers at the peaks above the threshold; the threshold line shows its level.
+        // Numbers at the peaks above the threshold; the threshold line shows its level.
         [Fact]
         public void PeaksAboveTheThresholdAreNumbered()
         {
@@ -228,7 +228,7 @@ namespace GPSA.Tests
             Assert.Equal("-50.00 dBm", display.PkThreshLine.Label.FormatedString);
         }
 
-        // Job 5: a failed limit shows its Fail text; the correction editor draws the correction
+        // A failed limit shows its Fail text; the correction editor draws the correction
         // trace and its edit cursor.
         [Fact]
         public void LimitFailsAndCorrectionEditorShowsItsTrace()
@@ -274,7 +274,7 @@ namespace GPSA.Tests
             }
         }
 
-        // Job 5: an upper limit's negative margin keeps its margin line on a linear scale.
+        // An upper limit's negative margin keeps its margin line on a linear scale.
         [Fact]
         public void LimitMarginLineOnALinearScale()
         {

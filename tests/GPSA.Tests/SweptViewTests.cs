@@ -12,7 +12,7 @@ using MarkerMode = Agilent.SA.UI.MarkerMode;
 
 namespace GPSA.Tests
 {
-    // Swept jobs 6-10 as Program.cs joins them: result data on the display, events connected,
+    // The swept views as Program.cs joins them: result data on the display, events connected,
     // then the settings; each sweep is drawn through DrawResults.
     public class SweptViewTests
     {
@@ -27,7 +27,7 @@ namespace GPSA.Tests
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c.Text }.Concat(Texts(c)));
         }
 
-        // Job 6: DL and FL lines with their labels, the video trigger level line, TL in zero span.
+        // DL and FL lines with their labels, the video trigger level line, TL in zero span.
         [Fact]
         public void DisplayLinesAndTriggerLevelLine()
         {
@@ -59,7 +59,7 @@ namespace GPSA.Tests
             Assert.Equal("TL1 400.0 µs", display.ExtraVZeroSpanDisplayLines[0].Label.FormatedString);
         }
 
-        // Job 6: the limit test view shades the spectral mask inside the graticule only.
+        // The limit test view shades the spectral mask inside the graticule only.
         [Fact]
         public void SpectralMaskShadesTheGraticule()
         {
@@ -82,7 +82,7 @@ namespace GPSA.Tests
             Assert.Equal(0, below.R);
         }
 
-        // Job 7: gate view shows the gate start, stop and reference lines on the time axis and
+        // Gate view shows the gate start, stop and reference lines on the time axis and
         // blanks VBW.
         [Fact]
         public void GateViewLines()
@@ -105,7 +105,7 @@ namespace GPSA.Tests
             Assert.Equal("Gate View Sweep", display.Annotation.XAxis.SweepTime.Name.Trim());
         }
 
-        // Job 7: a min fast set while the swept method hides the bound line places that line
+        // A min fast set while the swept method hides the bound line places that line
         // once the method is switched to FFT.
         [Fact]
         public void GateBoundLineFollowsASwitchToFft()
@@ -126,7 +126,7 @@ namespace GPSA.Tests
             Assert.Equal(300e-6, display.StartLine.Value, 12);
         }
 
-        // Job 8: the measure-at-marker panel shows its frequency and three detector readings.
+        // The measure-at-marker panel shows its frequency and three detector readings.
         [Fact]
         public void MeasureAtMarkerPanel()
         {
@@ -143,7 +143,7 @@ namespace GPSA.Tests
             Assert.Equal(3, texts.Count(t => t.StartsWith("-4") && t.EndsWith(" dBm")));
         }
 
-        // Job 8: in the LTE view the readout shows on the LTE view's graph, and on the other
+        // In the LTE view the readout shows on the LTE view's graph, and on the other
         // graph while the trace zoom window is active.
         [Fact]
         public void MeasureAtMarkerPanelInTheLteView()
@@ -164,7 +164,7 @@ namespace GPSA.Tests
             Assert.True(zoomDisplay.MaMDisplay.Visible);
         }
 
-        // Job 9: the trace zoom band is painted on the swept graph; the trace zoom view shows the
+        // The trace zoom band is painted on the swept graph; the trace zoom view shows the
         // zoomed range and names its sweep.
         [Fact]
         public void ZoomBandAndTraceZoomView()
@@ -190,7 +190,7 @@ namespace GPSA.Tests
             Assert.Equal(1.0025e9, zoomDisplay.Coordinate.XMax, 0);
         }
 
-        // Job 9: in zero span the zoomed time trace starts half the zoom points before the zoom
+        // In zero span the zoomed time trace starts half the zoom points before the zoom
         // center time, on a linear scale as on a log one.
         [Fact]
         public void ZeroSpanTraceZoomOnALinearScale()
@@ -211,7 +211,7 @@ namespace GPSA.Tests
             Assert.InRange(zoomDisplay.Traces[0].RawData[0].Y, 0.0, 1.0);
         }
 
-        // Job 9: in the AIQ view the zoom band sits at the zoom center, also after the center
+        // In the AIQ view the zoom band sits at the zoom center, also after the center
         // moves, with a frequency offset set.
         [Fact]
         public void AiqZoomBandFollowsTheZoomCenter()
@@ -225,7 +225,7 @@ namespace GPSA.Tests
             Assert.Equal(1.001e9, display.BarGraph.BarMiddleX, 0);
         }
 
-        // Job 10: split screen halves the height under the counter line; the counter reads the
+        // Split screen halves the height under the counter line; the counter reads the
         // signal at the marker, and a delta marker the difference to its reference.
         [Fact]
         public void SplitScreenAndCounterLine()
