@@ -243,7 +243,7 @@ namespace GPSA.Tests
             using (Bitmap bmp = Paint(display))
             {
                 Rectangle grid = display.Graticule.DrawArea;
-                Assert.True(Count(bmp, new Rectangle(grid.Left, grid.Top, 150, 40), (Color)display.CDraw.AltColor[0]) > 20);
+                Assert.True(Count(bmp, new Rectangle(grid.Left, grid.Top, 150, 40), display.CDraw.AltColor[0]) > 20);
             }
 
             d.SafeGet<IListParameterArray>("AmpcorFreqData")[0].Value = new ListValue(new[] { 995e6, 1005e6 });
