@@ -8,7 +8,6 @@ using Agilent.SA.CommonUtil;
 using Agilent.SA.Graph;
 using Agilent.SA.Graph.DrawEngine;
 using Agilent.SA.GpsaTypes;
-using Agilent.SA.Graph;
 using Agilent.SA.Instrument.Shared;
 using Agilent.SA.InstInterfaces;
 using Agilent.SA.Measurements;
